@@ -12,7 +12,6 @@ using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
-using Assets.Main.src.app.screens.component;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.specialOffer;

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.External_Assets.Utils.extensions;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.slot;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.levelScreen;
 using Firebase.Analytics;
-using Security;
 using UnityEngine;
 
 namespace Assets.Main.src.app.components
@@ -654,7 +652,7 @@ namespace Assets.Main.src.app.components
             });
         }
         
-        public static void TrackEvent (string s, string s2, string s3, long i)
+        public static void TrackEvent (string s, string s2, string s3 = null, long i = 0)
         {
             
         }

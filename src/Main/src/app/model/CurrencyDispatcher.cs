@@ -1,8 +1,6 @@
 using UnityEngine;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model.user;
-using Assets.Main.src.app.services.share;
-using Assets.Main.src.app.model.api;
 
 namespace Assets.Main.src.app.model
 {

@@ -7,7 +7,6 @@ using Assets.Main.src.app.definitions;
 using Assets.Main.src.app.model.server.bets;
 using Assets.Main.src.app.model.server.intervals;
 using Assets.Main.src.app.model.user;
-using Assets.Main.src.app.model.user.achievements;
 using Assets.Main.src.game;
 using Assets.Main.src.app.screens.levelScreen;
 using System;
@@ -392,7 +391,7 @@ namespace Assets.Main.src.app.model
         /// assumes the configs are ordered by Level. When no config qualifies, index 0 is used, so
         /// players below the lowest level get the first config. Without any configs, it returns 50.
         /// </summary>
-        public static long GetMaxBetByPlayerLevel(int playerLevel, string slotDefinitionId)
+        public static long GetMaxBetByPlayerLevel(int playerLevel, string slotDefinitionId = "default")
         {
             var betsConfigList = AllDefinitions.GetBetsConfigList(slotDefinitionId);
             if (betsConfigList.Any())
@@ -415,7 +414,7 @@ namespace Assets.Main.src.app.model
         /// Same selection as GetMaxBetByPlayerLevel, but it returns MinBet. The two must pick the
         /// same config so that MinBet stays at or below MaxBet in BetListAll.
         /// </summary>
-        public static long GetMinBetByPlayerLevel(int playerLevel, string slotDefinitionId)
+        public static long GetMinBetByPlayerLevel(int playerLevel, string slotDefinitionId = "default")
         {
             var betsConfigList = AllDefinitions.GetBetsConfigList(slotDefinitionId);
             if (betsConfigList.Any())

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.screens.inGame;
 using System.Collections.Generic;
 using System;
 

@@ -4,7 +4,6 @@ using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
-using Assets.External_Assets.Analytics;
 
 namespace Assets.Main.src.app.screens
 {

@@ -13,8 +13,6 @@ using TMPro;
 using UnityEngine.UI;
 using UnityEngine;
 
-using Assets.External_Assets.Audio;
-using Assets.External_Assets.Analytics;
 using Assets.External_Assets.Utils.extensions;
 
 

@@ -1,16 +1,11 @@
-using Assets.External_Assets.Analytics;
 using Assets.External_Assets.Utils;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
-using Assets.Main.src.app.model.user.storage;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.app.screens.levleUpPopup;
 
-using Assets.Main.src.app.model.city;
 using Assets.Main.src.app.screens.cityBuilder;
-using Assets.Main.src.app.screens.creditsStoreScreen;
-using Assets.Main.src.app.screens.LuckyWheelPopup;
 using Assets.Main.src.app.screens.slotGamesScroller;
 using Assets.Main.src.app.specialOffer;
 using Assets.Main.src.game;

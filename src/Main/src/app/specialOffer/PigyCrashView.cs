@@ -5,7 +5,6 @@ using Assets.Main.src.app.screens;
 using Assets.Main.src.game;
 using DG.Tweening;
 using System.Collections.Generic;
-using Assets.External_Assets.Analytics;
 using Assets.External_Assets.Utils.extensions;
 using UnityEngine;
 using UnityEngine.UI;

@@ -655,7 +655,7 @@ namespace Assets.Main.src.app.specialOffer
             }
 
             // BUY needs at least _Bought matching purchases. LIMIT needs fewer than _Bought.
-            if (condition._CondtionType == ConditionProduct.ConditionType.BUY)
+            if (condition._CondtionType == ConditionProduct.ConditionType.PREREQUISITE)
             {
                 if (filteredProductData.Count >= condition._Bought)
                 {

@@ -45,7 +45,7 @@ namespace Assets.Main.src.game.engines
         public Signal<IValecItemScript> SignalValecItemClick = new Signal<IValecItemScript>();
         public List<SaveMouseDown> DebugButtonsList;
         
-        public void Init(string prefabId, int itemHeight, int valecHeight, bool createStaticItems, bool createDebugButtons = false)
+        public void Init(string prefabId, int itemHeight, int valecHeight, bool createStaticItems = false, bool createDebugButtons = false)
         {
             _prefabId = prefabId;
             _itemHeight = itemHeight;

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Reflection;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.definitions;
-using Assets.Main.src.app.enums;
-using Assets.Main.src.app.model.ads;
 using Assets.Main.src.app.model.facebook;
 using Assets.Main.src.app.model.firebase;
 using Assets.Main.src.app.payments;

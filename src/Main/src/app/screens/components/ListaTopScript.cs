@@ -121,7 +121,7 @@ namespace Assets.Main.src.app.screens.components
             else
             {
                 ScreenHolder.Instance.ShowScreen("MainMenuScreen");
-                AdsController.Instance.ShowIntersticial(AdsController.IntersticialZone.ZONE_BACKBUTTON);
+                AdsController.Instance.ShowIntersticial("ZONE_BACKBUTTON");
             }
         }
 

@@ -5,19 +5,14 @@ using Assets.External_Assets.NotificationsAndroid;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.components.ads;
-using Assets.Main.src.app.components.gameobjects;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.components;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Main.src.app.model.exchangeRates;
 using UnityEngine.Advertisements;
-using Assets.Main.src.app.managers;
-using Assets.Main.src.app.popups.base_classes;
 using Assets.External_Assets.Utils;
-using Assets.Main.src.app.model.registers.enums;
 
 namespace Assets.Main.src.app.screens.coupons {
     public class ServiceKeyView : ScreenView

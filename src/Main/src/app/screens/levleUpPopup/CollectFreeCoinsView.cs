@@ -1,4 +1,3 @@
-using Assets.External_Assets.Analytics;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;

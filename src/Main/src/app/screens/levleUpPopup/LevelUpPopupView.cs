@@ -105,7 +105,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
                 // An interstitial is shown only on the normal path, since the doubled path has
                 // just shown a rewarded ad.
                 if(!doubleReward) {
-                    AdsController.Instance.ShowIntersticial();
+                    AdsController.Instance.ShowIntersticial("ZONE_DEFAULT");
                 }
 
                 // Runs after popups are closed so the level engine continues with no popup on

@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.game;
-using Assets.Main.src.game.components.data;
 using DG.Tweening;
 
 namespace Assets.Main.src.app.screens.paytablePopup

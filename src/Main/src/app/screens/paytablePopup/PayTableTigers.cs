@@ -3,7 +3,6 @@ using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.game;
-using Assets.Main.src.game.components.data;
 using DG.Tweening;
 using UnityEngine.UI;
 

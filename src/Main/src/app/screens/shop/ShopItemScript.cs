@@ -3,8 +3,6 @@ using UnityEngine;
 using Assets.External_Assets.Utils;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
-using Assets.Main.src.game.components.data;
-using Assets.Main.src.level.usecases;
 using DG.Tweening;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.External_Assets.Utils;
 using DG.Tweening;
-using Assets.Main.src.app.screens.jackpotSlot;
+using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.definitions;
 

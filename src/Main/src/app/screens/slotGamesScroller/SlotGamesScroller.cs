@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.item;
 using Assets.Main.src.app.screens.cityBuilder.defSlots;
 using Assets.Main.src.app.screens.levelScreen;
 using UnityEngine;

@@ -5,7 +5,6 @@ namespace Assets.Main.src.app.screens.winPopup
 	using Assets.External_Assets.Utils.time;
 	using Assets.Main.src.app.definitions;
 	using Assets.Main.src.app.model;
-	using Assets.Main.src.app.model.vo;
 	using Assets.Main.src.app.screens.levelScreen;
 	using Assets.Main.src.game;
 	using Assets.Main.src.game.components.simulator;

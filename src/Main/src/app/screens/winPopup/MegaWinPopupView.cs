@@ -14,7 +14,6 @@ using Assets.Main.src.game.components.simulator;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using SoundManager = Assets.External_Assets.SoundManager.SoundManager;
 
 namespace Assets.Main.src.app.screens.winPopup
 {

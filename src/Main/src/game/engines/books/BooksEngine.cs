@@ -271,7 +271,7 @@ namespace Assets.Main.src.game.engines.books {
 
             var t = 0f;
             this.SpinSequence = DOTween.Sequence();
-            this.SpinSequence.SetId(this.TweensId);
+            this.SpinSequence.SetId(TweensId);
 
             // Reel one stops at 0.8 s and each further reel 0.2 s later, so reel five stops at 1.6
             // s. SpinValecSequenceComplete on reel five is what ends the spin.
@@ -301,7 +301,7 @@ namespace Assets.Main.src.game.engines.books {
                     // The callback is delayed 0.15 s so the book effect appears after the reel has
                     // settled.
                     Sequence bookSequence = DOTween.Sequence();
-                    bookSequence.SetId(this.TweensId);
+                    bookSequence.SetId(TweensId);
 
                     bookSequence.InsertCallback(0.15f, () => {
                         _BookSelector.AddEffect(tempScript.Item.transform); });
@@ -730,7 +730,7 @@ namespace Assets.Main.src.game.engines.books {
 
                 var t = 0f;
                 Sequence sequence = DOTween.Sequence();
-                sequence.SetId(this.TweensId);
+                sequence.SetId(TweensId);
                 sequence.InsertCallback(t, () => AnimationHelper.PlayAnimation(gameObject, ShakeAnimationId));
                 sequence.InsertCallback(t, () => this.ShowBigWinAnimationsOnItems());
                 t += 2.1f;
@@ -1053,7 +1053,7 @@ namespace Assets.Main.src.game.engines.books {
             this.HighlightWinItems();
 
             this._winAnimationSequence = DOTween.Sequence();
-            this._winAnimationSequence.SetId(this.TweensId);
+            this._winAnimationSequence.SetId(TweensId);
             float t = 0.2f;
 
             for (int i = 0; i < this._vyherneKombinacie.Count; ++i) {
@@ -1207,7 +1207,7 @@ namespace Assets.Main.src.game.engines.books {
             float deltaTime = 0.3f;
 
             _doplnFSymbolSequence = DOTween.Sequence();
-            _doplnFSymbolSequence.SetId(this.TweensId);
+            _doplnFSymbolSequence.SetId(TweensId);
 
             if (itemsToReplace.Count >= 3 || (itemsToReplace.Count >= 2 && (_featureSymbol == 8 || _featureSymbol == 9 || _featureSymbol == 7 || _featureSymbol == 6))) {
                 this.ZobrazVyherneKombinacieFinalClear();
@@ -1320,7 +1320,7 @@ namespace Assets.Main.src.game.engines.books {
             }
 
             this._winAnimationSequence = DOTween.Sequence();
-            this._winAnimationSequence.SetId(this.TweensId);
+            this._winAnimationSequence.SetId(TweensId);
 
             float t2 = 0.2f;
 

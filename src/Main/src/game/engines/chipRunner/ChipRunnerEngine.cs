@@ -1,4 +1,5 @@
 using System;
+using ChipRunnerSymbol = Assets.Main.src.game.engines.chipRunner.ChipRunnerSymbols;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
@@ -7,10 +8,8 @@ using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.game.common;
 using Assets.Main.src.app.screens.levelScreen;
-using Assets.Main.src.game.components.gambles;
 using Assets.External_Assets.Utils;
 using Assets.Main.src.game.components.simulator;
-using Assets.Main.src.app.model.levelData;
 using Assets.Main.src.game.components;
 using Assets.Main.src.app.specialOffer;
 

@@ -14,6 +14,7 @@ namespace Assets.Main.src.game.engines.chipRunner
         public const int Sedma = 7;
         public const int BlueChip = 8;
         public const int RedChip = 9;
+        public const int BAR1 = Ceresna, BAR2 = Slivka, BELL = Hruska, CHERY = Zvonec, BUD1 = Melon, BUD2 = Bar, WILD = Sedma, CHIP = BlueChip, CHIP_FEATURE = RedChip;
 
         /// <summary>
         /// Any other id returns "invalid symbol" instead of throwing.

@@ -761,7 +761,7 @@ namespace Assets.Main.src.game.engines.hunters
                 else
                 {
                     StopAutoSpin(false);
-                    ListaBot.SpinButton.gameObject.GetComponent<SpinButtonScript>().SetState(SpinButtonState.WIN);
+                    ListaBot.SpinButton.gameObject.GetComponent<SpinButtonScript>().SetState(SpinButtonScript.STATE_SPIN);
                 }
             }
         }
@@ -1591,7 +1591,7 @@ namespace Assets.Main.src.game.engines.hunters
                 _isWin = true;
                 if (!_isAutoSpin)
                 {
-                    ListaBot.SpinButton.gameObject.GetComponent<SpinButtonScript>().SetState(SpinButtonState.FREE_SPINS_WIN);
+                    ListaBot.SpinButton.gameObject.GetComponent<SpinButtonScript>().SetState(SpinButtonScript.STATE_COLLECT);
                 }
 
                 ListaBot.RiskButton.gameObject.SetActive(true);

@@ -2,10 +2,6 @@ using Assets.External_Assets.DORDELIX.core;
 using Assets.External_Assets.Utils;
 using Assets.External_Assets.Utils.screenshot;
 using Assets.Main.src.game.engines;
-using Assets.Main.src.game.engines.cherry;
-using Assets.Main.src.game.engines.cherry.valecs;
-using Assets.Main.src.game.ui;
-using Assets.Main.src.game.ui.reelpatterns;
 using Assets.Main.src.app.model;
 
 using DG.Tweening;

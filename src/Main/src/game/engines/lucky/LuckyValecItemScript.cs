@@ -2,10 +2,8 @@ using System;
 
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Hry.Komponenty;
 
 using DG.Tweening;
-using Assets.Main.src.game.ui.reelpatterns;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.components;
 
@@ -18,6 +16,7 @@ namespace Assets.Main.src.game.engines.lucky
     [Serializable]
     public class LuckyValecItemScript : MonoBehaviour, IValecItemScript
     {
+        public const int SPACIAL_FEET = LuckySymbols.Symbol1, SPACIAL_EYE = LuckySymbols.Symbol2, SPACIAL_PEP = LuckySymbols.Symbol3, SPACIAL_SCARAB = LuckySymbols.Symbol4, SPACIAL_SCEATER = LuckySymbols.Symbol5, SPACIAL_CROCODILE = LuckySymbols.Symbol6, SPACIAL_CAT = LuckySymbols.Symbol7, SPACIAL_PAD = LuckySymbols.Symbol8, SPACIAL_WILD = LuckySymbols.Wild, SPACIAL_SCATTER = LuckySymbols.Scatter;
         public int _type { get; set; }
 
         public Sprite Symbol1Sprite;

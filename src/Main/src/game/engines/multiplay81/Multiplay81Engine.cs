@@ -1,12 +1,9 @@
-using Assets.External_Assets.Backgrounds.Scripts;
-using Assets.External_Assets.Components_EditorExtentions;
 using Assets.External_Assets.Utils;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.screens;
 using Assets.Main.src.app.screens.levelScreen;
 using Assets.Main.src.app.specialOffer;
-using Assets.Main.src.exterpal_assets.Utils.Components;
 using Assets.Main.src.game.engines;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components;
@@ -19,7 +16,6 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
-using Assets.Main.src.app.containerScreen;
 
 namespace Assets.Main.src.game.engines.multiplay81
 {

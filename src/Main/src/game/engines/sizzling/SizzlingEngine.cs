@@ -4,7 +4,6 @@ namespace Assets.Main.src.game.engines.sizzling
     using System.Collections.Generic;
     using System.Linq;
 
-    using Assets.External_Assets.Core.Types;
     using Assets.External_Assets.Utils;
     using Assets.External_Assets.Utils.extensions;
     using Assets.Main.src.app.components;
@@ -144,7 +143,7 @@ namespace Assets.Main.src.game.engines.sizzling
 
             float currentInsertTime = 0;
             this.SpinSequence = DOTween.Sequence();
-            this.SpinSequence.SetId(this.TweensId);
+            this.SpinSequence.SetId(TweensId);
             // Reels stop one by one at 0.8, 1.0, 1.2, 1.4 and 1.6 s. Reel 5 must stop last,
             // because only its finish triggers the win count.
             currentInsertTime = currentInsertTime + 0.8f;
@@ -440,8 +439,8 @@ namespace Assets.Main.src.game.engines.sizzling
                 SoundManager.PlaySFX(SoundModel.Instance.MegaWinStart, false, 0f, 0.5f);
                 float currentInsertTime = 0;
                 var totalWinSequence = DOTween.Sequence();
-                totalWinSequence.SetId(this.TweensId);
-                totalWinSequence.InsertCallback(currentInsertTime, () => { AnimationHelper.PlayAnimation(this.gameObject, this.ShakeAnimationId); });
+                totalWinSequence.SetId(TweensId);
+                totalWinSequence.InsertCallback(currentInsertTime, () => { AnimationHelper.PlayAnimation(this.gameObject, ShakeAnimationId); });
                 totalWinSequence.InsertCallback(currentInsertTime, this.ShowBigWinAnimationsOnItems);
 
                 currentInsertTime += 2.1f;
@@ -655,7 +654,7 @@ namespace Assets.Main.src.game.engines.sizzling
         protected override void ZobrazVyherneKombinacie()
         {
             this._winAnimationSequence = DOTween.Sequence();
-            this._winAnimationSequence.SetId(this.TweensId);
+            this._winAnimationSequence.SetId(TweensId);
 
             // The first win shows after 0.2 s. Each win then takes 1.2 s plus extra time that
             // depends on symbol and length: two-item wins are 0.2 s shorter, and type 7 over four

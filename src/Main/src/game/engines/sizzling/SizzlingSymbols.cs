@@ -24,6 +24,7 @@ namespace Assets.Main.src.game.engines.sizzling
             Joker   =   8;
         public const int
             Scatter =   9;
+        public const int SCATTER_TYPE = Scatter, MULTIPLIER_TYPE = Joker, ZAGO_TYPE = Ceresna, ICE_TYPE = Citron, DRAGON_TYPE = Pomaranc, SPHINX_TYPE = Slivka, FIRE_TYPE = Melon, SKIRIT_TYPE = Hrozno, JOKER_TYPE = Sedma;
 
         public static string GetSymbolString(int symbol)
         {

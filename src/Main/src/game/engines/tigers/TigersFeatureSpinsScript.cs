@@ -11,8 +11,6 @@ using Assets.Main.src.app;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.app.model;
 using Assets.Main.src.app.model.user;
-using Assets.Main.src.game.data;
-using Assets.Main.src.game.model;
 using Assets.Main.src.game.components.simulator;
 
 namespace Assets.Main.src.game.engines.tigers

@@ -1,20 +1,14 @@
-using Assets.External_Assets.Attributes;
 using Assets.External_Assets.Utils;
 using Assets.Main.src.app.components;
 using Assets.Main.src.app.screens.components;
 using Assets.Main.src.game.components;
 using Assets.Main.src.game.components.simulator;
-using Assets.Main.src.game.data;
-using Assets.Main.src.game.model;
 using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.Events;
-using Assets.Main.src.game.action;
-using Assets.Main.src.game.command;
 using Assets.External_Assets.Utils.time;
 using Assets.Main.src.app.screens;
 using Assets.External_Assets.Utils.log;
-using Assets.Main.src.game.view.reel;
 
 namespace Assets.Main.src.game.engines.tigers
 {

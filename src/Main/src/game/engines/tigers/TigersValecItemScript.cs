@@ -12,7 +12,6 @@ using Assets.External_Assets.Utils.time;
 using Assets.Main.src.app.screens;
 using Assets.External_Assets.Utils.log;
 using Assets.Main.src.game.components.simulator;
-using Assets.External_Assets.Attributes;
 
 namespace Assets.Main.src.game.engines.tigers
 {

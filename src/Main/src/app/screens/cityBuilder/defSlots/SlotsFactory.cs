@@ -3,12 +3,9 @@ using UnityEngine;
 using System.Linq;
 using Assets.Main.src.app.model.user;
 using System.Collections.Generic;
-using Assets.Main.src.app.screens.inspectors;
 using Assets.Main.src.app.model;
 using UnityEngine.UI;
 using Assets.Main.src.app.components;
-using Assets.Main.src.app.services.HUD;
-using Assets.Main.src.app.view.screens.selectSlot;
 
 namespace Assets.Main.src.app.screens.cityBuilder.defSlots
 {

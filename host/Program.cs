@@ -1,0 +1,182 @@
+// The console host: plays the Unity player's part (the start scene, the frame loop, taps, keys, the screen).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Assets.Main.src.app;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+    const float FrameTime = 1f / 30f;
+    static bool s_Quit;
+
+    public static int Main(string[] args)
+    {
+        string data = Path.Combine(Directory.GetCurrentDirectory(), "data"), script = null;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--data") data = args[++i];
+            else if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[++i]));
+            else script = args[i];
+        }
+        Directory.CreateDirectory(data);
+        Engine.DataPath = Path.GetFullPath(data);
+        Engine.Quit = () => s_Quit = true;
+        BuildStartScene();
+        Engine.Step(FrameTime);
+        TextReader input = script == null ? Console.In : new StreamReader(script);
+        string line;
+        while (!s_Quit && (line = input.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            try { Run(Split(line)); }
+            catch (Exception e) { Console.WriteLine("! " + e.Message); }
+        }
+        if (!s_Quit) Engine.Broadcast("OnApplicationQuit");
+        return 0;
+    }
+
+    // What the start scene file holds: the main canvas with its scaler and camera, and the bootstrap wired to it.
+    static void BuildStartScene()
+    {
+        var camera = new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>();
+        camera.tag = "MainCamera";
+        camera.orthographic = true;
+        var canvasMain = new GameObject("CanvasMain", typeof(RectTransform), typeof(Canvas));
+        var canvas = canvasMain.GetComponent<Canvas>();
+        var scaler = canvasMain.AddComponent<CanvasScalerCustom>();
+        scaler._Canvas = canvas;
+        scaler._Camera = camera;
+        new GameObject("EventSystem", typeof(EventSystem));
+        var bootstrap = new GameObject("MainContextBootstrap").AddComponent<MainContextBootstrap>();
+        bootstrap.CanvasMain = canvasMain;
+    }
+
+    static List<string> Split(string line)
+    {
+        var parts = new List<string>();
+        var sb = new StringBuilder();
+        bool quoted = false;
+        foreach (char c in line)
+        {
+            if (c == '"') quoted = !quoted;
+            else if (c == ' ' && !quoted) { if (sb.Length > 0) parts.Add(sb.ToString()); sb.Clear(); }
+            else sb.Append(c);
+        }
+        if (sb.Length > 0) parts.Add(sb.ToString());
+        return parts;
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0, n = Mathf.Max(1, Mathf.RoundToInt(seconds / FrameTime)); i < n && !s_Quit; i++)
+            Engine.Step(FrameTime);
+    }
+
+    static GameObject Find(string path)
+    {
+        var go = Engine.Find(path);
+        if (go == null) throw new Exception("no object " + path);
+        return go;
+    }
+
+    static void Run(List<string> cmd)
+    {
+        switch (cmd[0])
+        {
+            case "wait": Wait(float.Parse(cmd[1], CultureInfo.InvariantCulture)); break;
+            case "click": Press(Find(cmd[1]), 0); break;
+            case "hold": Press(Find(cmd[1]), float.Parse(cmd[2], CultureInfo.InvariantCulture)); break;
+            case "type":
+                var field = Find(cmd[1]).GetComponent<InputField>();
+                field.text = cmd.Count > 2 ? cmd[2] : "";
+                field.onEndEdit.Invoke(field.text);
+                Engine.Step(FrameTime);
+                break;
+            case "key":
+                Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), cmd[1]));
+                Engine.Step(FrameTime);
+                break;
+            case "show":
+                var roots = cmd.Count > 1 ? new List<GameObject> { Find(cmd[1]) } : Engine.Roots.ToList();
+                foreach (var root in roots) Show(root, 0);
+                break;
+            case "inspect": Inspect(Find(cmd[1]), cmd[2], cmd[3], cmd.Count > 4 ? cmd[4] : null); break;
+            case "focus":
+                Engine.Broadcast("OnApplicationFocus", cmd[1] == "on");
+                Engine.Broadcast("OnApplicationPause", cmd[1] != "on");
+                Engine.Step(FrameTime);
+                break;
+            case "quit":
+                Engine.Broadcast("OnApplicationQuit");
+                s_Quit = true;
+                break;
+            default: throw new Exception("unknown command " + cmd[0]);
+        }
+    }
+
+    // A tap as Unity delivers it: pointer handlers, the Button's click, and the OnMouse messages on its scripts.
+    static void Press(GameObject target, float seconds)
+    {
+        if (!target.activeInHierarchy) throw new Exception(target.name + " is not active");
+        var data = new PointerEventData(EventSystem.current);
+        foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+        target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+        Wait(seconds > 0 ? seconds : FrameTime);
+        foreach (var h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+        target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+        var button = target.GetComponent<Button>();
+        if (button != null && !button.IsInteractable()) Console.WriteLine("! " + target.name + " is not interactable");
+        foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+        target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+        Engine.Step(FrameTime);
+    }
+
+    static void Show(GameObject go, int depth)
+    {
+        if (!go.activeInHierarchy) return;
+        var line = new StringBuilder(new string(' ', depth * 2) + go.name);
+        var text = go.GetComponent<Text>();
+        if (text != null) line.Append(" \"" + text.text + "\"");
+        var tmp = go.GetComponent<TMPro.TMP_Text>();
+        if (tmp != null) line.Append(" \"" + tmp.text + "\"");
+        var image = go.GetComponent<Image>();
+        if (image != null && image.sprite != null) line.Append(" [" + image.sprite.name + "]");
+        var sprite = go.GetComponent<SpriteRenderer>();
+        if (sprite != null && sprite.sprite != null) line.Append(" [" + sprite.sprite.name + "]");
+        var button = go.GetComponent<Button>();
+        if (button != null) line.Append(button.IsInteractable() ? " (button)" : " (button, locked)");
+        Console.WriteLine(line);
+        foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
+    }
+
+    // The inspector: press a method's button, or set a serialized field.
+    static void Inspect(GameObject go, string component, string member, string value)
+    {
+        var target = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == component || c.GetType().FullName == component);
+        if (target == null) throw new Exception("no component " + component);
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var method = type.GetMethod(member, all | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+            if (method != null) { method.Invoke(method.IsStatic ? null : target, null); Engine.Step(FrameTime); return; }
+            var field = type.GetField(member, all | BindingFlags.DeclaredOnly);
+            if (field != null)
+            {
+                var fieldType = field.FieldType;
+                object parsed = fieldType.IsEnum ? Enum.Parse(fieldType, value) : Convert.ChangeType(value, fieldType, CultureInfo.InvariantCulture);
+                field.SetValue(field.IsStatic ? null : target, parsed);
+                return;
+            }
+        }
+        throw new Exception("no member " + member);
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for UnityEngine.EventSystems (Unity is not available here): the event system, pointer event data and handler interfaces.
+// Serialized names accepted: none.
+using UnityEngine;
+
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() => isActiveAndEnabled;
+    }
+
+    // The host plays the input module: it builds PointerEventData and calls the handlers itself.
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+
+        protected virtual void OnEnable()
+        {
+            if (current == null) current = this;
+        }
+
+        protected virtual void OnDisable()
+        {
+            if (current == this) current = null;
+        }
+    }
+
+    public abstract class AbstractEventData
+    {
+        protected bool m_Used;
+        public virtual void Use() { m_Used = true; }
+        public virtual bool used => m_Used;
+    }
+
+    public class BaseEventData : AbstractEventData
+    {
+        private readonly EventSystem m_EventSystem;
+
+        // A null event system is allowed (no EventSystem in the scene).
+        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+    }
+
+    public struct RaycastResult
+    {
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+        public GameObject pointerEnter { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+        public RaycastResult pointerPressRaycast { get; set; }
+        public Vector2 position { get; set; }
+        public InputButton button { get; set; }
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+}

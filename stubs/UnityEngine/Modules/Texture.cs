@@ -1,0 +1,273 @@
+// Stand-in for UnityEngine's Texture, Texture2D, RenderTexture and their enums (Unity is not available here): pixel buffers in memory, nothing is drawn.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        ARGB4444 = 2,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5,
+        RGB565 = 7,
+        RGBA4444 = 13,
+        BGRA32 = 14,
+    }
+
+    public enum RenderTextureFormat
+    {
+        ARGB32 = 0,
+        Depth = 1,
+        ARGBHalf = 2,
+        RGB565 = 4,
+        ARGB4444 = 5,
+        Default = 7,
+    }
+
+    public enum FilterMode
+    {
+        Point = 0,
+        Bilinear = 1,
+        Trilinear = 2,
+    }
+
+    public enum TextureWrapMode
+    {
+        Repeat = 0,
+        Clamp = 1,
+        Mirror = 2,
+        MirrorOnce = 3,
+    }
+
+    public class Texture : Object
+    {
+        protected int m_Width = 1;
+        protected int m_Height = 1;
+
+        protected Texture() { }
+
+        public virtual int width { get => m_Width; set => m_Width = value; }
+        public virtual int height { get => m_Height; set => m_Height = value; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
+    }
+
+    public class Texture2D : Texture
+    {
+        private Color[] m_Pixels;
+        private readonly TextureFormat m_Format = TextureFormat.RGBA32;
+
+        // Blank placeholder (Resources.Load of art): 1x1.
+        private Texture2D() : this(1, 1) { }
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            m_Width = Math.Max(1, width);
+            m_Height = Math.Max(1, height);
+            m_Format = textureFormat;
+            m_Pixels = NewPixels(m_Width, m_Height);
+        }
+
+        public TextureFormat format => m_Format;
+
+        private static Color[] NewPixels(int w, int h)
+        {
+            var p = new Color[w * h];
+            // A new Unity texture is opaque white-grey until written; white is close enough.
+            for (int i = 0; i < p.Length; i++) p[i] = new Color(1f, 1f, 1f, 1f);
+            return p;
+        }
+
+        public override int width { get => m_Width; set { } }
+        public override int height { get => m_Height; set { } }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
+            m_Pixels[y * m_Width + x] = color;
+        }
+
+        public Color GetPixel(int x, int y)
+        {
+            x = Math.Clamp(x, 0, m_Width - 1);
+            y = Math.Clamp(y, 0, m_Height - 1);
+            return m_Pixels[y * m_Width + x];
+        }
+
+        public void SetPixels(Color[] colors)
+        {
+            Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
+        }
+
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+        {
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    SetPixel(x + i, y + j, colors[j * blockWidth + i]);
+        }
+
+        public Color[] GetPixels() => (Color[])m_Pixels.Clone();
+
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            var result = new Color[blockWidth * blockHeight];
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    result[j * blockWidth + i] = GetPixel(x + i, y + j);
+            return result;
+        }
+
+        public Color32[] GetPixels32()
+        {
+            var result = new Color32[m_Pixels.Length];
+            for (int i = 0; i < result.Length; i++) result[i] = m_Pixels[i];
+            return result;
+        }
+
+        public void SetPixels32(Color32[] colors)
+        {
+            for (int i = 0; i < colors.Length && i < m_Pixels.Length; i++) m_Pixels[i] = colors[i];
+        }
+
+        // Uploading to the GPU: nothing to do here.
+        public void Apply() { }
+        public void Apply(bool updateMipmaps) { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+
+        public bool Resize(int width, int height)
+        {
+            m_Width = Math.Max(1, width);
+            m_Height = Math.Max(1, height);
+            m_Pixels = NewPixels(m_Width, m_Height);
+            return true;
+        }
+
+        // Copies from the active RenderTexture (what the last Camera.Render left there).
+        public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);
+
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        {
+            var rt = RenderTexture.active;
+            int sx = (int)source.x, sy = (int)source.y, w = (int)source.width, h = (int)source.height;
+            for (int j = 0; j < h; j++)
+                for (int i = 0; i < w; i++)
+                {
+                    Color c = rt != null ? rt.GetPixel(sx + i, sy + j) : Color.black;
+                    SetPixel(destX + i, destY + j, c);
+                }
+        }
+
+        // Reads the size from a PNG or JPEG header; pixel data is not decoded (left white).
+        // Bytes that are neither leave the texture 1x1, as Unity's error texture would not matter here.
+        public bool LoadImage(byte[] data) => LoadImage(data, false);
+
+        public bool LoadImage(byte[] data, bool markNonReadable)
+        {
+            if (data == null) return false;
+            if (TryReadImageSize(data, out int w, out int h))
+            {
+                m_Width = w;
+                m_Height = h;
+                m_Pixels = NewPixels(w, h);
+                return true;
+            }
+            m_Width = 1;
+            m_Height = 1;
+            m_Pixels = NewPixels(1, 1);
+            return false;
+        }
+
+        internal static bool TryReadImageSize(byte[] d, out int w, out int h)
+        {
+            w = h = 0;
+            // PNG: signature then the IHDR chunk with big-endian width and height.
+            if (d.Length >= 24 && d[0] == 0x89 && d[1] == 0x50 && d[2] == 0x4E && d[3] == 0x47)
+            {
+                w = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
+                h = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
+                return w > 0 && h > 0;
+            }
+            // JPEG: walk the markers to a start-of-frame.
+            if (d.Length >= 4 && d[0] == 0xFF && d[1] == 0xD8)
+            {
+                int i = 2;
+                while (i + 9 < d.Length)
+                {
+                    if (d[i] != 0xFF) { i++; continue; }
+                    byte marker = d[i + 1];
+                    if (marker == 0xFF) { i++; continue; }
+                    int len = (d[i + 2] << 8) | d[i + 3];
+                    bool sof = marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC;
+                    if (sof)
+                    {
+                        h = (d[i + 5] << 8) | d[i + 6];
+                        w = (d[i + 7] << 8) | d[i + 8];
+                        return w > 0 && h > 0;
+                    }
+                    i += 2 + len;
+                }
+            }
+            return false;
+        }
+    }
+
+    public class RenderTexture : Texture
+    {
+        private static readonly List<RenderTexture> s_Temporary = new List<RenderTexture>();
+        private Color[] m_Pixels;
+
+        private RenderTexture() : this(1, 1, 0) { }
+
+        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
+
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+        {
+            m_Width = Math.Max(1, width);
+            m_Height = Math.Max(1, height);
+            this.depth = depth;
+            this.format = format;
+        }
+
+        public static RenderTexture active { get; set; }
+
+        public int depth { get; set; }
+        public RenderTextureFormat format { get; set; }
+
+        public bool Create() => true;
+        public void Release() { m_Pixels = null; }
+        public bool IsCreated() => true;
+
+        public static RenderTexture GetTemporary(int width, int height) => GetTemporary(width, height, 0);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
+        {
+            var rt = new RenderTexture(width, height, depthBuffer, format);
+            s_Temporary.Add(rt);
+            return rt;
+        }
+
+        public static void ReleaseTemporary(RenderTexture temp)
+        {
+            if ((object)temp == null) return;
+            s_Temporary.Remove(temp);
+            temp.Release();
+        }
+
+        // What a camera render leaves: the whole target cleared to the camera's background colour.
+        internal void Fill(Color c)
+        {
+            m_Pixels = new Color[m_Width * m_Height];
+            for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = c;
+        }
+
+        internal Color GetPixel(int x, int y)
+        {
+            if (m_Pixels == null || x < 0 || y < 0 || x >= m_Width || y >= m_Height) return Color.black;
+            return m_Pixels[y * m_Width + x];
+        }
+    }
+}

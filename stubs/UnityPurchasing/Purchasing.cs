@@ -1,0 +1,254 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing; no store is available here): initialises with the products the code adds; a purchase is declined unless a test's own call sets StandInStore.PayNextPurchaseForTest.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using StandIns;
+
+namespace UnityEngine.Purchasing
+{
+    // Test hook of the stand-in store (not part of Unity IAP). Only a test's own code sets it; nothing
+    // else does. When true, the next InitiatePurchase is paid (ProcessPurchase with a receipt) and the
+    // flag clears; otherwise every purchase answers OnPurchaseFailed(PaymentDeclined).
+    public static class StandInStore
+    {
+        public static bool PayNextPurchaseForTest;
+    }
+
+    public enum ProductType
+    {
+        Consumable
+    }
+
+    public enum PurchaseProcessingResult
+    {
+        Complete
+    }
+
+    public enum InitializationFailureReason
+    {
+    }
+
+    public enum PurchaseFailureReason
+    {
+        PaymentDeclined
+    }
+
+    public static class GooglePlay
+    {
+        public const string Name = "GooglePlay";
+    }
+
+    public static class AppleAppStore
+    {
+        public const string Name = "AppleAppStore";
+    }
+
+    // Store-specific ids: store name -> product id in that store.
+    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    {
+        readonly Dictionary<string, string> byStore = new Dictionary<string, string>();
+
+        public void Add(string id, params string[] stores)
+        {
+            foreach (var store in stores)
+                byStore[store] = id;
+        }
+
+        internal string ForStore(string store)
+        {
+            string id;
+            return byStore.TryGetValue(store, out id) ? id : null;
+        }
+
+        public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
+        {
+            return byStore.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    public class StandardPurchasingModule
+    {
+        static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
+
+        public static StandardPurchasingModule Instance()
+        {
+            return instance;
+        }
+    }
+
+    public class ProductDefinition
+    {
+        public string id { get; private set; }
+        public string storeSpecificId { get; private set; }
+        public ProductType type { get; private set; }
+
+        internal ProductDefinition(string id, string storeSpecificId, ProductType type)
+        {
+            this.id = id;
+            this.storeSpecificId = storeSpecificId;
+            this.type = type;
+        }
+    }
+
+    // The stand-in store knows no prices or currency: it reports no price ("—", 0) and no currency code.
+    public class ProductMetadata
+    {
+        public string localizedPriceString { get; private set; } = "—";
+        public decimal localizedPrice { get; private set; }
+        public string isoCurrencyCode { get; private set; } = string.Empty;
+    }
+
+    public class Product
+    {
+        public ProductDefinition definition { get; private set; }
+        public ProductMetadata metadata { get; private set; }
+        public bool availableToPurchase { get; private set; }
+        public bool hasReceipt { get; private set; }
+        public string receipt { get; private set; }
+        public string transactionID { get; private set; }
+
+        internal Product(ProductDefinition definition)
+        {
+            this.definition = definition;
+            metadata = new ProductMetadata();
+            availableToPurchase = true;
+        }
+
+        internal void SetPaid(string transactionId)
+        {
+            transactionID = transactionId;
+            receipt = "{\"Store\":\"StandInStore\",\"TransactionID\":\"" + transactionId + "\",\"Payload\":\"\"}";
+            hasReceipt = true;
+        }
+    }
+
+    public class ProductCollection
+    {
+        public Product[] all { get; private set; }
+
+        internal ProductCollection(Product[] products)
+        {
+            all = products;
+        }
+
+        public Product WithID(string id)
+        {
+            return all.FirstOrDefault(p => p.definition.id == id) ?? all.FirstOrDefault(p => p.definition.storeSpecificId == id);
+        }
+    }
+
+    public class PurchaseEventArgs
+    {
+        public Product purchasedProduct { get; private set; }
+
+        internal PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+    }
+
+    public interface IStoreListener
+    {
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+        void OnInitializeFailed(InitializationFailureReason error);
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+        void OnPurchaseFailed(Product i, PurchaseFailureReason p);
+    }
+
+    public interface IStoreController
+    {
+        ProductCollection products { get; }
+        void InitiatePurchase(Product product);
+    }
+
+    public interface IExtensionProvider
+    {
+        T GetExtension<T>();
+    }
+
+    public interface IAppleExtensions
+    {
+        void RestoreTransactions(Action<bool> callback);
+    }
+
+    public class ConfigurationBuilder
+    {
+        internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
+
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        // The stand-in plays the Google Play store.
+        public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
+        {
+            var storeId = storeIDs?.ForStore(GooglePlay.Name) ?? id;
+            products.Add(new ProductDefinition(id, storeId, type));
+            return this;
+        }
+    }
+
+    public static class UnityPurchasing
+    {
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            var controller = new StandInController(listener, builder.products.Select(d => new Product(d)).ToArray());
+            Debug.Log("[IAP stand-in] Initialize with " + controller.products.all.Length + " products");
+            SdkCallbacks.Post(() => listener.OnInitialized(controller, new StandInExtensions()));
+        }
+    }
+
+    class StandInController : IStoreController
+    {
+        readonly IStoreListener listener;
+
+        public ProductCollection products { get; private set; }
+
+        internal StandInController(IStoreListener listener, Product[] products)
+        {
+            this.listener = listener;
+            this.products = new ProductCollection(products);
+        }
+
+        public void InitiatePurchase(Product product)
+        {
+            var pay = StandInStore.PayNextPurchaseForTest;
+            StandInStore.PayNextPurchaseForTest = false;
+            Debug.Log("[IAP stand-in] InitiatePurchase " + product.definition.id + (pay ? ": paid (test hook)" : ": declined (no payment)"));
+            SdkCallbacks.Post(() =>
+            {
+                if (pay)
+                {
+                    product.SetPaid(Guid.NewGuid().ToString());
+                    listener.ProcessPurchase(new PurchaseEventArgs(product));
+                }
+                else
+                {
+                    listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                }
+            });
+        }
+    }
+
+    class StandInExtensions : IExtensionProvider, IAppleExtensions
+    {
+        public T GetExtension<T>()
+        {
+            return this is T extension ? extension : default(T);
+        }
+
+        // Nothing was bought that a restore could return.
+        public void RestoreTransactions(Action<bool> callback)
+        {
+            Debug.Log("[IAP stand-in] RestoreTransactions");
+            SdkCallbacks.Post(() => callback(true));
+        }
+    }
+}
