@@ -28,8 +28,7 @@ public static class Program
         Directory.CreateDirectory(data);
         Engine.DataPath = Path.GetFullPath(data);
         Engine.Quit = () => s_Quit = true;
-        BuildStartScene();
-        Engine.Step(FrameTime);
+        Engine.Run(BuildStartScene);
         TextReader input = script == null ? Console.In : new StreamReader(script);
         string line;
         while (!s_Quit && (line = input.ReadLine()) != null)
@@ -37,7 +36,7 @@ public static class Program
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
-            try { Run(Split(line)); }
+            try { Engine.Run(() => Run(Split(line))); }
             catch (Exception e) { Console.WriteLine("! " + e.Message); }
         }
         if (!s_Quit) Engine.Broadcast("OnApplicationQuit");
@@ -113,6 +112,10 @@ public static class Program
             case "focus":
                 Engine.Broadcast("OnApplicationFocus", cmd[1] == "on");
                 Engine.Broadcast("OnApplicationPause", cmd[1] != "on");
+                Engine.Step(FrameTime);
+                break;
+            case "net":
+                Engine.InternetReachable = cmd[1] == "on";
                 Engine.Step(FrameTime);
                 break;
             case "quit":

@@ -77,6 +77,7 @@ namespace UnityEngine
         {
             var clone = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
             clone.name = original.name + "(Clone)";
+            clone.m_IsPersistent = false;
             return clone;
         }
     }

@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        // Application.persistentDataPath (the host chooses it).
+        // The data folder (Unity's persistentDataPath), chosen by the host: PlayerPrefs and the device id live there.
         public static string DataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "PersistentData");
 
         public static bool InternetReachable { get; set; } = true;
@@ -129,12 +129,14 @@ namespace UnityEngine
         private static bool s_InScheduler;
 
         // Runs the action on the main scheduler (so tasks continued from it queue there), then drains the queue.
-        // The host uses it for what happens between frames (taps, typing), as Unity delivers input inside a frame.
+        // For the host's own calls into the game between frames (taps, typing), as Unity delivers input inside a frame;
+        // Step may be called inside it (each frame still drains its queue).
         public static void Run(Action action)
         {
             if (s_InScheduler)
             {
                 action();
+                s_Scheduler.Drain();
                 return;
             }
             var previous = SynchronizationContext.Current;

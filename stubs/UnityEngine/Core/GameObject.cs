@@ -80,7 +80,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type componentType)
+        internal Component AddComponent(Type componentType)
         {
             if (componentType == typeof(RectTransform)) return Transform.MakeRect(this);
             if (typeof(Transform).IsAssignableFrom(componentType)) return null;
@@ -96,11 +96,8 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (t == null || t.IsAbstract || GetComponent(t) != null) continue;
-                    AddComponent(t);
-                }
+                var t = req.m_Type0;
+                if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
             }
         }
 

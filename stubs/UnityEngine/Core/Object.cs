@@ -8,6 +8,9 @@ namespace UnityEngine
         private string m_Name = string.Empty;
         internal bool m_Destroyed;
 
+        // Loaded by Resources (a prefab and everything in it, a text asset, placeholder art): Destroy refuses it, as Unity does.
+        internal bool m_IsPersistent;
+
         public string name
         {
             get => GetName();
@@ -49,14 +52,21 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t)
         {
-            if (IsNull(obj)) return;
+            if (IsNull(obj) || RefuseAsset(obj)) return;
             Engine.ScheduleDestroy(obj, t);
         }
 
         public static void DestroyImmediate(Object obj)
         {
-            if (IsNull(obj)) return;
+            if (IsNull(obj) || RefuseAsset(obj)) return;
             Engine.DestroyNow(obj);
+        }
+
+        private static bool RefuseAsset(Object obj)
+        {
+            if (!obj.m_IsPersistent) return false;
+            Debug.LogError("Destroying assets is not permitted to avoid data loss (" + obj.name + ").");
+            return true;
         }
 
         // There is a single scene and it is never unloaded, so every object already survives.

@@ -46,7 +46,7 @@ namespace UnityEngine
 
         private static GameObject Build(JObject node, GameObject parent, Context ctx)
         {
-            var go = new GameObject((string)node["name"] ?? "GameObject", true);
+            var go = new GameObject((string)node["name"] ?? "GameObject", true) { m_IsPersistent = true };
             if (node["active"] != null) go.SetActiveQuiet((bool)node["active"]);
             if (parent != null)
             {
@@ -73,9 +73,11 @@ namespace UnityEngine
                         go.AttachNew(c);
                         Serial.FillDefaults(c);
                     }
+                    c.m_IsPersistent = true;
                     ctx.Members.Add((c, entry));
                 }
             }
+            go.transform.m_IsPersistent = true;
             if (node["children"] is JArray children)
                 foreach (JObject child in children) Build(child, go, ctx);
             return go;

@@ -51,7 +51,7 @@ namespace UnityEngine
                 ? Directory.GetFiles(dir, name + ".*").Where(f => Path.GetFileNameWithoutExtension(f) == name && Path.GetExtension(f) != ".prefab").OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault()
                 : null;
             TextAsset asset = null;
-            if (file != null) asset = new TextAsset { name = name, m_Bytes = File.ReadAllBytes(file) };
+            if (file != null) asset = new TextAsset { name = name, m_Bytes = File.ReadAllBytes(file), m_IsPersistent = true };
             s_Assets[key] = asset;
             return asset;
         }
@@ -66,6 +66,7 @@ namespace UnityEngine
             {
                 asset = (Object)Activator.CreateInstance(type, true);
                 asset.name = Path.GetFileName(path);
+                asset.m_IsPersistent = true;
             }
             s_Assets[key] = asset;
             return asset;

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.SceneManagement and UnityEngine.Serialization (Unity is not available here): the game only names these
-// namespaces in using lines; the smallest member of each makes them exist.
+// Stand-in for UnityEngine.SceneManagement and UnityEngine.Serialization (Unity is not available here): named only in using lines, so one small member each.
 namespace UnityEngine.SceneManagement
 {
     public static class SceneManager { }

@@ -51,8 +51,10 @@ namespace UnityEngine
             return IsSerializableClass(t);
         }
 
+        // A [Serializable] class of the game or the stand-ins (.NET's own collections such as Dictionary are not serialized by Unity).
         private static bool IsSerializableClass(Type t) =>
-            t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t);
+            t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t)
+            && t.Assembly != typeof(object).Assembly && !(t.Namespace ?? "").StartsWith("System");
 
         public static object New(Type t)
         {

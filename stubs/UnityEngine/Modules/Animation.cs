@@ -2,7 +2,6 @@
 // nothing is animated, but a playing clip runs for its length on the game clock, wraps or stops as its wrap mode says,
 // and calls its animation events by name on the object's scripts at their times.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -26,7 +25,6 @@ namespace UnityEngine
         public int intParameter { get; set; }
         public string stringParameter { get; set; } = "";
         public Object objectReferenceParameter { get; set; }
-        public AnimationState animationState { get; internal set; }
     }
 
     public sealed class AnimationClip : Object
@@ -39,23 +37,13 @@ namespace UnityEngine
         private readonly float m_Length = 1f;
 
         public float length => m_Length;
-        public float frameRate { get; set; } = 60f;
-        public bool legacy { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool empty => false;
 
         // A copy, as in Unity: changing the returned array does not change the clip.
         public AnimationEvent[] events
         {
             get => (AnimationEvent[])m_Events.Clone();
             set => m_Events = value == null ? new AnimationEvent[0] : (AnimationEvent[])value.Clone();
-        }
-
-        public void AddEvent(AnimationEvent evt)
-        {
-            if (evt == null) return;
-            var list = new List<AnimationEvent>(m_Events) { evt };
-            m_Events = list.ToArray();
         }
 
         internal AnimationEvent[] EventsNoCopy => m_Events;
@@ -76,10 +64,9 @@ namespace UnityEngine
             wrapMode = clip.wrapMode;
         }
 
-        public AnimationClip clip { get; }
-        public string name { get; set; }
-        public bool enabled { get; set; }
-        public float weight { get; set; } = 1f;
+        internal readonly AnimationClip clip;
+        internal readonly string name;
+        internal bool enabled;
         public float speed { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
         public float length => clip.length;
@@ -102,13 +89,13 @@ namespace UnityEngine
         {
             get
             {
-                var w = wrapMode != WrapMode.Default ? wrapMode : m_Owner.wrapMode;
+                var w = wrapMode != WrapMode.Default ? wrapMode : m_Owner.DefaultWrap;
                 return w == WrapMode.Default ? WrapMode.Once : w;
             }
         }
     }
 
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour
     {
         // Serialized settings (a prefab may set them), by Unity's serialized names.
         [SerializeField] private AnimationClip m_Animation;
@@ -119,6 +106,7 @@ namespace UnityEngine
         private List<AnimationState> m_States;
 
         private static readonly List<Animation> s_Playing = new List<Animation>();
+        private static string s_CurrentState;
         private static bool s_Hooked;
 
         public AnimationClip clip
@@ -127,13 +115,13 @@ namespace UnityEngine
             set
             {
                 m_Animation = value;
-                if ((object)value != null && FindState(value.name) == null) States.Add(new AnimationState(this, value, value.name));
+                if ((object)value != null && this[value.name] == null) States.Add(new AnimationState(this, value, value.name));
             }
         }
 
-        public bool playAutomatically { get => m_PlayAutomatically; set => m_PlayAutomatically = value; }
+        internal WrapMode DefaultWrap => m_WrapMode;
 
-        public WrapMode wrapMode { get => m_WrapMode; set => m_WrapMode = value; }
+        public bool playAutomatically { get => m_PlayAutomatically; set => m_PlayAutomatically = value; }
 
         private List<AnimationState> States
         {
@@ -167,37 +155,12 @@ namespace UnityEngine
             }
         }
 
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (var s in States) if (s.enabled) return true;
-                return false;
-            }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            var s = this[name];
-            return s != null && s.enabled;
-        }
-
-        public int GetClipCount() => States.Count;
-
-        public AnimationClip GetClip(string name) => this[name]?.clip;
-
         public void AddClip(AnimationClip clip, string newName)
         {
             if ((object)clip == null) return;
             var existing = this[newName];
             if (existing != null) States.Remove(existing);
             States.Add(new AnimationState(this, clip, newName));
-        }
-
-        public void RemoveClip(string clipName)
-        {
-            var s = this[clipName];
-            if (s != null) States.Remove(s);
         }
 
         public bool Play() => (object)m_Animation != null && Play(m_Animation.name);
@@ -222,7 +185,7 @@ namespace UnityEngine
                 state.enabled = true;
                 state.m_Version++;
             }
-            if (!s_Playing.Contains(this)) s_Playing.Add(this);
+            if (!s_Playing.Exists(a => ReferenceEquals(a, this))) s_Playing.Add(this);
             if (!s_Hooked)
             {
                 s_Hooked = true;
@@ -231,12 +194,8 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation) => Play(animation);
-
-        public void CrossFade(string animation, float fadeLength) => Play(animation);
-
         // Stops every state and rewinds it.
-        public void Stop()
+        private void Stop()
         {
             foreach (var s in States)
             {
@@ -244,27 +203,6 @@ namespace UnityEngine
                 s.time = 0f;
             }
         }
-
-        public void Stop(string name)
-        {
-            var s = this[name];
-            if (s == null) return;
-            s.enabled = false;
-            s.time = 0f;
-        }
-
-        public void Rewind()
-        {
-            foreach (var s in States) s.time = 0f;
-        }
-
-        public void Rewind(string name)
-        {
-            var s = this[name];
-            if (s != null) s.time = 0f;
-        }
-
-        public IEnumerator GetEnumerator() => new List<AnimationState>(States).GetEnumerator();
 
         // Play Automatically: the default clip starts over each time the component becomes enabled; disabling stops it.
         private void OnEnable()
@@ -278,7 +216,9 @@ namespace UnityEngine
 
         private void OnDisable() { Stop(); }
 
-        private void OnDestroy() { s_Playing.Remove(this); }
+        private void OnDestroy() { StopTicking(); }
+
+        private void StopTicking() { s_Playing.RemoveAll(a => ReferenceEquals(a, this)); }
 
         private static void StepAll()
         {
@@ -287,7 +227,7 @@ namespace UnityEngine
 
         private void Step(float dt)
         {
-            if (this == null || gameObject == null) { s_Playing.Remove(this); return; }
+            if (this == null || gameObject == null) { StopTicking(); return; }
             if (!isActiveAndEnabled) return;
             bool any = false;
             foreach (var state in States.ToArray())
@@ -297,7 +237,7 @@ namespace UnityEngine
                 if (state.enabled) any = true;
                 if (this == null) break;
             }
-            if (!any) s_Playing.Remove(this);
+            if (!any) StopTicking();
         }
 
         private void StepState(AnimationState s, float dt)
@@ -363,7 +303,7 @@ namespace UnityEngine
             events.Sort((a, b) => a.time.CompareTo(b.time));
             foreach (var e in events)
             {
-                e.animationState = s;
+                s_CurrentState = s.name;
                 Call(e);
                 if (this == null || s.m_Version != version || !s.enabled) return false;
             }
@@ -401,7 +341,7 @@ namespace UnityEngine
                 }
             }
             if (!found)
-                Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + e.animationState?.name + "' has no receiver! Are you missing a component?");
+                Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + s_CurrentState + "' has no receiver! Are you missing a component?");
         }
 
         private static MethodInfo FindMethod(Type t, string name)

@@ -3,9 +3,8 @@ namespace UnityEngine
 {
     public static class GUI
     {
-        public static GUISkin skin { get; set; } = new GUISkin();
+        public static GUISkin skin { get; } = new GUISkin();
         public static Color backgroundColor { get; set; } = Color.white;
-        public static Color color { get; set; } = Color.white;
 
         public static bool Button(Rect position, string text) => false;
         public static void Label(Rect position, string text) { }
@@ -13,19 +12,18 @@ namespace UnityEngine
 
     public sealed class GUISkin
     {
-        public GUIStyle label { get; set; } = new GUIStyle();
-        public GUIStyle button { get; set; } = new GUIStyle();
+        public GUIStyle label { get; } = new GUIStyle();
+        public GUIStyle button { get; } = new GUIStyle();
     }
 
     public sealed class GUIStyle
     {
         public int fontSize { get; set; }
-        public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public GUIStyleState normal { get; } = new GUIStyleState();
     }
 
     public sealed class GUIStyleState
     {
         public Texture2D background { get; set; }
-        public Color textColor { get; set; } = Color.black;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Physics, colliders and their 2D kin (Unity is not available here): settings and shapes are kept, nothing is simulated.
+// Stand-in for UnityEngine's Physics and 2D colliders (Unity is not available here): settings and shapes are kept, nothing is simulated.
 namespace UnityEngine
 {
     public static class Physics
@@ -8,8 +8,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; }
-        public bool isTrigger { get; set; }
     }
 
     public sealed class BoxCollider2D : Collider2D

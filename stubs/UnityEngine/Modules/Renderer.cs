@@ -3,25 +3,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SpriteDrawMode
-    {
-        Simple = 0,
-        Sliced = 1,
-        Tiled = 2,
-    }
-
     public class Renderer : Component
     {
-        private bool m_Enabled = true;
         private Material[] m_Materials = new Material[0];
-        private bool m_Instanced;
+        [System.NonSerialized] private bool m_Instanced;
 
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-
-        public bool isVisible => m_Enabled && gameObject != null && gameObject.activeInHierarchy;
+        public bool enabled { get; set; } = true;
 
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
 
         public Material sharedMaterial
@@ -29,16 +18,9 @@ namespace UnityEngine
             get => m_Materials.Length > 0 ? m_Materials[0] : null;
             set
             {
-                if (m_Materials.Length == 0) m_Materials = new Material[1];
-                m_Materials[0] = value;
+                m_Materials = new[] { value };
                 m_Instanced = false;
             }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get => (Material[])m_Materials.Clone();
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); m_Instanced = false; }
         }
 
         // As in Unity: the first access gives this renderer its own copies of the shared materials.
@@ -59,7 +41,6 @@ namespace UnityEngine
                 Instance();
                 return (Material[])m_Materials.Clone();
             }
-            set => sharedMaterials = value;
         }
 
         private void Instance()
@@ -71,9 +52,7 @@ namespace UnityEngine
             {
                 var source = m_Materials[i];
                 if ((object)source == null) continue;
-                var copy = new Material(source);
-                copy.name = source.name + " (Instance)";
-                m_Materials[i] = copy;
+                m_Materials[i] = new Material(source) { name = source.name + " (Instance)" };
             }
         }
 
@@ -84,62 +63,36 @@ namespace UnityEngine
     {
         private static Material s_SpritesDefault;
 
+        // A new sprite renderer draws with Unity's shared Sprites-Default material.
         public SpriteRenderer()
         {
-            sharedMaterial = SpritesDefault();
+            sharedMaterial = DefaultMaterial();
         }
 
-        private static Material SpritesDefault()
+        internal override Material DefaultMaterial()
         {
             if ((object)s_SpritesDefault == null)
                 s_SpritesDefault = new Material(Shader.Find("Sprites/Default")) { name = "Sprites-Default" };
             return s_SpritesDefault;
         }
 
-        internal override Material DefaultMaterial() => SpritesDefault();
-
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public SpriteDrawMode drawMode { get; set; }
-
-        private Vector2 m_Size;
-        private bool m_SizeSet;
-        public Vector2 size
-        {
-            get
-            {
-                if (m_SizeSet || sprite == null) return m_Size;
-                return new Vector2(sprite.rect.width / sprite.pixelsPerUnit, sprite.rect.height / sprite.pixelsPerUnit);
-            }
-            set { m_Size = value; m_SizeSet = true; }
-        }
     }
 
     public sealed class LineRenderer : Renderer
     {
-        private readonly List<Vector3> m_Positions = new List<Vector3>();
-
-        public LineRenderer()
-        {
-            m_Positions.Add(Vector3.zero);
-            m_Positions.Add(new Vector3(0f, 0f, 1f));
-        }
-
-        public int positionCount
-        {
-            get => m_Positions.Count;
-            set
-            {
-                if (value < 0) value = 0;
-                while (m_Positions.Count < value) m_Positions.Add(Vector3.zero);
-                if (m_Positions.Count > value) m_Positions.RemoveRange(value, m_Positions.Count - value);
-            }
-        }
+        private List<Vector3> m_Positions = new List<Vector3> { Vector3.zero, new Vector3(0f, 0f, 1f) };
+        private Color m_StartColor = Color.white;
+        private Color m_EndColor = Color.white;
 
         [System.Obsolete("Use positionCount instead.")]
-        public void SetVertexCount(int count) { positionCount = count; }
+        public void SetVertexCount(int count)
+        {
+            if (count < 0) count = 0;
+            while (m_Positions.Count < count) m_Positions.Add(Vector3.zero);
+            if (m_Positions.Count > count) m_Positions.RemoveRange(count, m_Positions.Count - count);
+        }
 
         public void SetPosition(int index, Vector3 position)
         {
@@ -147,31 +100,11 @@ namespace UnityEngine
             m_Positions[index] = position;
         }
 
-        public Vector3 GetPosition(int index) => index >= 0 && index < m_Positions.Count ? m_Positions[index] : Vector3.zero;
-
-        public void SetPositions(Vector3[] positions)
-        {
-            for (int i = 0; i < positions.Length && i < m_Positions.Count; i++) m_Positions[i] = positions[i];
-        }
-
-        public int GetPositions(Vector3[] positions)
-        {
-            int n = System.Math.Min(positions.Length, m_Positions.Count);
-            for (int i = 0; i < n; i++) positions[i] = m_Positions[i];
-            return n;
-        }
-
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public bool useWorldSpace { get; set; } = true;
-        public bool loop { get; set; }
-
         [System.Obsolete("Use startColor and endColor instead.")]
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-
-        [System.Obsolete("Use startWidth and endWidth instead.")]
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetColors(Color start, Color end)
+        {
+            m_StartColor = start;
+            m_EndColor = end;
+        }
     }
 }

@@ -1,44 +1,18 @@
-// Stand-in for UnityEngine's Texture, Texture2D, RenderTexture and their enums (Unity is not available here): pixel buffers in memory, nothing is drawn.
+// Stand-in for UnityEngine's Texture, Texture2D, RenderTexture and their format enums (Unity is not available here): pixel buffers in memory, nothing is drawn.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7,
         RGBA4444 = 13,
-        BGRA32 = 14,
     }
 
     public enum RenderTextureFormat
     {
-        ARGB32 = 0,
-        Depth = 1,
-        ARGBHalf = 2,
-        RGB565 = 4,
-        ARGB4444 = 5,
         Default = 7,
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2,
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1,
-        Mirror = 2,
-        MirrorOnce = 3,
     }
 
     public class Texture : Object
@@ -48,16 +22,13 @@ namespace UnityEngine
 
         protected Texture() { }
 
-        public virtual int width { get => m_Width; set => m_Width = value; }
-        public virtual int height { get => m_Height; set => m_Height = value; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
+        public int width => m_Width;
+        public int height => m_Height;
     }
 
     public class Texture2D : Texture
     {
         private Color[] m_Pixels;
-        private readonly TextureFormat m_Format = TextureFormat.RGBA32;
 
         // Blank placeholder (Resources.Load of art): 1x1.
         private Texture2D() : this(1, 1) { }
@@ -68,22 +39,16 @@ namespace UnityEngine
         {
             m_Width = Math.Max(1, width);
             m_Height = Math.Max(1, height);
-            m_Format = textureFormat;
             m_Pixels = NewPixels(m_Width, m_Height);
         }
-
-        public TextureFormat format => m_Format;
 
         private static Color[] NewPixels(int w, int h)
         {
             var p = new Color[w * h];
-            // A new Unity texture is opaque white-grey until written; white is close enough.
+            // A new texture is white until written.
             for (int i = 0; i < p.Length; i++) p[i] = new Color(1f, 1f, 1f, 1f);
             return p;
         }
-
-        public override int width { get => m_Width; set { } }
-        public override int height { get => m_Height; set { } }
 
         public void SetPixel(int x, int y, Color color)
         {
@@ -103,53 +68,13 @@ namespace UnityEngine
             Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
         }
 
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                    SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-        }
-
         public Color[] GetPixels() => (Color[])m_Pixels.Clone();
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            var result = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                    result[j * blockWidth + i] = GetPixel(x + i, y + j);
-            return result;
-        }
-
-        public Color32[] GetPixels32()
-        {
-            var result = new Color32[m_Pixels.Length];
-            for (int i = 0; i < result.Length; i++) result[i] = m_Pixels[i];
-            return result;
-        }
-
-        public void SetPixels32(Color32[] colors)
-        {
-            for (int i = 0; i < colors.Length && i < m_Pixels.Length; i++) m_Pixels[i] = colors[i];
-        }
 
         // Uploading to the GPU: nothing to do here.
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-
-        public bool Resize(int width, int height)
-        {
-            m_Width = Math.Max(1, width);
-            m_Height = Math.Max(1, height);
-            m_Pixels = NewPixels(m_Width, m_Height);
-            return true;
-        }
 
         // Copies from the active RenderTexture (what the last Camera.Render left there).
-        public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);
-
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        public void ReadPixels(Rect source, int destX, int destY)
         {
             var rt = RenderTexture.active;
             int sx = (int)source.x, sy = (int)source.y, w = (int)source.width, h = (int)source.height;
@@ -163,9 +88,7 @@ namespace UnityEngine
 
         // Reads the size from a PNG or JPEG header; pixel data is not decoded (left white).
         // Bytes that are neither leave the texture 1x1, as Unity's error texture would not matter here.
-        public bool LoadImage(byte[] data) => LoadImage(data, false);
-
-        public bool LoadImage(byte[] data, bool markNonReadable)
+        public bool LoadImage(byte[] data)
         {
             if (data == null) return false;
             if (TryReadImageSize(data, out int w, out int h))
@@ -217,45 +140,17 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        private static readonly List<RenderTexture> s_Temporary = new List<RenderTexture>();
         private Color[] m_Pixels;
 
-        private RenderTexture() : this(1, 1, 0) { }
-
-        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
+        private RenderTexture() : this(1, 1, 0, RenderTextureFormat.Default) { }
 
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             m_Width = Math.Max(1, width);
             m_Height = Math.Max(1, height);
-            this.depth = depth;
-            this.format = format;
         }
 
         public static RenderTexture active { get; set; }
-
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
-
-        public bool Create() => true;
-        public void Release() { m_Pixels = null; }
-        public bool IsCreated() => true;
-
-        public static RenderTexture GetTemporary(int width, int height) => GetTemporary(width, height, 0);
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default);
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
-        {
-            var rt = new RenderTexture(width, height, depthBuffer, format);
-            s_Temporary.Add(rt);
-            return rt;
-        }
-
-        public static void ReleaseTemporary(RenderTexture temp)
-        {
-            if ((object)temp == null) return;
-            s_Temporary.Remove(temp);
-            temp.Release();
-        }
 
         // What a camera render leaves: the whole target cleared to the camera's background colour.
         internal void Fill(Color c)

@@ -277,7 +277,7 @@ namespace Assets.Main.src.app
             TimeManager.Init(UserModel.Instance.UserProfileVo.TimeManagerState,
                 InternetChecker.Instance.ServerTimeUtc);
             
-            TimeManager.Instance.SignalTimeManagerChanged.AddListener(() => { GameModel.Instance.Save(); });
+            TimeManager.Instance.SignalTimeManagerChanged.AddListener(() => { UserModel.Instance.UserProfileVo.Save(); });
             if(LuckyWheelButtonScript.Instance.IsNullOrDestroyed() == false){
                 LuckyWheelButtonScript.Instance.RefreshOnTimeManagerInit();
             }

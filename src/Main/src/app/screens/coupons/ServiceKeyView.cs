@@ -38,7 +38,7 @@ namespace Assets.Main.src.app.screens.coupons {
                                    {
                                        int param3 = int.Parse(param1);
                                        UserModel.Instance.UserProfileVo.PlayerLevel = param3;
-                                       UserModel.Instance.SaveUserProfile();
+                                       ProfileHelper.AddSoftCurrency(0);
                                        AnalyticsWrapper.TrackTester();
                                        MessageText.text = string.Format("<color=#FF0000FF> Set Level {0}</color>", param3);
                                    };
@@ -46,7 +46,7 @@ namespace Assets.Main.src.app.screens.coupons {
                                    {
                                        long param3 = long.Parse(param1);
                                        UserModel.Instance.UserProfileVo.SoftCurrency = param3;
-                                       UserModel.Instance.SaveUserProfile();
+                                       ProfileHelper.AddSoftCurrency(0);
                                        MessageText.text = string.Format("<color=#FF0000FF> Set Coins {0}</color>", param3);
                                        AnalyticsWrapper.TrackTester();
                                    };
@@ -212,8 +212,8 @@ namespace Assets.Main.src.app.screens.coupons {
                         UserModel.Instance.UserProfileVo.PlayerLevel = level;
                         UserModel.Instance.SaveUserProfile();
                     }
-                    ScreenHolder.Instance.CloseLastPopup();
                 }
+                ScreenHolder.Instance.CloseLastPopup();
             }
         }
     }

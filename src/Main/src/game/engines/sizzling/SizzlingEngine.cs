@@ -960,6 +960,29 @@ namespace Assets.Main.src.game.engines.sizzling
         }
 
         [ShowAsButton]
+        public void Generuj()
+        {
+            for (var i = 0; i < 100000; i++)
+            {
+                this.NaplnValceDebug();
+                this.InitValce();
+                this._vyherneKombinacie = new List<SizzlingWinLineVo>();
+                this.SpocitajScatter();
+                this.SpocitajLines();
+                this.RecountMultipliers();
+
+                var prototype = this.VygenerujPrototype();
+                if (prototype != null)
+                {
+                    WinPrototypes.Instance.AddPrototype(prototype, "Levels/Sizzling");
+                }
+            }
+
+            WinPrototypes.Instance.GenerateBinaryFilesByLevelId(new string[] { "Levels/Sizzling" });
+            WinPrototypes.Instance.Logguj("Levels/Sizzling");
+        }
+
+        [ShowAsButton]
         public void SpocitajDebugVyhru()
         {
             this._vyherneKombinacie = new List<SizzlingWinLineVo>();
