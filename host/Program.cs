@@ -55,6 +55,8 @@ public static class Program
         scaler._Canvas = canvas;
         scaler._Camera = camera;
         new GameObject("EventSystem", typeof(EventSystem));
+        new GameObject("LevelEngineBoss", typeof(Assets.Main.src.game.components.simulator.LevelEngineBoss));
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/AdsController")).name = "AdsController"; // the ads scene object, with its ad canvas
         var bootstrap = new GameObject("MainContextBootstrap").AddComponent<MainContextBootstrap>();
         bootstrap.CanvasMain = canvasMain;
     }
@@ -82,9 +84,22 @@ public static class Program
 
     static GameObject Find(string path)
     {
-        var go = Engine.Find(path);
+        var go = path.Contains('#') ? FindNth(path) : Engine.Find(path);
         if (go == null) throw new Exception("no object " + path);
         return go;
+    }
+
+    // "A/Name#N/C": the N-th child named Name under A (siblings may share a name, as list items do).
+    static GameObject FindNth(string path)
+    {
+        int mark = path.IndexOf('#'), cut = path.LastIndexOf('/', mark), end = path.IndexOf('/', mark);
+        var parent = Find(path.Substring(0, cut));
+        string name = path.Substring(cut + 1, mark - cut - 1);
+        int n = int.Parse(end < 0 ? path.Substring(mark + 1) : path.Substring(mark + 1, end - mark - 1));
+        var child = parent.transform.Cast<Transform>().Where(t => t.name == name).ElementAtOrDefault(n - 1);
+        if (child == null || end < 0) return child == null ? null : child.gameObject;
+        var rest = child.Find(path.Substring(end + 1));
+        return rest == null ? null : rest.gameObject;
     }
 
     static void Run(List<string> cmd)
@@ -164,19 +179,34 @@ public static class Program
     // The inspector: press a method's button, or set a serialized field.
     static void Inspect(GameObject go, string component, string member, string value)
     {
-        var target = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == component || c.GetType().FullName == component);
-        if (target == null) throw new Exception("no component " + component);
+        Func<Type, bool> named = t => t.Name == component || t.FullName == component;
+        var target = go.GetComponents<Component>().FirstOrDefault(c => named(c.GetType()));
+        if (target == null) // the inspector's Add Component
+        {
+            var added = typeof(Component).Assembly.GetTypes().Concat(typeof(MainContextBootstrap).Assembly.GetTypes())
+                .FirstOrDefault(t => named(t) && typeof(Component).IsAssignableFrom(t));
+            target = added != null ? (Component)typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(added).Invoke(go, null)
+                : throw new Exception("no component " + component);
+        }
         const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         for (var type = target.GetType(); type != null; type = type.BaseType)
         {
             var method = type.GetMethod(member, all | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-            if (method != null) { method.Invoke(method.IsStatic ? null : target, null); Engine.Step(FrameTime); return; }
+            if (method != null) { method.Invoke(method.IsStatic ? null : target, BindingFlags.DoNotWrapExceptions, null, null, null); Engine.Step(FrameTime); return; }
             var field = type.GetField(member, all | BindingFlags.DeclaredOnly);
-            if (field != null)
+            var property = field == null ? type.GetProperty(member, all | BindingFlags.DeclaredOnly) : null;
+            if (field != null || property != null)
             {
-                var fieldType = field.FieldType;
-                object parsed = fieldType.IsEnum ? Enum.Parse(fieldType, value) : Convert.ChangeType(value, fieldType, CultureInfo.InvariantCulture);
-                field.SetValue(field.IsStatic ? null : target, parsed);
+                var memberType = field != null ? field.FieldType : property.PropertyType;
+                var owner = (field != null ? field.IsStatic : property.GetGetMethod(true).IsStatic) ? null : target;
+                if (value == null) // the inspector shows the value
+                {
+                    var shown = field != null ? field.GetValue(owner) : property.GetValue(owner);
+                    Console.WriteLine(member + " = " + (shown == null || shown is UnityEngine.Object o && o == null ? "null" : shown));
+                    return;
+                }
+                object parsed = memberType.IsEnum ? Enum.Parse(memberType, value) : Convert.ChangeType(value, memberType, CultureInfo.InvariantCulture);
+                if (field != null) field.SetValue(owner, parsed); else property.SetValue(owner, parsed);
                 return;
             }
         }

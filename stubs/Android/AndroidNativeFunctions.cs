@@ -1,4 +1,4 @@
-// Stand-in for the "Android Native Functions" plug-in (global AndroidNativeFunctions; no Android device here): toast logs, the clipboard is kept in memory, no other app is installed.
+// Stand-in for the "Android Native Functions" plug-in (global AndroidNativeFunctions; no Android device here): toast logs, the clipboard is kept in memory, the other apps installed are the package names listed in "installed_apps.txt" in Engine.DataPath (none unless a test writes it).
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -18,8 +18,10 @@ public static class AndroidNativeFunctions
 
     public static bool isInstalledApp(string packageName)
     {
-        Debug.Log("[Android stand-in] isInstalledApp " + packageName + ": not installed");
-        return false;
+        string file = System.IO.Path.Combine(Engine.DataPath, "installed_apps.txt");
+        bool installed = System.IO.File.Exists(file) && Array.IndexOf(System.IO.File.ReadAllLines(file), packageName) >= 0;
+        Debug.Log("[Android stand-in] isInstalledApp " + packageName + ": " + (installed ? "installed" : "not installed"));
+        return installed;
     }
 
     public static void SetClipboard(string text)

@@ -1,7 +1,8 @@
-// Stand-in for Firebase Remote Config, legacy static API (Firebase SDK is not available here): serves the defaults; a fetch succeeds with nothing new.
+// Stand-in for Firebase Remote Config, legacy static API (Firebase SDK is not available here): serves the defaults; a fetch succeeds with nothing new, or with the values in "firebase_remote_config.json" in Engine.DataPath when a test has put that file there.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Threading.Tasks;
 
 namespace Firebase.RemoteConfig
@@ -49,6 +50,8 @@ namespace Firebase.RemoteConfig
     public sealed class FirebaseRemoteConfig
     {
         private static readonly Dictionary<string, string> s_defaults = new Dictionary<string, string>();
+        private static Dictionary<string, string> s_fetched;
+        private static Dictionary<string, string> s_active = new Dictionary<string, string>();
         private static readonly ConfigInfo s_info = new ConfigInfo { LastFetchStatus = LastFetchStatus.Pending };
 
         public static ConfigSettings Settings { get; set; }
@@ -67,24 +70,29 @@ namespace Firebase.RemoteConfig
             }
         }
 
-        // No value is ever fetched, so the default (or an empty value) is served.
+        // An activated value, else the default (or an empty value).
         public static ConfigValue GetValue(string key, string ns)
         {
             string value;
-            s_defaults.TryGetValue(key, out value);
+            if (!s_active.TryGetValue(key, out value)) s_defaults.TryGetValue(key, out value);
             return new ConfigValue(value);
         }
 
         public static Task FetchAsync(TimeSpan cacheExpiration)
         {
+            string file = Path.Combine(UnityEngine.Engine.DataPath, "firebase_remote_config.json");
+            if (File.Exists(file)) s_fetched = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(file));
             s_info.LastFetchStatus = LastFetchStatus.Success;
             return Task.CompletedTask;
         }
 
-        // Nothing was fetched, so there is nothing new to activate.
+        // True when the last fetch brought values, which are served from now on.
         public static bool ActivateFetched()
         {
-            return false;
+            if (s_fetched == null) return false;
+            s_active = s_fetched;
+            s_fetched = null;
+            return true;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing; no store is available here): initialises with the products the code adds; a purchase is declined unless a test's own call sets StandInStore.PayNextPurchaseForTest.
+// Stand-in for Unity IAP (UnityEngine.Purchasing; no store is available here): initialises with the products the code adds, priced from its own euro price list; a purchase is declined unless a test's own call sets StandInStore.PayNextPurchaseForTest.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,12 +96,37 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    // The stand-in store knows no prices or currency: it reports no price ("—", 0) and no currency code.
+    // Prices come from the stand-in store's own price list (its developer console), in euros; a product
+    // missing from it reports no price ("—", 0) and no currency code.
     public class ProductMetadata
     {
+        static readonly Dictionary<string, decimal> s_EuroPrices = new Dictionary<string, decimal>
+        {
+            { "shop_item_1", 0.99m }, { "shop_item_2", 4.99m }, { "shop_item_3", 19.99m }, { "shop_item_4", 49.99m }, { "shop_item_5", 99.99m },
+            { "offer_3options_starter", 2.99m }, { "offer_3options_popular", 14.99m }, { "offer_3options_best", 29.99m },
+            { "offer_ballance1", 2.99m }, { "offer_ballance2", 14.99m },
+            { "golden_wheel1", 2.99m }, { "golden_wheel2", 4.99m }, { "golden_wheel3", 7.99m }, { "golden_wheel4", 11.99m },
+            { "golden_wheel5", 14.99m }, { "golden_wheel6", 19.99m }, { "golden_wheel7", 29.99m }, { "golden_wheel8", 39.99m },
+            { "special_offer1", 0.99m }, { "special_offer2", 2.99m }, { "special_offer3", 4.99m }, { "special_offer4", 7.99m },
+            { "special_offer5", 11.99m }, { "special_offer6", 14.99m }, { "special_offer7", 19.99m }, { "special_offer8", 29.99m },
+            { "break_piggy1", 2.99m }, { "break_piggy2", 5.99m }, { "break_piggy3", 11.99m }, { "break_piggy4", 23.99m },
+            { "respin_wheel", 0.99m },
+            { "offer_special_deal1", 4.99m }, { "offer_special_deal2", 9.99m }, { "offer_special_deal3", 14.99m }, { "offer_special_deal4", 19.99m },
+            { "offer_special_deal5", 24.99m }, { "offer_special_deal6", 49.99m }, { "offer_special_deal7", 99.99m },
+        };
+
         public string localizedPriceString { get; private set; } = "—";
         public decimal localizedPrice { get; private set; }
         public string isoCurrencyCode { get; private set; } = string.Empty;
+
+        internal ProductMetadata(string storeSpecificId)
+        {
+            decimal price;
+            if (!s_EuroPrices.TryGetValue(storeSpecificId, out price)) return;
+            localizedPrice = price;
+            localizedPriceString = "€" + price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+            isoCurrencyCode = "EUR";
+        }
     }
 
     public class Product
@@ -116,7 +141,7 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata();
+            metadata = new ProductMetadata(definition.storeSpecificId);
             availableToPurchase = true;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
@@ -14,7 +15,10 @@ namespace Game.Tests
             return dir;
         }
 
-        public static string Run(string dataFolder, params string[] commands)
+        public static string Run(string dataFolder, params string[] commands) => Run(dataFolder, null, commands);
+
+        // The same with extra environment settings for the host (e.g. UNITY_WWW_HOSTS).
+        public static string Run(string dataFolder, IDictionary<string, string> environment, params string[] commands)
         {
             var info = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "Host.dll")}\" --data \"{dataFolder}\" --seed 1")
             {
@@ -23,6 +27,7 @@ namespace Game.Tests
                 RedirectStandardError = true,
                 WorkingDirectory = dataFolder,
             };
+            foreach (var setting in environment ?? new Dictionary<string, string>()) info.Environment[setting.Key] = setting.Value;
             using var process = Process.Start(info);
             var output = process.StandardOutput.ReadToEndAsync();
             var errors = process.StandardError.ReadToEndAsync();

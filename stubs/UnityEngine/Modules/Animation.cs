@@ -1,6 +1,4 @@
-// Stand-in for UnityEngine's legacy Animation, AnimationClip, AnimationState and AnimationEvent (Unity is not available here):
-// nothing is animated, but a playing clip runs for its length on the game clock, wraps or stops as its wrap mode says,
-// and calls its animation events by name on the object's scripts at their times.
+// Stand-in for UnityEngine's legacy Animation, AnimationClip, AnimationState and AnimationEvent (Unity is not available here): nothing is animated, but a playing clip runs for its length on the game clock, wraps or stops as its wrap mode says, and calls its animation events by name on the object's scripts.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -21,10 +19,6 @@ namespace UnityEngine
     {
         public string functionName { get; set; } = "";
         public float time { get; set; }
-        public float floatParameter { get; set; }
-        public int intParameter { get; set; }
-        public string stringParameter { get; set; } = "";
-        public Object objectReferenceParameter { get; set; }
     }
 
     public sealed class AnimationClip : Object
@@ -54,7 +48,7 @@ namespace UnityEngine
         internal readonly Animation m_Owner;
         internal int m_Version;      // bumped by every outside change, so a frame in progress does not overwrite it
         internal bool m_EndReached;  // ClampForever: the end events have fired
-        private float m_Time;
+        private double m_Time;       // kept in double so a clip of 1 s ends on the 30th frame at 30 fps, loop after loop
 
         internal AnimationState(Animation owner, AnimationClip clip, string name)
         {
@@ -73,17 +67,19 @@ namespace UnityEngine
 
         public float time
         {
-            get => m_Time;
+            get => (float)m_Time;
             set { m_Time = value; m_Version++; m_EndReached = false; }
         }
 
         public float normalizedTime
         {
-            get => length > 0f ? m_Time / length : 0f;
+            get => length > 0f ? (float)(m_Time / length) : 0f;
             set => time = value * length;
         }
 
-        internal void SetTimeQuiet(float t) { m_Time = t; }
+        internal double TimeExact => m_Time;
+
+        internal void SetTimeQuiet(double t) { m_Time = t; }
 
         internal WrapMode EffectiveWrap
         {
@@ -242,20 +238,19 @@ namespace UnityEngine
 
         private void StepState(AnimationState s, float dt)
         {
-            float len = s.length;
-            float t0 = s.time;
-            float step = dt * s.speed;
-            if (step < 0f) { s.SetTimeQuiet(Math.Max(0f, t0 + step)); return; }
-            float t1 = t0 + step;
+            double len = s.length;
+            double t0 = s.TimeExact;
+            double step = (double)dt * s.speed;
+            if (step < 0) { s.SetTimeQuiet(Math.Max(0, t0 + step)); return; }
+            double t1 = t0 + step;
             int version = s.m_Version;
             var wrap = s.EffectiveWrap;
 
             if (wrap == WrapMode.Loop || wrap == WrapMode.PingPong)
             {
-                if (len <= 0f) { s.SetTimeQuiet(t1); return; }
-                float cycleBase = (float)Math.Floor(t0 / len) * len;
-                float local0 = t0 - cycleBase;
-                float remaining = step;
+                if (len <= 0) { s.SetTimeQuiet(t1); return; }
+                double local0 = t0 - Math.Floor(t0 / len) * len;
+                double remaining = step;
                 // Each pass covers one cycle: events in [local0, end of step) or, at a wrap, [local0, len] then on from 0.
                 for (int guard = 0; guard < 1000; guard++)
                 {
@@ -266,7 +261,7 @@ namespace UnityEngine
                     }
                     if (!Fire(s, version, local0, len, true)) return;
                     remaining -= len - local0;
-                    local0 = 0f;
+                    local0 = 0;
                 }
                 s.SetTimeQuiet(t1);
                 return;
@@ -285,7 +280,7 @@ namespace UnityEngine
                 {
                     // Once: the clip stops at its end and rewinds.
                     s.enabled = false;
-                    s.SetTimeQuiet(0f);
+                    s.SetTimeQuiet(0);
                 }
                 return;
             }
@@ -295,7 +290,7 @@ namespace UnityEngine
 
         // Calls the events with from <= time < to (or <= to when inclusive), in time order.
         // Returns false when a called script changed this state (time, play or stop), so the frame leaves it as the script set it.
-        private bool Fire(AnimationState s, int version, float from, float to, bool inclusive)
+        private bool Fire(AnimationState s, int version, double from, double to, bool inclusive)
         {
             var events = new List<AnimationEvent>();
             foreach (var e in s.clip.EventsNoCopy)
@@ -324,12 +319,11 @@ namespace UnityEngine
                 object[] args = null;
                 if (ps.Length == 1)
                 {
+                    // The event's parameter of that type; none is set here, so Unity's defaults.
                     var pt = ps[0].ParameterType;
-                    if (pt == typeof(float)) args = new object[] { e.floatParameter };
-                    else if (pt == typeof(int)) args = new object[] { e.intParameter };
-                    else if (pt == typeof(string)) args = new object[] { e.stringParameter };
-                    else if (pt == typeof(AnimationEvent)) args = new object[] { e };
-                    else args = new object[] { e.objectReferenceParameter };
+                    if (pt == typeof(AnimationEvent)) args = new object[] { e };
+                    else if (pt == typeof(string)) args = new object[] { "" };
+                    else args = new object[] { pt.IsValueType ? Activator.CreateInstance(pt) : null };
                 }
                 try
                 {

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine's ParticleSystem (Unity is not available here): no particles are drawn, but playing, emitting and
-// being alive follow the system's duration, looping and particle lifetime on the game clock.
+// Stand-in for UnityEngine's ParticleSystem (Unity is not available here): no particles are drawn, but playing, emitting and being alive follow the system's duration, looping and particle lifetime on the game clock.
 using System.Collections.Generic;
 
 namespace UnityEngine

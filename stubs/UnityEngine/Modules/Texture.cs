@@ -56,13 +56,6 @@ namespace UnityEngine
             m_Pixels[y * m_Width + x] = color;
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            x = Math.Clamp(x, 0, m_Width - 1);
-            y = Math.Clamp(y, 0, m_Height - 1);
-            return m_Pixels[y * m_Width + x];
-        }
-
         public void SetPixels(Color[] colors)
         {
             Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
@@ -87,8 +80,8 @@ namespace UnityEngine
         }
 
         // Reads the size from a PNG or JPEG header; pixel data is not decoded (left white).
-        // Bytes that are neither leave the texture 1x1, as Unity's error texture would not matter here.
-        public bool LoadImage(byte[] data)
+        // Bytes that are neither leave the texture 1x1.
+        internal bool LoadImage(byte[] data)
         {
             if (data == null) return false;
             if (TryReadImageSize(data, out int w, out int h))
@@ -104,7 +97,7 @@ namespace UnityEngine
             return false;
         }
 
-        internal static bool TryReadImageSize(byte[] d, out int w, out int h)
+        private static bool TryReadImageSize(byte[] d, out int w, out int h)
         {
             w = h = 0;
             // PNG: signature then the IHDR chunk with big-endian width and height.

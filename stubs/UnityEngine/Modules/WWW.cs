@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's WWW (Unity is not available here): a real HTTP request on a background thread; UNITY_WWW_HOSTS maps host names to local addresses.
+// Stand-in for UnityEngine's WWW (Unity is not available here): a real HTTP GET on a background thread; UNITY_WWW_HOSTS maps host names to local addresses.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -6,7 +6,8 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    // Yielded from a coroutine, it keeps it waiting until the reply (or the failure) is in.
+    public class WWW : CustomYieldInstruction
     {
         private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
@@ -14,12 +15,11 @@ namespace UnityEngine
         private byte[] m_Bytes;
         private string m_Error;
         private Texture2D m_Texture;
+        private Task m_Request;
 
-        public WWW(string url) : this(url, (byte[])null) { }
-
-        public WWW(string url, byte[] postData)
+        public WWW(string url)
         {
-            this.url = url;
+            // No connection (Engine.InternetReachable off): the request fails as on an offline device.
             if (!Engine.InternetReachable)
             {
                 m_Error = "Cannot resolve destination host";
@@ -27,23 +27,19 @@ namespace UnityEngine
                 return;
             }
             string target = MapHost(url);
-            Task.Run(() => Send(target, postData));
+            m_Request = Task.Run(() => Send(target));
         }
 
-        public string url { get; }
+        // Game time is simulated (frames take no real time), so the frame that checks waits for the reply: a
+        // yielding coroutine goes on in the next frame, as with a reply that comes within a frame.
+        public override bool keepWaiting { get { m_Request?.Wait(); return !m_Done; } }
 
-        public override bool keepWaiting => !m_Done;
-
-        public bool isDone => m_Done;
-
-        public float progress => m_Done ? 1f : 0f;
-
+        // Null on success; "404 Not Found" and the like for an HTTP error; the failure otherwise.
         public string error => m_Done ? m_Error : null;
-
-        public byte[] bytes => m_Done && m_Bytes != null ? m_Bytes : new byte[0];
 
         public string text => m_Done && m_Bytes != null ? Encoding.UTF8.GetString(m_Bytes) : "";
 
+        // The reply as an image: its size is read from a PNG or JPEG header (1x1 when it is neither).
         public Texture2D texture
         {
             get
@@ -52,21 +48,17 @@ namespace UnityEngine
                 if ((object)m_Texture == null)
                 {
                     m_Texture = new Texture2D(2, 2);
-                    m_Texture.LoadImage(bytes);
+                    m_Texture.LoadImage(m_Bytes ?? new byte[0]);
                 }
                 return m_Texture;
             }
         }
 
-        public void Dispose() { }
-
-        private async Task Send(string target, byte[] postData)
+        private async Task Send(string target)
         {
             try
             {
-                using var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, target);
-                if (postData != null) request.Content = new ByteArrayContent(postData);
-                using var response = await s_Client.SendAsync(request).ConfigureAwait(false);
+                using var response = await s_Client.GetAsync(target).ConfigureAwait(false);
                 m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 if (!response.IsSuccessStatusCode)
                     m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -82,8 +74,8 @@ namespace UnityEngine
         }
 
         // UNITY_WWW_HOSTS = "example.com=127.0.0.1:8123;other.net=127.0.0.1:9000": a request to a listed host
-        // (with or without a port) goes to the given address instead.
-        internal static string MapHost(string url)
+        // (named with or without its port) goes to the given address instead.
+        private static string MapHost(string url)
         {
             string setting = Environment.GetEnvironmentVariable("UNITY_WWW_HOSTS");
             if (string.IsNullOrEmpty(setting) || !Uri.TryCreate(url, UriKind.Absolute, out var uri)) return url;
@@ -93,10 +85,9 @@ namespace UnityEngine
                 if (eq <= 0) continue;
                 string from = entry.Substring(0, eq).Trim();
                 string to = entry.Substring(eq + 1).Trim();
-                bool match = string.Equals(from, uri.Host, StringComparison.OrdinalIgnoreCase)
-                             || string.Equals(from, uri.Authority, StringComparison.OrdinalIgnoreCase);
-                if (!match) continue;
-                return uri.Scheme + "://" + to + uri.PathAndQuery + uri.Fragment;
+                if (string.Equals(from, uri.Host, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(from, uri.Authority, StringComparison.OrdinalIgnoreCase))
+                    return uri.Scheme + "://" + to + uri.PathAndQuery + uri.Fragment;
             }
             return url;
         }

@@ -4,12 +4,15 @@ namespace Assets.Main.src.app
 {
     /// <summary>
     /// Keeps the running game online-only: once the profile is set up, losing the connection opens
-    /// the blocking AllwaysOnlinePopup and getting it back closes it. Before that, being offline is
-    /// handled by MainContextBootstrap, which shows the login screen.
+    /// NoInternetPopup, whose OK closes it once the connection is back (and opens it again while
+    /// offline); getting the connection back closes the blocking AllwaysOnlinePopup, whose retry
+    /// button comes here (nothing in this tree opens it). Before that, being offline is handled by
+    /// MainContextBootstrap, which shows the login screen.
     /// </summary>
     public class AllwaysOnlineControler
     {
         private const string POPUP_ID = "AllwaysOnlinePopup";
+        private const string NO_INTERNET_POPUP_ID = "NoInternetPopup";
 
         private static AllwaysOnlineControler m_Instance;
 
@@ -55,7 +58,7 @@ namespace Assets.Main.src.app
             }
             else
             {
-                ScreenHolder.Instance.ShowScreen(POPUP_ID);
+                ScreenHolder.Instance.ShowScreen(NO_INTERNET_POPUP_ID);
             }
         }
     }

@@ -297,6 +297,9 @@ namespace Assets.Main.src.app
                 this._isProfileInitialized = true;
                 this.InitScripts();
                 this.InitGame();
+                CheckUpdateMediator.Init(UserModel.Instance.UserProfileVo.CheckUpdateState);
+                CheckUpdateMediator.Instance.TryToShoRewardFromUpdate();
+                CheckUpdateMediator.Instance.TryToShowUpdateUpdateVersionWindow(ServerModel.Instance.CurrentServerConfig.AppVersionRequired);
             }
         }
 

@@ -1,6 +1,7 @@
 using Assets.External_Assets.Utils.time;
 using Assets.External_Assets.Utils.time.timeManager;
 using Assets.Main.src.app.model;
+using Assets.Main.src.app.model.user;
 using UnityEngine;
 
 namespace Assets.Main.src.app.checkUpdate {
@@ -30,7 +31,7 @@ namespace Assets.Main.src.app.checkUpdate {
                     // number goes up.
                     m_CheckUpdateVO._OldVersion = SettingsConstats.APP_VERSION;
                     TimeManager.Instance.CreateTimer(CHECK_UPDATE_ID, CHECK_UPDATE_TIME);
-                    GameModel.Instance.Save();
+                    UserModel.Instance.UserProfileVo.Save();
                     return true;
                 }
             }
@@ -46,7 +47,7 @@ namespace Assets.Main.src.app.checkUpdate {
                 // only once per prompt.
                 TimeManager.Instance.RemoveTimer(CHECK_UPDATE_ID);
                 this.m_CheckUpdateVO._RewardedUpdate = false;
-                GameModel.Instance.Save();
+                UserModel.Instance.UserProfileVo.Save();
             }
             // Always returns false, even when a reward was granted.
             return false;

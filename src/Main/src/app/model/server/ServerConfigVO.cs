@@ -16,6 +16,7 @@ namespace Assets.Main.src.app.model.server
     public class ServerConfingVO
     {
         public int Version;
+        public int AppVersionRequired;
               
 
         public ServerAdsConfigVO ServerAdsConfig;        

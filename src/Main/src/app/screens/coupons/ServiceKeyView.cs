@@ -204,13 +204,13 @@ namespace Assets.Main.src.app.screens.coupons {
                     if (res.type == "noAds")
                     {
                         UserModel.Instance.UserProfileVo.ProductsOwnedList.Add(new BoughtGameProductVO("AdsFreeServiceKey", "ServiceKey", "ServiceKeyID", 0d, 0, DateTime.UtcNow, UserModel.Instance.UserProfileVo.SessionCounter, 0, UserModel.Instance.UserProfileVo.ImpressionBuySomethingCounter));
-                        UserModel.Instance.SaveUserProfile();
+                        ProfileHelper.AddSoftCurrency(0);
                     }
                     if (res.type == "setLevel")
                     {
                         int level = int.Parse(res.value);
                         UserModel.Instance.UserProfileVo.PlayerLevel = level;
-                        UserModel.Instance.SaveUserProfile();
+                        ProfileHelper.AddSoftCurrency(0);
                     }
                 }
                 ScreenHolder.Instance.CloseLastPopup();

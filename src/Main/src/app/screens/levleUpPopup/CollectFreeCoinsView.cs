@@ -24,7 +24,7 @@ namespace Assets.Main.src.app.screens.levleUpPopup
         protected override void Awake()
         {
             base.Awake();
-            CloseFreeButton.onClick.AddListener(delegate { ScreenHolder.Instance.CloseLastPopup(); });
+            CloseFreeButton.onClick.AddListener(delegate { ScreenHolder.Instance.CloseLastPopup(true); });
             // Closes every popup, not just this one, before the main menu is shown.
             CollectFreeButton.onClick.AddListener(delegate
             {

@@ -28,7 +28,7 @@ namespace Assets.Main.src.app.screens.options {
       }
       AnalyticsWrapper.TrackButtonClick( GetType().Name + "/" + MethodBase.GetCurrentMethod().Name );
 
-      ScreenHolder.Instance.CloseLastPopup();
+      ScreenHolder.Instance.CloseLastPopup(true);
       // Checked after closing, so while still offline the same popup is shown again at once.
       if (!InternetChecker.Instance.IsInternetAvailable) {
         ScreenHolder.Instance.ShowScreen("NoInternetPopup");
@@ -42,7 +42,7 @@ namespace Assets.Main.src.app.screens.options {
       return false;
     }
 
-    public virtual void NavigationBackClicked() {
+    public override void NavigationBackClicked() {
       YesButtonClick();
     }
 

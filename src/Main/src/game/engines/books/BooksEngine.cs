@@ -10,6 +10,7 @@ using Assets.Main.src.app.specialOffer;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components;
 using Assets.Main.src.game.components.simulator;
+using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -1580,8 +1581,8 @@ namespace Assets.Main.src.game.engines.books {
         }
 
         /// <summary>
-        /// Fills the reels for Generuj. All five reels share the same three stop symbols, so the
-        /// prototypes it produces have identical reels.
+        /// Fills the reels for Generuj: five strip symbols per reel, which InitValce then puts on
+        /// the reel items that are scored.
         /// </summary>
         private void NaplnValceDebug() {
             var selectedTypes = new List<int>();
@@ -1636,10 +1637,12 @@ namespace Assets.Main.src.game.engines.books {
         /// Builds 100000 random outcomes with the real scoring rules and writes them out as the
         /// prototype tables.
         /// </summary>
+        [ShowAsButton]
         private void Generuj() {
             for (int i = 0; i < 100000; i++) {
                 _padliKnihy = false;
                 NaplnValceDebug();
+                InitValce();
                 this._vyherneKombinacie = new List<BooksWinLineVo>();
                 this.SpocitajLines();
                 this.SpocitajKnihy();

@@ -12,6 +12,7 @@ using Assets.External_Assets.Utils;
 using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.game.components;
 using Assets.Main.src.app.specialOffer;
+using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 
 namespace Assets.Main.src.game.engines.chipRunner
 {
@@ -674,6 +675,7 @@ namespace Assets.Main.src.game.engines.chipRunner
 			Valec3.SetLastItems(tmpArray);
 		}
 
+		[ShowAsButton]
 		private void Generuj()
 		{
 			// Builds 10000 sample outcomes, scores them with the same line and multiplier logic as
@@ -681,6 +683,7 @@ namespace Assets.Main.src.game.engines.chipRunner
 			for (int i = 0; i < 10000; i++)
 			{
 				NaplnValceDebug();
+				InitValce();
 				_vyherneKombinacie = new List<ChipRunnerWinLineVo>();
 
 				// spocitam si vyherne symboly po jednotlivych lineach
