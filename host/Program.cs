@@ -145,14 +145,14 @@ public static class Program
     static void Press(GameObject target, float seconds)
     {
         if (!target.activeInHierarchy) throw new Exception(target.name + " is not active");
+        var button = target.GetComponent<Button>();
+        if (button != null && !button.IsInteractable()) Console.WriteLine("! " + target.name + " is not interactable");
         var data = new PointerEventData(EventSystem.current);
         foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
         Wait(seconds > 0 ? seconds : FrameTime);
         foreach (var h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
         target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
-        var button = target.GetComponent<Button>();
-        if (button != null && !button.IsInteractable()) Console.WriteLine("! " + target.name + " is not interactable");
         foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
         target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
         Engine.Step(FrameTime);
@@ -176,11 +176,11 @@ public static class Program
         foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
     }
 
-    // The inspector: press a method's button, or set a serialized field.
+    // The inspector: press a method's button, or set or show a serialized field or property.
     static void Inspect(GameObject go, string component, string member, string value)
     {
         Func<Type, bool> named = t => t.Name == component || t.FullName == component;
-        var target = go.GetComponents<Component>().FirstOrDefault(c => named(c.GetType()));
+        var target = go.GetComponents<Component>().FirstOrDefault(c => named(c.GetType()) || named(c.GetType().BaseType));
         if (target == null) // the inspector's Add Component
         {
             var added = typeof(Component).Assembly.GetTypes().Concat(typeof(MainContextBootstrap).Assembly.GetTypes())

@@ -86,7 +86,7 @@ namespace Game.Tests
             var doubled = HostRun.Run(doubleData, ToLevelUp("DoubleButton"));
 
             long reward = long.Parse(Regex.Match(doubled, "CreditsText \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
-            Assert.Contains("DoubleText \"" + (2 * reward).ToString("#,##0") + "\"", doubled);
+            Assert.Contains("DoubleText \"" + (2 * reward).ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture) + "\"", doubled);
             Assert.Equal(1, Count(doubled, "[Unity Ads stand-in] Show rewarded2"));
             Assert.Equal(1, Count(doubled, "rewarded2 finished"));
             Assert.Equal(0, Count(take, "Show rewarded2"));
@@ -115,7 +115,8 @@ namespace Game.Tests
             ServerModel.Instance.InitConfig(null);
             var profile = new UserProfileVo { PlayerLevel = 9 };
             UserModel.Instance = new UserModel { UserProfileVo = profile };
-            var rules = new AdsExtensionSlots();
+            // Built without its constructor, which hooks the live AdsController to the purchase signal.
+            var rules = (AdsExtensionSlots)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(AdsExtensionSlots));
 
             Assert.False(rules.CanShowAd(EAdType.Intersticial));
             profile.PlayerLevel = 10;
@@ -164,8 +165,8 @@ namespace Game.Tests
             string autospin = "hold " + Bot + "/SpinButton 1", rateUs = Holder + "/RateUsPopup(Clone)";
             var first = HostRun.Run(data, Script("wait 10", Code("setcoins 10000000"), "click " + Options + "/CloseButton", "wait 1", ToSlot,
                 "wait 170", autospin, "wait 40", "show " + Holder, "wait 90", "show " + rateUs, "click " + rateUs + "/Panel/LaterButton", "wait 1",
-                "click " + Bot + "/SpinButton", "wait 300",
-                "click " + Holder + "/BigWinPopup(Clone)/Panel/CollectButton", "wait 3", autospin, "wait 90", "show " + rateUs, "click " + rateUs + "/Panel/CloseButton", "wait 1"));
+                "click " + Bot + "/SpinButton", "wait 300", "click " + Holder + "/BigWinPopup(Clone)/Panel/CollectButton", "wait 3",
+                autospin, "wait 90", "show " + rateUs, "click " + rateUs + "/Panel/CloseButton", "wait 1"));
             var afterFirst = Profile(data);
             var second = HostRun.Run(data, "wait 5", "click " + Holder + "/LoadGameLogin(Clone)/GuestButton", "wait 10",
                 "click " + Menu + "/SlotGamesScroller(Clone)/ScrollRect/Content/ItemBig(Clone)/PlayButton", "wait 240", autospin, "wait 90",
@@ -190,8 +191,7 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(data, "firebase_remote_config.json"), JsonSerializer.Serialize(new { server_config = config }));
             string promo = Holder + "/CrossPromoPopUp(Clone)";
             var first = HostRun.Run(data, Script("wait 10", "click " + Wheel + "/CollectButton", "wait 3", Code("setcoins 0"),
-                "click " + Options + "/CloseButton", "wait 1", ToSlot.Take(2).ToArray(), "click " + Tutorial + "/TutorialFirstSpin(Clone)/ClickAbleArea",
-                "wait 3", "show " + promo, "click " + promo + "/Panel/LaterButton", "wait 2", "show " + Holder,
+                "click " + Options + "/CloseButton", "wait 1", ToSlot.Take(3).ToArray(), "wait 3", "show " + promo, "click " + promo + "/Panel/LaterButton", "wait 2", "show " + Holder,
                 "click " + Bot + "/SpinButton", "wait 3", "click " + promo + "/Panel/InstallButton", "wait 2", "show " + Holder));
             long before = Profile(data).GetProperty("SoftCurrency").GetInt64();
             File.WriteAllText(Path.Combine(data, "installed_apps.txt"), "com.example.promo\n");
@@ -214,7 +214,8 @@ namespace Game.Tests
         {
             var data = HostRun.NewDataFolder();
             var output = HostRun.Run(data, Script("wait 10", "show " + Tutorial, ToSlot[0], "wait 3", "show " + Tutorial, "show " + Holder,
-                ToSlot[2], "wait 8", "click " + Bot + "/SpinButton", "wait 8", "click " + Holder + "/LevelScreen(Clone)/ListaTop(Clone)/BackButton", "wait 3", "show " + Tutorial,
+                ToSlot[2], "wait 8", "click " + Bot + "/SpinButton", "wait 8", "click " + Holder + "/LevelScreen(Clone)/ListaTop(Clone)/BackButton",
+                "wait 3", "show " + Tutorial,
                 "click " + Tutorial + "/TutorialCollect(Clone)/ClickAbleArea", "wait 3", "show " + Tutorial, "show " + Wheel));
 
             var steps = output.Split("> show " + Tutorial);

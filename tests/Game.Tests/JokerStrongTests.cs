@@ -107,7 +107,7 @@ namespace Game.Tests
             Assert.NotEmpty(Read("JokerStrongLoseData"));
         }
 
-        static void AssertHoldsTheExpectationTables(List<JokerStrongWinPrototypeVo> wins)
+        internal static void AssertHoldsTheExpectationTables(List<JokerStrongWinPrototypeVo> wins)
         {
             foreach (var m in WinExpectationVo.CreateWinExpectationsJokerStrong().SelectMany(e => e.MultiplierChanceList).Select(c => c.Multiplier).Distinct())
             {
@@ -117,7 +117,12 @@ namespace Game.Tests
             }
         }
 
-        // ---- scoring, in-process on the level prefab's reels ----
+    }
+
+    // JokerStrongEngine's scoring, in-process on the level prefab's reels.
+    [Collection("In-process game")]
+    public class JokerStrongScoringTests
+    {
 
         static object Call(object target, string method, params object[] args) =>
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
@@ -176,7 +181,7 @@ namespace Game.Tests
         {
             var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
             prototypes.InitWinData("Levels/JokerStrong");
-            AssertHoldsTheExpectationTables(prototypes.JokerStrongWinPrototypesList);
+            JokerStrongTests.AssertHoldsTheExpectationTables(prototypes.JokerStrongWinPrototypesList);
 
             var engine = NewEngine();
             foreach (var board in prototypes.JokerStrongWinPrototypesList.Where(p => p.IsFeatureLow || p.IsFeatureHigh))

@@ -130,7 +130,9 @@ namespace Game.Tests
             Assert.Contains("WinText \"100,000\"", second);
             Assert.Equal(new long[] { 220000 }, Balances(second));
             Assert.DoesNotContain("WelcomeBonusPopup", third);
-            Assert.Equal(220000, Balances(third).Single());
+            Assert.Contains("SpecialOfferPopup(Clone)", third); // the start trigger's next offer
+            Assert.Equal(220000, Profile(data).GetProperty("SoftCurrency").GetInt64());
+            Assert.Equal(1, Profile(data).GetProperty("WelcomeBonusCollected").GetInt32());
         }
 
         [Fact]
@@ -139,7 +141,7 @@ namespace Game.Tests
             var data = HostRun.NewDataFolder();
             var free = Holder + "/CollectFreeCoinsPopup(Clone)";
             var output = HostRun.Run(data, Script("wait 10", "click CanvasMain/Tutorial/TutorialSelectGame(Clone)/ClickAbleArea", "wait 3",
-                "click CanvasMain/Tutorial/TutorialFirstSpin(Clone)/ClickAbleArea", "wait 12", Code("setcoins 3000"), "click " + Spin, "wait 2",
+                "click CanvasMain/Tutorial/TutorialFirstSpin(Clone)/ClickAbleArea", "wait 8", "click " + Spin, "wait 4", Code("setcoins 3000"), "click " + Spin, "wait 2",
                 "show " + free, "click " + free + "/Panel/CloseFreeButton", "wait 1", "show " + Holder));
 
             Assert.Contains("CollectFreeButton", output);
@@ -152,13 +154,15 @@ namespace Game.Tests
     {
     }
 
-    // One game started in this process (the engine is static per process), on a fresh profile at level 1.
+    // One game started in this process, on a fresh profile at level 1. The engine's state is static per process, so
+    // this collection runs alone, the scene starts empty, and each test below measures only its own changes.
     public class InProcessGame
     {
         static readonly MethodInfo HostCommand = typeof(Program).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
 
         public InProcessGame()
         {
+            Engine.Run(() => { foreach (var root in Engine.Roots.ToList()) UnityEngine.Object.DestroyImmediate(root); });
             var data = HostRun.NewDataFolder();
             var script = Path.Combine(data, "start.txt");
             File.WriteAllText(script, "wait 10\n");

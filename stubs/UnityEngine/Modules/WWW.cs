@@ -15,7 +15,7 @@ namespace UnityEngine
         private byte[] m_Bytes;
         private string m_Error;
         private Texture2D m_Texture;
-        private Task m_Request;
+        private Task m_Local;
 
         public WWW(string url)
         {
@@ -27,12 +27,13 @@ namespace UnityEngine
                 return;
             }
             string target = MapHost(url);
-            m_Request = Task.Run(() => Send(target));
+            Task request = Task.Run(() => Send(target));
+            if (target != url) m_Local = request;
         }
 
-        // Game time is simulated (frames take no real time), so the frame that checks waits for the reply: a
-        // yielding coroutine goes on in the next frame, as with a reply that comes within a frame.
-        public override bool keepWaiting { get { m_Request?.Wait(); return !m_Done; } }
+        // Game time is simulated (frames take no real time), so for a server on this machine (a host mapped by
+        // UNITY_WWW_HOSTS) the frame that checks waits for the reply, as such a reply comes within a frame.
+        public override bool keepWaiting { get { m_Local?.Wait(); return !m_Done; } }
 
         // Null on success; "404 Not Found" and the like for an HTTP error; the failure otherwise.
         public string error => m_Done ? m_Error : null;

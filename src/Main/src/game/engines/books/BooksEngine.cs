@@ -1397,8 +1397,8 @@ namespace Assets.Main.src.game.engines.books {
 
             // The displayed win goes up line by line only while counting. After a big win
             // BigWinComplete has already added the full total, and this check stops it being added
-            // a second time.
-            if (this._isCountingWin) {
+            // a second time; the feature expansion's lines come after that total and always add.
+            if (this._isCountingWin || isFeatureWin) {
                 this._currentWin += (long)(this._bet * (double)(decimal)line._betWinMultiplier);
                 this.ListaBot.RefreshWin(true, 0.4f);
                 this.ListaBot.AnimationWinPlay(lineNumber, this._vyherneKombinacie.Count, _totalWinMultiplier);
@@ -1406,11 +1406,11 @@ namespace Assets.Main.src.game.engines.books {
         }
 
         /// <summary>
-        /// Runs when the big or mega popup closes. It pays the whole total at once and then replays
-        /// the line display.
+        /// Runs when the big or mega popup closes. It pays the whole total at once (which already
+        /// holds the earlier feature wins) and then replays the line display.
         /// </summary>
         public override void BigWinComplete() {
-            this._currentWin += this._totalWin;
+            this._currentWin = this._totalWin;
             this.ListaBot.RefreshWin(true, 2f);
             this._isCountingWin = false;
 

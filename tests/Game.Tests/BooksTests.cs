@@ -1,0 +1,234 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
+using Assets.Main.src.game;
+using Assets.Main.src.game.common;
+using Assets.Main.src.game.engines;
+using Assets.Main.src.game.engines.books;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // MYSTIC BOOK (issue 6): jobs 22 and 20 through the host, and BooksEngine's scoring in-process.
+    // The in-process tests share the in-process collection, so no game frame ticks while their level exists.
+    [Collection("In-process game")]
+    public class BooksTests
+    {
+        const string Screens = "CanvasMain/ScreenHolder";
+        const string Level = Screens + "/LevelScreen(Clone)/Books(Clone)";
+        const string Bot = Level + "/ListaBot(Clone)";
+        const string Balance = Screens + "/LevelScreen(Clone)/ListaTop(Clone)/CoinInfoBar/VirtualCurrencyText";
+        const long Bet = 5000; // the first bet at level 1
+
+        // From the start: MYSTIC BOOK is open at level 1.
+        static readonly string[] Open =
+        {
+            "wait 10", "click " + Screens + "/MainMenuScreen(Clone)/SlotGamesScroller(Clone)/ScrollRect/Content/ItemBig(Clone)#2/PlayButton", "wait 3",
+        };
+
+        // Waits out a spin, collecting a big or mega win popup when it offers Collect.
+        static IEnumerable<string> Settle() => Enumerable.Range(0, 10).SelectMany(_ => new[]
+        {
+            "wait 3", "show " + Level + "/FeatureWindows",
+            "click " + Screens + "/BigWinPopup(Clone)/Panel/CollectButton", "click " + Screens + "/MegaWinPopup(Clone)/Panel/CollectButton",
+        });
+
+        static string Money(long credits) => string.Format("\"${0:#,##0}\"", credits);
+        static long Number(string text) => long.Parse(text.Replace(",", "").Replace("$", ""));
+        static List<long> All(string output, string name) =>
+            Regex.Matches(output, name + " \"([$0-9,]+)\"").Select(m => Number(m.Groups[1].Value)).ToList();
+
+        [Fact]
+        public void Job22_OpensSpinsPaysAsThePaytableAndCollects()
+        {
+            var output = HostRun.Run(HostRun.NewDataFolder(), Open.Concat(new[]
+            {
+                "click " + Bot + "/InfoButton", "wait 1", "show " + Screens + "/PayTablePopup(Clone)",
+                "click " + Screens + "/PayTablePopup(Clone)/Panel/BackButton", "wait 1",
+                "inspect LevelEngineBoss LevelEngineBoss _testNasobok 2.5",
+                "inspect LevelEngineBoss LevelEngineBoss ZadelNasobok", "wait 10", "show " + Bot,
+                "click " + Bot + "/SpinButton", "wait 5", "show " + Balance,
+            }).ToArray());
+
+            var parts = output.Split("> inspect LevelEngineBoss LevelEngineBoss ZadelNasobok");
+            Assert.Contains("PayTableBooks(Clone)", parts[0]);
+            Assert.Contains("JQDesina1 " + Money(Bet / 2), parts[0]);
+            Assert.Contains("Typek4 " + Money(20 * Bet), parts[0]);
+            Assert.Contains("Kniha3 " + Money(50 * Bet), parts[0]);
+            Assert.Contains("WinText " + Money(Bet * 5 / 2), parts[1]);
+            Assert.Contains("BigText \"COLLECT\"", parts[1]);
+            Assert.Contains(string.Format("VirtualCurrencyText \"{0:#,##0}\"", 100000 - Bet + Bet * 5 / 2), parts[1]);
+        }
+
+        [Fact]
+        public void Job22_BooksStartFreeSpinsARetriggerAddsTenAndTheFinalWinIsCollected()
+        {
+            var commands = Open.Append("inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru").Concat(Settle())
+                .Concat(new[] { "show " + Balance, "click " + Bot + "/SpinButton", "wait 1", "show " + Level + "/FeatureWindows", "wait 4", "show " + Level + "/FreeSpins" })
+                .Append("click " + Bot + "/SpinButton").Concat(Settle())
+                // The retrigger: books forced on the second free spin.
+                .Append("inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru").Concat(Settle())
+                .Concat(new[] { "show " + Level + "/FreeSpins", "click " + Bot + "/SpinButton", "wait 1", "show " + Level + "/FeatureWindows", "wait 3", "show " + Level + "/FreeSpins" })
+                .Concat(Enumerable.Range(0, 18).SelectMany(_ => Settle().Prepend("click " + Bot + "/SpinButton")))
+                .Concat(new[] { "show " + Level + "/FreeSpins", "inspect " + Level + "/FeatureWindows/FinalWinWindow/WinCreditText Text text", "show " + Balance, "show " + Bot + "/WiningPanel", "show " + Bot + "/SpinButton", "click " + Bot + "/SpinButton", "wait 5" })
+                // A rate-us popup may follow a collect (and hides the slot until it closes).
+                .Concat(new[] { "click " + Screens + "/RateUsPopup(Clone)/Panel/LaterButton", "wait 1", "show " + Balance });
+            var output = HostRun.Run(HostRun.NewDataFolder(), commands.ToArray());
+
+            // The trigger spin is the only one that takes a bet; the books open the window that picks the symbol.
+            var balances = All(output, "VirtualCurrencyText");
+            Assert.All(balances.Take(balances.Count - 1), b => Assert.Equal(100000 - Bet, b));
+            Assert.Contains("Text \"10 FREE GAMES\"", output);
+            var counters = All(output, "  Text");
+            Assert.Equal(new long[] { 10, 8, 18 }, counters.Take(3));
+            Assert.Contains("Text \"+10 FREE GAMES\"", output);
+
+            // After the last free spin the counter is gone and the final window counts up to the total, which Collect pays.
+            var end = output.Substring(output.LastIndexOf("/FreeSpins"));
+            Assert.StartsWith("/FreeSpins\n> show", end.Replace("\r", ""));
+            Assert.Contains("FinalWinWindow [finalWinWindow]", output);
+            long total = Number(Regex.Match(end, "text = (.*)").Groups[1].Value.Trim());
+            Assert.Equal(total, All(end, "WinText").Single());
+            Assert.Contains("BigText \"COLLECT\"", end);
+            Assert.Equal(100000 - Bet + total, balances.Last());
+        }
+
+        [Fact]
+        public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
+        {
+            var data = HostRun.NewDataFolder();
+            Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
+            var output = HostRun.Run(data, Open.Append("inspect " + Level + " BooksEngine Generuj").ToArray());
+
+            Assert.Contains("knihy 5", output);
+            var formatter = new BinaryFormatter();
+            List<BooksWinPrototypeVo> Read(string name)
+            {
+                using var stream = File.OpenRead(Path.Combine(data, "Assets", "Resources", name + ".txt"));
+                return (List<BooksWinPrototypeVo>)formatter.Deserialize(stream);
+            }
+            AssertHoldsTheExpectationTables(Read("BooksWinData"));
+            Assert.Contains(Read("BooksLoseData"), p => !p.IsWin);
+        }
+
+        static void AssertHoldsTheExpectationTables(List<BooksWinPrototypeVo> wins)
+        {
+            foreach (var m in WinExpectationVo.CreateWinExpectationsBooks().SelectMany(e => e.MultiplierChanceList).Select(c => c.Multiplier).Distinct())
+            {
+                // -1 asks for a book board with 3, 4 or 5 books.
+                if (m == -1) Assert.All(new[] { 3, 4, 5 }, n => Assert.Contains(wins, p => p.PadliKnihy && p.PocetKnih == n));
+                else Assert.Contains(wins, p => p.BetWinMultiplier == m && !p.PadliKnihy);
+            }
+        }
+
+        // ---- scoring, in-process on the level prefab's reels ----
+
+        static object Call(object target, string method, params object[] args) =>
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+
+        static object Field(object target, string name) =>
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+
+        // The level with its lines and five reels of pooled-item copies; the board is reel by reel, rows 0 (bottom) to 2
+        // (top), as a prototype's SymbolTypes. Types are set without SetType, which reads the running engine.
+        static BooksEngine NewEngine(IList<int> board)
+        {
+            var engine = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Levels/Books")).GetComponent<BooksEngine>();
+            var valce = new List<ValecScript> { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
+            typeof(LevelEngine).GetField("_valce", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engine, valce);
+            Call(engine, "DefineLines");
+            var item = Resources.Load<GameObject>("ValecItems/BooksValecItem");
+            for (int reel = 0; reel < 5; reel++)
+                for (int i = 0; i < 5; i++)
+                {
+                    var cell = UnityEngine.Object.Instantiate(item).GetComponent<BooksValecItemScript>();
+                    cell.transform.SetParent(valce[reel].transform);
+                    cell._type = i == 0 || i == 4 ? 0 : board[reel * 3 + i - 1];
+                    valce[reel]._valecItems.Add(cell);
+                }
+            return engine;
+        }
+
+        static List<BooksWinLineVo> Score(BooksEngine engine)
+        {
+            engine._vyherneKombinacie = new List<BooksWinLineVo>();
+            Call(engine, "SpocitajLines");
+            Call(engine, "SpocitajKnihy");
+            Call(engine, "FixAndRecountMultipliers");
+            UnityEngine.Object.DestroyImmediate(engine.gameObject);
+            return engine._vyherneKombinacie;
+        }
+
+        [Fact]
+        public void LineWin_PaysTheLongestRunFromReel1AndTwoOfAKindOnlyForHighSymbols()
+        {
+            var wins = Score(NewEngine(new[] { 3, 9, 8, 3, 9, 8, 5, 9, 1, 1, 9, 4, 2, 5, 3 }));
+
+            // Sfinga x4 on the middle line; Typek x2 on the top line and line 9; the Qcko pair on the bottom line pays nothing.
+            Assert.Equal(new[] { (0, 9, 4, 5f), (1, 8, 2, 1f), (8, 8, 2, 1f) },
+                wins.Select(w => (w._lineNumber, w._symbolType, w._items.Count, w._betWinMultiplier)));
+        }
+
+        [Fact]
+        public void BookRule_BooksStandInOnLinesAndLeadingBooksBeforeALowSymbolPayAsTypek()
+        {
+            var engine = NewEngine(new[] { 2, 10, 6, 5, 10, 1, 6, 3, 4, 3, 6, 5, 4, 7, 2 });
+            var wins = Score(engine);
+
+            // Middle line: book, book, Qcko pays as Typek x2; line 4: Vtak, book, Vtak, Vtak pays as Vtak x4. Two books start nothing.
+            Assert.Equal(new[] { (0, 8, 2, 1f), (3, 6, 4, 3f) },
+                wins.Select(w => (w._lineNumber, w._symbolType, w._items.Count, w._betWinMultiplier)));
+            Assert.False((bool)Field(engine, "_padliKnihy"));
+        }
+
+        [Fact]
+        public void FeatureTrigger_ThreeBooksAnywhereScatterAndStartTheFreeSpins()
+        {
+            var engine = NewEngine(new[] { 10, 1, 2, 3, 4, 5, 1, 2, 10, 3, 4, 5, 1, 10, 2 });
+            var wins = Score(engine);
+
+            var books = Assert.Single(wins, w => w._lineNumber == -1);
+            Assert.Equal((10, 3, 2f), (books._symbolType, books._items.Count, books._betWinMultiplier));
+            Assert.True((bool)Field(engine, "_padliKnihy"));
+            Assert.Equal(3, (int)Field(engine, "_pocetKnih"));
+        }
+
+        [Fact]
+        public void ExpandedSymbol_PaysOnEveryLineByTheReelsShowingIt()
+        {
+            // Kacko expanded on reels 1, 3 and 5: every line holds three, apart as they are.
+            var engine = NewEngine(new[] { 2, 2, 2, 1, 3, 4, 2, 2, 2, 5, 6, 7, 2, 2, 2 });
+            engine._featureSymbol = 2;
+            engine._isFeautureSpin = true;
+            engine._bet = 1000;
+            engine._currentWin = 7000;
+            Call(engine, "SpocitajFeatureVyhru");
+            UnityEngine.Object.DestroyImmediate(engine.gameObject);
+
+            Assert.Equal(Enumerable.Range(0, 10), engine._vyherneKombinacie.Select(w => w._lineNumber));
+            Assert.All(engine._vyherneKombinacie, w => Assert.Equal((2, 3, 0.5f), (w._symbolType, w._items.Count, w._betWinMultiplier)));
+            Assert.Equal(7000 + 10 * 500, engine._totalWin);
+        }
+
+        [Fact]
+        public void WinData_HoldsTheTablesAndItsBookBoardsStartTheFeature()
+        {
+            var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
+            prototypes.InitWinData("Levels/Books");
+            AssertHoldsTheExpectationTables(prototypes.BooksWinPrototypesList);
+
+            foreach (var board in prototypes.BooksWinPrototypesList.Where(p => p.PadliKnihy).Take(30))
+            {
+                var engine = NewEngine(board.SymbolTypes);
+                var wins = Score(engine);
+                Assert.Equal(board.PocetKnih, Assert.Single(wins, w => w._lineNumber == -1)._items.Count);
+                Assert.Equal(board.BetWinMultiplier, wins.Sum(w => w._betWinMultiplier));
+            }
+            UnityEngine.Object.DestroyImmediate(prototypes.gameObject);
+        }
+    }
+}
