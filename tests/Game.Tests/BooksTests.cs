@@ -89,7 +89,7 @@ namespace Game.Tests
 
             // After the last free spin the counter is gone and the final window counts up to the total, which Collect pays.
             var end = output.Substring(output.LastIndexOf("/FreeSpins"));
-            Assert.StartsWith("/FreeSpins\n> show", end.Replace("\r", ""));
+            Assert.StartsWith("/FreeSpins\n> inspect", end.Replace("\r", ""));
             Assert.Contains("FinalWinWindow [finalWinWindow]", output);
             long total = Number(Regex.Match(end, "text = (.*)").Groups[1].Value.Trim());
             Assert.Equal(total, All(end, "WinText").Single());
@@ -134,10 +134,13 @@ namespace Game.Tests
             target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 
         // The level with its lines and five reels of pooled-item copies; the board is reel by reel, rows 0 (bottom) to 2
-        // (top), as a prototype's SymbolTypes. Types are set without SetType, which reads the running engine.
+        // (top), as a prototype's SymbolTypes. Types are set without SetType, which reads the running engine, and the
+        // running engine stays the one the level's Awake replaced.
         static BooksEngine NewEngine(IList<int> board)
         {
+            var running = LevelEngine.Instance;
             var engine = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Levels/Books")).GetComponent<BooksEngine>();
+            LevelEngine.Instance = running;
             var valce = new List<ValecScript> { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
             typeof(LevelEngine).GetField("_valce", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engine, valce);
             Call(engine, "DefineLines");
@@ -217,6 +220,7 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsTheTablesAndItsBookBoardsStartTheFeature()
         {
+            var running = WinPrototypes.Instance;
             var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
             prototypes.InitWinData("Levels/Books");
             AssertHoldsTheExpectationTables(prototypes.BooksWinPrototypesList);
@@ -229,6 +233,7 @@ namespace Game.Tests
                 Assert.Equal(board.BetWinMultiplier, wins.Sum(w => w._betWinMultiplier));
             }
             UnityEngine.Object.DestroyImmediate(prototypes.gameObject);
+            WinPrototypes.Instance = running;
         }
     }
 }

@@ -70,7 +70,7 @@ namespace Assets.Main.src.app.screens.shop
             CoinsText.text = StringHelper.FormatCurrency(m_CreditsBaseValue, false);
             PriceText.text = priceText;
             // PercBonus is a fraction. A value of 0.25 shows as "25%".
-            BonusText.text = (ProfileHelper.GetGameProductById(gameProductId).PercBonus * 100)+"%";
+            BonusText.text = (ProfileHelper.GetGameProductById(gameProductId).PercBonus * 100).ToString("G7")+"%";
             // The total starts at zero and empty, so StartAnimation can count up from nothing.
             TotalText.SetNumber(0);
             TotalText.Text.text = String.Empty;

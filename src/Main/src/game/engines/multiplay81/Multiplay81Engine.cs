@@ -8,6 +8,7 @@ using Assets.Main.src.game.engines;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components;
 using Assets.Main.src.game.components.simulator;
+using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
@@ -772,11 +773,13 @@ namespace Assets.Main.src.game.engines.multiplay81
         }
 
 
+        [ShowAsButton]
         private void Generuj()
         {
             for (int i = 0; i < 100000; i++)
             {
                 NaplnValceDebug();
+                InitValce();
 
                 _vyherneKombinacie = new List<Multiplay81WinLineVo>();
 
