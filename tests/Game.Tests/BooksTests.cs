@@ -68,7 +68,7 @@ namespace Game.Tests
         public void Job22_BooksStartFreeSpinsARetriggerAddsTenAndTheFinalWinIsCollected()
         {
             var commands = Open.Append("inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru").Concat(Settle())
-                .Concat(new[] { "show " + Balance, "click " + Bot + "/SpinButton", "wait 1", "show " + Level + "/FeatureWindows", "wait 4", "show " + Level + "/FreeSpins" })
+                .Concat(new[] { "show " + Balance, "click " + Bot + "/SpinButton", "wait 2.5", "show " + Level + "/FeatureWindows", "wait 2.5", "show " + Level + "/FreeSpins" })
                 .Append("click " + Bot + "/SpinButton").Concat(Settle())
                 // The retrigger: books forced on the second free spin.
                 .Append("inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru").Concat(Settle())
@@ -79,10 +79,14 @@ namespace Game.Tests
                 .Concat(new[] { "click " + Screens + "/RateUsPopup(Clone)/Panel/LaterButton", "wait 1", "show " + Balance });
             var output = HostRun.Run(HostRun.NewDataFolder(), commands.ToArray());
 
-            // The trigger spin is the only one that takes a bet; the books open the window that picks the symbol.
+            // The trigger spin is the only one that takes a bet; the books open the window that picks the symbol, which
+            // the free-spin counter then shows.
             var balances = All(output, "VirtualCurrencyText");
             Assert.All(balances.Take(balances.Count - 1), b => Assert.Equal(100000 - Bet, b));
             Assert.Contains("Text \"10 FREE GAMES\"", output);
+            string picked = Regex.Match(output, @"SymbolImage \[(\w+)\]").Groups[1].Value;
+            Assert.Equal(picked, Regex.Match(output, @"Image \[(\w+)\]\r?\n  Text ""10""").Groups[1].Value);
+            Assert.Contains(picked, new[] { "Acko", "Kacko", "Qcko", "Jecko", "Desina", "Vtak", "Scarabeus", "Typek", "Sfinga" });
             var counters = All(output, "  Text");
             Assert.Equal(new long[] { 10, 8, 18 }, counters.Take(3));
             Assert.Contains("Text \"+10 FREE GAMES\"", output);

@@ -8,6 +8,7 @@ using Assets.Main.src.app.specialOffer;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components;
 using Assets.Main.src.game.components.simulator;
+using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -1507,6 +1508,7 @@ namespace Assets.Main.src.game.engines.hunters
         /// Builds 10000 random outcomes, evaluates them with the live pay rules, and writes the
         /// prototype files for this level.
         /// </summary>
+        [ShowAsButton]
         private void Generuj()
         {
             for (var i = 0; i < 10000; i++)

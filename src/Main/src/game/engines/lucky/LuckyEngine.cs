@@ -8,6 +8,7 @@ using Assets.Main.src.app.specialOffer;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components;
 using Assets.Main.src.game.components.simulator;
+using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
 using UnityEngine;
 
@@ -421,7 +422,7 @@ namespace Assets.Main.src.game.engines.lucky
             var valecSymbols = new System.Collections.Generic.List<int>();
 
             _prewRandomType = GetRandomTypeNonScatter();
-            const int pravdepodobnostZmeny = 60;
+            int pravdepodobnostZmeny = UnityEngine.Random.value > 0.5f ? 60 : 10;
 
             #region naplnvalce
             for (int i = 0; i < 6; i++)
@@ -1958,6 +1959,7 @@ namespace Assets.Main.src.game.engines.lucky
         /// Each of the 1000 passes fills random reels and scores them with the same code as live
         /// play, so the stored prototypes match live payouts.
         /// </summary>
+        [ShowAsButton]
         private void Generuj()
         {
             for (int i = 0; i < 1000; i++)

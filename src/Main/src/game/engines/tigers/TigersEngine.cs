@@ -16,6 +16,7 @@ using System.IO;
 using UnityEngine.UI;
 using DG.Tweening;
 using Assets.Main.src.app.specialOffer;
+using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 
 
 namespace Assets.Main.src.game.engines.tigers
@@ -1524,6 +1525,7 @@ namespace Assets.Main.src.game.engines.tigers
         /// Generates 10,000 boards, evaluates each one like a real spin, and stores the ones that
         /// qualify. It then writes the prototype tables for this level.
         /// </summary>
+        [ShowAsButton]
         private void Generuj()
         {
             for (int i = 0; i < 10000; i++)
