@@ -52,7 +52,7 @@ namespace Game.Tests
         [Fact]
         public void Job11_SpinTakesTheBetAddsExperienceAndCountsTheChosenWin()
         {
-            var output = Run(Open, Force(3), new[] { "wait 8", "show " + Balance, "show " + Experience, "show " + Bot });
+            var output = Run(Open, Force(3), new[] { "wait 8", "show " + Balance, "show " + Experience, "show " + Bot + "SpinButton", "show " + Bot + "WiningPanel" });
 
             Assert.Contains("VirtualCurrencyText \"95,000\"", output);
             Assert.Contains("ExperienceText \"20.00%\"", output);
@@ -72,7 +72,7 @@ namespace Game.Tests
         [Fact]
         public void Job13_BetMinusAndPlusStepThroughTheLevelsBetsAndTheBetIsKept()
         {
-            var output = Run(Code("MainMenuScreen(Clone)", "setlevel 3"), Open.Skip(1).ToArray(), new[]
+            var output = Run(Open.Take(1).ToArray(), Code("MainMenuScreen(Clone)", "setlevel 3"), Open.Skip(1).ToArray(), new[]
             {
                 "click " + Bot + "BetPlusButton/BlusBetBonusButton", "show " + Bot + "BetPanel",
                 "click " + Bot + "BetMinusButton", "show " + Bot + "BetPanel",
@@ -170,7 +170,7 @@ namespace Game.Tests
         [Fact]
         public void Job19_ThePaytableShowsEachPayAtTheCurrentBet()
         {
-            var output = Run(Code("MainMenuScreen(Clone)", "setlevel 3"), Open.Skip(1).ToArray(), new[]
+            var output = Run(Open.Take(1).ToArray(), Code("MainMenuScreen(Clone)", "setlevel 3"), Open.Skip(1).ToArray(), new[]
             {
                 "click " + Bot + "InfoButton", "wait 1", "show " + Screens + "PayTablePopup(Clone)", "click " + Screens + "PayTablePopup(Clone)/Panel/BackButton",
                 "wait 1", "click " + Top + "BackButton", "wait 3", "click " + Tiles + "ItemBig(Clone)/MoreInfoButton", "wait 1", "show " + Screens + "PayTablePopup(Clone)",

@@ -20,7 +20,7 @@ namespace Game.Tests
         public void BetList_MinusAtTheLowestWrapsToTheHighestAndPlusAtTheHighestWrapsToTheLowest()
         {
             var engine = "inspect " + Screens + "LevelScreen(Clone)/Sizzling(Clone) SizzlingEngine ";
-            var output = Run(Code("MainMenuScreen(Clone)", "setlevel 3"), Open.Skip(1).ToArray(), new[]
+            var output = Run(Open.Take(1).ToArray(), Code("MainMenuScreen(Clone)", "setlevel 3"), Open.Skip(1).ToArray(), new[]
             {
                 "show " + Bot + "BetPanel", engine + "SazkaMinusButtonClick", "show " + Bot + "BetPanel",
                 engine + "SazkaPlusButtonClick", "show " + Bot + "BetPanel",

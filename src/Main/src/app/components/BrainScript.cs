@@ -283,7 +283,7 @@ namespace Assets.Main.src.app.components
                     prot = WinPrototypes.Instance.GetRandomByWinMultiplier(Random.value > 0.5f ? -1 : -2, levelId);
                     break;
                 case "Levels/MegaJoker":
-                    prot = WinPrototypes.Instance.GetRandomByWinMultiplier(Random.value > 0.5f ? 60 : 80, levelId);
+                    prot = WinPrototypes.Instance.GetRandomByWinMultiplier(Random.value > 0.5f ? 40 : 50, levelId);
                     break;
             }
 

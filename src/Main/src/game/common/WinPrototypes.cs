@@ -556,10 +556,10 @@ namespace Assets.Main.src.game.common
             {
                 // Drawn before the condition so every MegaJoker call uses exactly one extra roll.
                 // For the listed multipliers, a roll above 0.5 (about half the time) serves a
-                // feature sample instead of a plain one.
+                // feature sample instead of a plain one; the feature forced by LevelEngineBoss always does.
                 float random = UnityEngine.Random.value;
                 if ((Mathf.Approximately(winmultiplier, 10) || Mathf.Approximately(winmultiplier, 20) || Mathf.Approximately(winmultiplier, 30) || Mathf.Approximately(winmultiplier, 40) || Mathf.Approximately(winmultiplier, 50)) &&
-                    random > 0.5f)
+                    (random > 0.5f || components.simulator.LevelEngineBoss.Instance._testZadelFeatureGame))
                 {
                     List<MegaJokerWinPrototypeVo> prototypes = MegaJokerWinPrototypesList.Where(x => x.IsFeature).ToList();
                     if (prototypes.Count > 0)

@@ -9,6 +9,7 @@ using Assets.Main.src.app.specialOffer;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components;
 using Assets.Main.src.game.components.simulator;
+using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -940,14 +941,15 @@ namespace Assets.Main.src.game.engines.jokerPlus2
         }
 
         /// <summary>
-        /// Generates outcome prototypes: 500 random fills are evaluated, only those totalling
-        /// exactly 66x are kept, and then the binary files are written.
+        /// Generates outcome prototypes: random fills are evaluated (every fourth a Joker on each
+        /// reel, for the 66x pool), and then the binary files are written.
         /// </summary>
+        [ShowAsButton]
         private void Generuj()
         {
-            for (var i = 0; i < 500; i++)
+            for (var i = 0; i < 20000; i++)
             {
-                NaplnValceBary();
+                if (i % 4 == 0) NaplnValceBary(); else NaplnValceDebug();
                 InitValce();
                 _vyherneKombinacie = new List<JokerPlus2WinLineVo>();
                 SpocitajLines();
@@ -972,9 +974,6 @@ namespace Assets.Main.src.game.engines.jokerPlus2
             {
                 p.BetWinMultiplier += combination._betWinMultiplier;
             }
-            // Only outcomes that total exactly 66x are saved.
-            if (!Mathf.Approximately(p.BetWinMultiplier, 66)) return;
-
             for (var valecIndex = 0; valecIndex < _valce.Count; valecIndex++)
             {
                 // Skips the first and last item of each reel so that the stored symbols line up

@@ -9,6 +9,7 @@ using Assets.Main.src.app.specialOffer;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components;
 using Assets.Main.src.game.components.simulator;
+using Assets.Scripts.Core.EditorUtils.EditorAtributes;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -1201,6 +1202,7 @@ namespace Assets.Main.src.game.engines.megaJoker
 		/// Debug generator: it builds 1000 random boards, scores them the same way as a live spin,
 		/// stores each as a prototype, and then writes the pattern files.
 		/// </summary>
+		[ShowAsButton]
 		private void Generuj()
 		{
 			for(int i = 0; i < 1000; i++)

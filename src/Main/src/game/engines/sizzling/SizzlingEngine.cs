@@ -960,7 +960,7 @@ namespace Assets.Main.src.game.engines.sizzling
         }
 
         [ShowAsButton]
-        public void Generuj()
+        private void Generuj()
         {
             for (var i = 0; i < 100000; i++)
             {
