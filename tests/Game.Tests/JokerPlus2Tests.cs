@@ -38,7 +38,7 @@ namespace Game.Tests
             Assert.Contains("Kategoria7_2 \"$45,000\"", paytable);
             Assert.Contains("Kategoria8_2 \"$150,000\"", paytable);
             // The forced 9x board's first line holds a joker: it is framed and shines as it stands in.
-            Assert.Matches(@"Image \[joker\]\s+Ramcek \[ramcek\]\s+ShineAnimation \[shine\]", SlotPlayTests.After(output, "show " + Level));
+            Assert.Matches(@"Image \[joker\]\s+Ramcek \[ramcek\]\s+ShineAnimation \[shine\]", output.Split("> show " + Level + "\n")[1]);
             Assert.Contains("WinText \"$45,000\"", SlotPlayTests.After(output, "show " + Bot));
             Assert.Contains("VirtualCurrencyText \"140,000\"", SlotPlayTests.After(output, "show " + SlotPlayTests.Balance));
         }
@@ -52,7 +52,7 @@ namespace Game.Tests
                     "click " + SlotPlayTests.Screens + "MegaWinPopup(Clone)/Panel/CollectButton", "wait 4", "click " + Bot + "/SpinButton", "wait 5",
                     "show " + SlotPlayTests.Balance });
 
-            Assert.Equal(3, Regex.Matches(SlotPlayTests.After(output, "show " + Level), @"Image \[joker\]").Count);
+            Assert.Equal(3, Regex.Matches(output.Split("> show " + Level + "\n")[1], @"Image \[joker\]").Count);
             Assert.Contains("CoinsText \"$330,000\"", output);
             Assert.Contains("VirtualCurrencyText \"425,000\"", SlotPlayTests.After(output, "show " + SlotPlayTests.Balance));
         }

@@ -10,7 +10,9 @@ using S = Assets.Main.src.game.engines.multiplay81.Multiplay81Symbols;
 
 namespace Game.Tests
 {
-    // Job 24 (MULTI JOKER: 4x3, 81 ways, joker multipliers) and job 20 for this slot.
+    // Job 24 (MULTI JOKER: 4x3, 81 ways, joker multipliers) and job 20 for this slot; the scoring runs in-process,
+    // so the class shares the in-process collection (no two tests touch the game's objects at once).
+    [Collection("In-process game")]
     public class Multiplay81Tests
     {
         const string Level = SlotPlayTests.Screens + "LevelScreen(Clone)/Multiplay81(Clone)";
