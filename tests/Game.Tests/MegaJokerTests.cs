@@ -219,7 +219,7 @@ namespace Game.Tests
         const string Popup = "MiniGameKosikyPopup(Clone)";
         readonly InProcessGame game;
 
-        public KosikyTests(InProcessGame game) { this.game = game; System.IO.File.WriteAllText("/tmp/W15/dbg.txt", string.Join("\n", Engine.Roots.Select(r => r.name)) + "\nUM=" + (UserModel.Instance.UserProfileVo == null) + string.Join(",", Engine.Find("CanvasMain").GetComponentsInChildren<Transform>(true).Where(t=>t.parent!=null && t.parent.parent!=null && t.parent.parent.name=="CanvasMain").Select(t=>t.name+(t.gameObject.activeInHierarchy?"+":"-"))) + " t=" + Time.time); }
+        public KosikyTests(InProcessGame game) { this.game = game; game.Do("wait", "10"); System.IO.File.WriteAllText("/tmp/W15/dbg.txt", string.Join("\n", Engine.Roots.Select(r => r.name)) + "\nUM=" + (UserModel.Instance.UserProfileVo == null) + string.Join(",", Engine.Find("CanvasMain").GetComponentsInChildren<Transform>(true).Where(t=>t.parent!=null && t.parent.parent!=null && t.parent.parent.name=="CanvasMain").Select(t=>t.name+(t.gameObject.activeInHierarchy?"+":"-"))) + " t=" + Time.time); }
 
         static GameObject Find(string path) => Engine.Find("CanvasMain/ScreenHolder/" + Popup + "/" + path);
 
