@@ -6,7 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using Assets.Main.src.app.screens.miniGames.kosiky;
 using Assets.Main.src.app.model;
-using Assets.Main.src.app.model.user;
 using Assets.Main.src.game;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines;
@@ -211,15 +210,30 @@ namespace Game.Tests
         }
     }
 
+    // The in-process game for the basket game's test. The Facebook SDK stand-in stays initialised for the process (as the
+    // SDK does for an app's run), and a game started again then never hears its init; so it is reset before this start
+    // and after this game, for whichever in-process game starts next.
+    public class KosikyGame : InProcessGame, System.IDisposable
+    {
+        public KosikyGame() : this(ResetFacebook()) { }
+        KosikyGame(bool reset) { }
+        static bool ResetFacebook()
+        {
+            typeof(Facebook.Unity.FB).GetProperty("IsInitialized").SetValue(null, false);
+            return true;
+        }
+        public void Dispose() => ResetFacebook();
+    }
+
     // Job 31: the basket game. Nothing in this tree opens it, so the test opens it through ScreenHolder.ShowScreen
     // in the in-process game (at the main menu), with a stake of 2.
     [Collection("In-process game")]
-    public class KosikyTests : IClassFixture<InProcessGame>
+    public class KosikyTests : IClassFixture<KosikyGame>
     {
         const string Popup = "MiniGameKosikyPopup(Clone)";
         readonly InProcessGame game;
 
-        public KosikyTests(InProcessGame game) { this.game = game; game.Do("wait", "10"); System.IO.File.WriteAllText("/tmp/W15/dbg.txt", string.Join("\n", Engine.Roots.Select(r => r.name)) + "\nUM=" + (UserModel.Instance.UserProfileVo == null) + string.Join(",", Engine.Find("CanvasMain").GetComponentsInChildren<Transform>(true).Where(t=>t.parent!=null && t.parent.parent!=null && t.parent.parent.name=="CanvasMain").Select(t=>t.name+(t.gameObject.activeInHierarchy?"+":"-"))) + " t=" + Time.time); }
+        public KosikyTests(KosikyGame game) => this.game = game;
 
         static GameObject Find(string path) => Engine.Find("CanvasMain/ScreenHolder/" + Popup + "/" + path);
 
