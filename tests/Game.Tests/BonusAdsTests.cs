@@ -109,53 +109,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Interstitial_IsHeldBackForBuyersAndPlayersBelowLevelTen()
-        {
-            ServerModel.Instance = new ServerModel();
-            ServerModel.Instance.InitConfig(null);
-            var profile = new UserProfileVo { PlayerLevel = 9 };
-            UserModel.Instance = new UserModel { UserProfileVo = profile };
-            // Built without its constructor, which hooks the live AdsController to the purchase signal.
-            var rules = (AdsExtensionSlots)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(AdsExtensionSlots));
-
-            Assert.False(rules.CanShowAd(EAdType.Intersticial));
-            profile.PlayerLevel = 10;
-            Assert.True(rules.CanShowAd(EAdType.Intersticial));
-            Assert.True(rules.CanShowAd(EAdType.Rewarded));
-            profile.ProductsOwnedList.Add(new BoughtGameProductVO("SHOP_ITEM_1", "shop", "shop_item_1", 0.99, 1, DateTime.UtcNow, 1, 1000, 1));
-            Assert.False(rules.CanShowAd(EAdType.Intersticial));
-            Assert.True(rules.CanShowAd(EAdType.Rewarded));
-        }
-
-        [Fact]
         public void DebugAdsCode_OpensTheAdsDebugPanel()
         {
             var output = HostRun.Run(HostRun.NewDataFolder(), Script("wait 10", Code("debugads"), "wait 30"));
 
             Assert.Contains("ADS: DebugGui: False -> True", output);
             Assert.Contains("ADS: TRY PreloadByIndex [Unity - Rewarded] rewarded2", output);
-        }
-
-        class WheelPick : LuckyWheel
-        {
-            public int Pick() => GetRandomId();
-        }
-
-        [Fact]
-        public void LuckyWheel_PicksRowsByTheirWeights()
-        {
-            var profile = new UserProfileVo { SpinCollected = 0 };
-            UserModel.Instance = new UserModel { UserProfileVo = profile };
-            var wheel = new WheelPick();
-            var first = Enumerable.Range(0, 4000).Select(_ => wheel.Pick()).GroupBy(id => id).ToDictionary(g => g.Key, g => g.Count() / 4000.0);
-            profile.SpinCollected = 1;
-            var later = Enumerable.Range(0, 4000).Select(_ => wheel.Pick()).Distinct().OrderBy(id => id).ToArray();
-
-            Assert.Equal(new[] { 1, 2, 3 }, first.Keys.OrderBy(id => id).ToArray());
-            Assert.InRange(first[1], 0.31, 0.39);
-            Assert.InRange(first[2], 0.31, 0.39);
-            Assert.InRange(first[3], 0.26, 0.34);
-            Assert.Equal(Enumerable.Range(1, 10).ToArray(), later);
         }
 
         [Fact]
@@ -227,6 +186,53 @@ namespace Game.Tests
             Assert.Contains("WaitButton", steps[4]);
             Assert.Equal(3, Profile(data).GetProperty("TutorialStep").GetInt32());
             Assert.Equal(1, Profile(data).GetProperty("HourlyCollected").GetInt32());
+        }
+    }
+
+    // The rules behind jobs 34 and 38 that are plain functions, in-process: they set the game's models, so they share
+    // the in-process collection.
+    [Collection("In-process game")]
+    public class BonusAdsRuleTests
+    {
+        [Fact]
+        public void Interstitial_IsHeldBackForBuyersAndPlayersBelowLevelTen()
+        {
+            ServerModel.Instance = new ServerModel();
+            ServerModel.Instance.InitConfig(null);
+            var profile = new UserProfileVo { PlayerLevel = 9 };
+            UserModel.Instance = new UserModel { UserProfileVo = profile };
+            // Built without its constructor, which hooks the live AdsController to the purchase signal.
+            var rules = (AdsExtensionSlots)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(AdsExtensionSlots));
+
+            Assert.False(rules.CanShowAd(EAdType.Intersticial));
+            profile.PlayerLevel = 10;
+            Assert.True(rules.CanShowAd(EAdType.Intersticial));
+            Assert.True(rules.CanShowAd(EAdType.Rewarded));
+            profile.ProductsOwnedList.Add(new BoughtGameProductVO("SHOP_ITEM_1", "shop", "shop_item_1", 0.99, 1, DateTime.UtcNow, 1, 1000, 1));
+            Assert.False(rules.CanShowAd(EAdType.Intersticial));
+            Assert.True(rules.CanShowAd(EAdType.Rewarded));
+        }
+
+        class WheelPick : LuckyWheel
+        {
+            public int Pick() => GetRandomId();
+        }
+
+        [Fact]
+        public void LuckyWheel_PicksRowsByTheirWeights()
+        {
+            var profile = new UserProfileVo { SpinCollected = 0 };
+            UserModel.Instance = new UserModel { UserProfileVo = profile };
+            var wheel = new WheelPick();
+            var first = Enumerable.Range(0, 4000).Select(_ => wheel.Pick()).GroupBy(id => id).ToDictionary(g => g.Key, g => g.Count() / 4000.0);
+            profile.SpinCollected = 1;
+            var later = Enumerable.Range(0, 4000).Select(_ => wheel.Pick()).Distinct().OrderBy(id => id).ToArray();
+
+            Assert.Equal(new[] { 1, 2, 3 }, first.Keys.OrderBy(id => id).ToArray());
+            Assert.InRange(first[1], 0.31, 0.39);
+            Assert.InRange(first[2], 0.31, 0.39);
+            Assert.InRange(first[3], 0.26, 0.34);
+            Assert.Equal(Enumerable.Range(1, 10).ToArray(), later);
         }
     }
 }

@@ -1,93 +1,68 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
-using Assets.Main.src.game;
 using Assets.Main.src.game.common;
-using Assets.Main.src.game.engines;
 using Assets.Main.src.game.engines.books;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    // MYSTIC BOOK (issue 6): jobs 22 and 20 through the host, and BooksEngine's scoring in-process.
-    // The in-process tests share the in-process collection, so no game frame ticks while their level exists.
-    [Collection("In-process game")]
-    public class BooksTests
+    // MYSTIC BOOK (issue 6): jobs 22 and 20 through the host.
+    public class BooksTests : SlotHelpers
     {
-        const string Screens = "CanvasMain/ScreenHolder";
-        const string Level = Screens + "/LevelScreen(Clone)/Books(Clone)";
+        const string Level = Screens + "LevelScreen(Clone)/Books(Clone)";
         const string Bot = Level + "/ListaBot(Clone)";
-        const string Balance = Screens + "/LevelScreen(Clone)/ListaTop(Clone)/CoinInfoBar/VirtualCurrencyText";
         const long Bet = 5000; // the first bet at level 1
 
-        // From the start: MYSTIC BOOK is open at level 1.
-        static readonly string[] Open =
-        {
-            "wait 10", "click " + Screens + "/MainMenuScreen(Clone)/SlotGamesScroller(Clone)/ScrollRect/Content/ItemBig(Clone)#2/PlayButton", "wait 3",
-        };
+        // From the start: MYSTIC BOOK, the second tile, is open at level 1.
+        static readonly string[] Open = OpenTile(2);
 
         // Waits out a spin, collecting a big or mega win popup when it offers Collect.
         static IEnumerable<string> Settle() => Enumerable.Range(0, 10).SelectMany(_ => new[]
         {
             "wait 3", "show " + Level + "/FeatureWindows",
-            "click " + Screens + "/BigWinPopup(Clone)/Panel/CollectButton", "click " + Screens + "/MegaWinPopup(Clone)/Panel/CollectButton",
+            "click " + Screens + "BigWinPopup(Clone)/Panel/CollectButton", "click " + Screens + "MegaWinPopup(Clone)/Panel/CollectButton",
         });
-
-        static string Money(long credits) => string.Format("\"${0:#,##0}\"", credits);
-        static long Number(string text) => long.Parse(text.Replace(",", "").Replace("$", ""));
-        static List<long> All(string output, string name) =>
-            Regex.Matches(output, name + " \"([$0-9,]+)\"").Select(m => Number(m.Groups[1].Value)).ToList();
 
         [Fact]
         public void Job22_OpensSpinsPaysAsThePaytableAndCollects()
         {
-            var output = HostRun.Run(HostRun.NewDataFolder(), Open.Concat(new[]
-            {
-                "click " + Bot + "/InfoButton", "wait 1", "show " + Screens + "/PayTablePopup(Clone)",
-                "click " + Screens + "/PayTablePopup(Clone)/Panel/BackButton", "wait 1",
-                "inspect LevelEngineBoss LevelEngineBoss _testNasobok 2.5",
-                "inspect LevelEngineBoss LevelEngineBoss ZadelNasobok", "wait 10", "show " + Bot,
-                "click " + Bot + "/SpinButton", "wait 5", "show " + Balance,
-            }).ToArray());
+            var output = Run(Open, PayTable(Bot), Force(2.5f), new[] { "wait 10", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
-            var parts = output.Split("> inspect LevelEngineBoss LevelEngineBoss ZadelNasobok");
+            var parts = output.Split("> " + Boss + "ZadelNasobok");
             Assert.Contains("PayTableBooks(Clone)", parts[0]);
             Assert.Contains("JQDesina1 " + Money(Bet / 2), parts[0]);
             Assert.Contains("Typek4 " + Money(20 * Bet), parts[0]);
             Assert.Contains("Kniha3 " + Money(50 * Bet), parts[0]);
             Assert.Contains("WinText " + Money(Bet * 5 / 2), parts[1]);
             Assert.Contains("BigText \"COLLECT\"", parts[1]);
-            Assert.Contains(string.Format("VirtualCurrencyText \"{0:#,##0}\"", 100000 - Bet + Bet * 5 / 2), parts[1]);
+            Assert.Contains(Credits(100000 - Bet + Bet * 5 / 2), parts[1]);
         }
 
         [Fact]
         public void Job22_BooksStartFreeSpinsARetriggerAddsTenAndTheFinalWinIsCollected()
         {
-            var commands = Open.Append("inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru").Concat(Settle())
+            var commands = Open.Append(Boss + "ZadelFeatureHru").Concat(Settle())
                 .Concat(new[] { "show " + Balance, "click " + Bot + "/SpinButton", "wait 2.5", "show " + Level + "/FeatureWindows", "wait 2.5", "show " + Level + "/FreeSpins" })
                 .Append("click " + Bot + "/SpinButton").Concat(Settle())
                 // The retrigger: books forced on the second free spin.
-                .Append("inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru").Concat(Settle())
+                .Append(Boss + "ZadelFeatureHru").Concat(Settle())
                 .Concat(new[] { "show " + Level + "/FreeSpins", "click " + Bot + "/SpinButton", "wait 1", "show " + Level + "/FeatureWindows", "wait 3", "show " + Level + "/FreeSpins" })
                 .Concat(Enumerable.Range(0, 18).SelectMany(_ => Settle().Prepend("click " + Bot + "/SpinButton")))
                 .Concat(new[] { "show " + Level + "/FreeSpins", "inspect " + Level + "/FeatureWindows/FinalWinWindow/WinCreditText Text text", "show " + Balance, "show " + Bot + "/WiningPanel", "show " + Bot + "/SpinButton", "click " + Bot + "/SpinButton", "wait 5" })
-                // A rate-us popup may follow a collect (and hides the slot until it closes).
-                .Concat(new[] { "click " + Screens + "/RateUsPopup(Clone)/Panel/LaterButton", "wait 1", "show " + Balance });
+                .Concat(RateUsLater).Append("show " + Balance);
             var output = HostRun.Run(HostRun.NewDataFolder(), commands.ToArray());
 
             // The trigger spin is the only one that takes a bet; the books open the window that picks the symbol, which
             // the free-spin counter then shows.
-            var balances = All(output, "VirtualCurrencyText");
+            var balances = Amounts(output, "VirtualCurrencyText");
             Assert.All(balances.Take(balances.Count - 1), b => Assert.Equal(100000 - Bet, b));
             Assert.Contains("Text \"10 FREE GAMES\"", output);
             string picked = Regex.Match(output, @"SymbolImage \[(\w+)\]").Groups[1].Value;
             Assert.Equal(picked, Regex.Match(output, @"Image \[(\w+)\]\r?\n  Text ""10""").Groups[1].Value);
             Assert.Contains(picked, new[] { "Acko", "Kacko", "Qcko", "Jecko", "Desina", "Vtak", "Scarabeus", "Typek", "Sfinga" });
-            var counters = All(output, "  Text");
+            var counters = Amounts(output, "  Text");
             Assert.Equal(new long[] { 10, 8, 18 }, counters.Take(3));
             Assert.Contains("Text \"+10 FREE GAMES\"", output);
 
@@ -96,7 +71,7 @@ namespace Game.Tests
             Assert.StartsWith("/FreeSpins\n> inspect", end.Replace("\r", ""));
             Assert.Contains("FinalWinWindow [finalWinWindow]", output);
             long total = Number(Regex.Match(end, "text = (.*)").Groups[1].Value.Trim());
-            Assert.Equal(total, All(end, "WinText").Single());
+            Assert.Equal(total, Amounts(end, "WinText").Single());
             Assert.Contains("BigText \"COLLECT\"", end);
             Assert.Equal(100000 - Bet + total, balances.Last());
         }
@@ -104,22 +79,14 @@ namespace Game.Tests
         [Fact]
         public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
-            var data = HostRun.NewDataFolder();
-            Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
-            var output = HostRun.Run(data, Open.Append("inspect " + Level + " BooksEngine Generuj").ToArray());
+            var (data, output) = Generate(Open, Level, "BooksEngine");
 
             Assert.Contains("knihy 5", output);
-            var formatter = new BinaryFormatter();
-            List<BooksWinPrototypeVo> Read(string name)
-            {
-                using var stream = File.OpenRead(Path.Combine(data, "Assets", "Resources", name + ".txt"));
-                return (List<BooksWinPrototypeVo>)formatter.Deserialize(stream);
-            }
-            AssertHoldsTheExpectationTables(Read("BooksWinData"));
-            Assert.Contains(Read("BooksLoseData"), p => !p.IsWin);
+            AssertHoldsTheExpectationTables(GeneratedWinData<BooksWinPrototypeVo>(data, "BooksWinData"));
+            Assert.Contains(GeneratedWinData<BooksWinPrototypeVo>(data, "BooksLoseData"), p => !p.IsWin);
         }
 
-        static void AssertHoldsTheExpectationTables(List<BooksWinPrototypeVo> wins)
+        internal static void AssertHoldsTheExpectationTables(List<BooksWinPrototypeVo> wins)
         {
             foreach (var m in WinExpectationVo.CreateWinExpectationsBooks().SelectMany(e => e.MultiplierChanceList).Select(c => c.Multiplier).Distinct())
             {
@@ -128,26 +95,18 @@ namespace Game.Tests
                 else Assert.Contains(wins, p => p.BetWinMultiplier == m && !p.PadliKnihy);
             }
         }
+    }
 
-        // ---- scoring, in-process on the level prefab's reels ----
-
-        static object Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-
-        static object Field(object target, string name) =>
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-
-        // The level with its lines and five reels of pooled-item copies; the board is reel by reel, rows 0 (bottom) to 2
-        // (top), as a prototype's SymbolTypes. Types are set without SetType, which reads the running engine, and the
-        // running engine stays the one the level's Awake replaced.
+    // BooksEngine's scoring, in-process on the level prefab's reels; no game frame ticks while a level exists.
+    [Collection("In-process game")]
+    public class BooksScoringTests : SlotHelpers
+    {
+        // The level with five reels of pooled-item copies; the board is reel by reel, rows 0 (bottom) to 2 (top), as a
+        // prototype's SymbolTypes. Types are set without SetType, which reads the running engine.
         static BooksEngine NewEngine(IList<int> board)
         {
-            var running = LevelEngine.Instance;
-            var engine = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Levels/Books")).GetComponent<BooksEngine>();
-            LevelEngine.Instance = running;
-            var valce = new List<ValecScript> { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
-            typeof(LevelEngine).GetField("_valce", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engine, valce);
-            Call(engine, "DefineLines");
+            var engine = NewLevel<BooksEngine>("Books");
+            var valce = new[] { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
             var item = Resources.Load<GameObject>("ValecItems/BooksValecItem");
             for (int reel = 0; reel < 5; reel++)
                 for (int i = 0; i < 5; i++)
@@ -224,10 +183,8 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsTheTablesAndItsBookBoardsStartTheFeature()
         {
-            var running = WinPrototypes.Instance;
-            var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            prototypes.InitWinData("Levels/Books");
-            AssertHoldsTheExpectationTables(prototypes.BooksWinPrototypesList);
+            var prototypes = CommittedWinData("Books");
+            BooksTests.AssertHoldsTheExpectationTables(prototypes.BooksWinPrototypesList);
 
             foreach (var board in prototypes.BooksWinPrototypesList.Where(p => p.PadliKnihy).Take(30))
             {
@@ -236,8 +193,6 @@ namespace Game.Tests
                 Assert.Equal(board.PocetKnih, Assert.Single(wins, w => w._lineNumber == -1)._items.Count);
                 Assert.Equal(board.BetWinMultiplier, wins.Sum(w => w._betWinMultiplier));
             }
-            UnityEngine.Object.DestroyImmediate(prototypes.gameObject);
-            WinPrototypes.Instance = running;
         }
     }
 }

@@ -1,87 +1,75 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines.chipRunner;
-using UnityEngine;
 using Xunit;
 using S = Assets.Main.src.game.engines.chipRunner.ChipRunnerSymbols;
 
 namespace Game.Tests
 {
-    // Job 23 (SUPER CHIP: 3x3, 5 lines, chip chance wheel) and job 20 for this slot.
-    public class ChipRunnerTests
+    // Job 23 (SUPER CHIP: 3x3, 5 lines, chip chance wheel) through the host.
+    public class ChipRunnerTests : SlotHelpers
     {
-        const string Tile = "CanvasMain/ScreenHolder/MainMenuScreen(Clone)/SlotGamesScroller(Clone)/ScrollRect/Content/ItemBig(Clone)#3/PlayButton";
-        const string Level = "CanvasMain/ScreenHolder/LevelScreen(Clone)/ChipRunner(Clone)";
+        const string Level = Screens + "LevelScreen(Clone)/ChipRunner(Clone)";
         const string Bot = Level + "/ListaBot(Clone)";
-        const string Balance = "CanvasMain/ScreenHolder/LevelScreen(Clone)/ListaTop(Clone)/CoinInfoBar";
-        const string Boss = "inspect LevelEngineBoss LevelEngineBoss ";
 
-        static long Shown(string output, string name, int nth = 1) =>
-            long.Parse(output.Split(name + " \"")[nth].Split('"')[0].Trim('$').Replace(",", ""));
+        // From the start: SUPER CHIP, the third tile, is open at the first level.
+        static readonly string[] Open = OpenTile(3);
 
         [Fact]
         public void Slot_OpensSpinsAndPaysALineAsItsPaytable()
         {
-            var output = HostRun.Run(HostRun.NewDataFolder(), "wait 20", "click " + Tile, "wait 5",
-                Boss + "_testNasobok 8", Boss + "ZadelNasobok", "wait 4", "show " + Bot, "show " + Balance,
-                "click " + Bot + "/SpinButton", "wait 5", "show " + Balance,
-                "click " + Bot + "/InfoButton", "wait 2", "show CanvasMain/ScreenHolder/PayTablePopup(Clone)");
+            var output = Run(Open, Force(8), new[] { "wait 4", "show " + Bot, "show " + Balance, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance },
+                PayTable(Bot));
 
-            Assert.Equal(5000, Shown(output, "BetText"));
-            Assert.Equal(40000, Shown(output, "WinText"));
-            Assert.Equal(95000, Shown(output, "VirtualCurrencyText"));
-            Assert.Equal(135000, Shown(output, "VirtualCurrencyText", 2));
-            Assert.Equal(40000, Shown(output, "Ceresna1"));
-            Assert.Equal(300000, Shown(output, "Sedma1"));
-            Assert.Equal(10000, Shown(output, "BlueChip1"));
+            Assert.Equal(5000, Amounts(output, "BetText")[0]);
+            Assert.Equal(40000, Amounts(output, "WinText")[0]);
+            Assert.Equal(95000, Amounts(output, "VirtualCurrencyText")[0]);
+            Assert.Equal(135000, Amounts(output, "VirtualCurrencyText")[1]);
+            Assert.Equal(40000, Amounts(output, "Ceresna1")[0]);
+            Assert.Equal(300000, Amounts(output, "Sedma1")[0]);
+            Assert.Equal(10000, Amounts(output, "BlueChip1")[0]);
         }
 
         [Fact]
         public void ChipTripleOnTheMiddleLine_WheelPrizeIsAddedAndCollected()
         {
-            var output = HostRun.Run(HostRun.NewDataFolder(), "wait 20", "click " + Tile, "wait 5",
+            var output = Run(Open, new[]
+            {
                 Boss + "ZadelFeatureHru", "wait 3", "show " + Level + "/LineSelector", "show " + Bot + "/WiningPanel",
                 "wait 8", "show " + Level + "/FeatureGame", "click " + Level + "/FeatureGame/Koleso/SpinButton", "wait 11",
-                "show " + Level, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance);
+                "show " + Level, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance,
+            });
 
             Assert.Contains("Title [title]", output);
-            Assert.Equal(10000, Shown(output, "WinText"));
+            Assert.Equal(10000, Amounts(output, "WinText")[0]);
             Assert.Contains("Item1 \"200K\"", output);
-            var win = Shown(output, "WinText", 2);
+            var win = Amounts(output, "WinText")[1];
             Assert.Contains((win - 10000) / 5000, new long[] { 5, 10, 15, 20, 30, 40 });
             Assert.Equal(0, (win - 10000) % 5000);
             Assert.DoesNotContain("FeatureGame", output.Split("> show " + Level + "\n")[1]);
-            Assert.Equal(95000 + win, Shown(output, "VirtualCurrencyText"));
+            Assert.Equal(95000 + win, Amounts(output, "VirtualCurrencyText")[0]);
         }
+    }
 
+    // ChipRunnerEngine's scoring, in-process on the level prefab's reels.
+    [Collection("In-process game")]
+    public class ChipRunnerScoringTests : SlotHelpers
+    {
         // The engine's own scoring on a board given row by row from the bottom, reel by reel (as the win data stores it).
         static ChipRunnerEngine s_Engine;
 
         static ChipRunnerEngine Score(params int[] board)
         {
-            const BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
-            if (s_Engine == null)
-            {
-                s_Engine = Object.Instantiate(Resources.Load<GameObject>("Levels/ChipRunner")).GetComponent<ChipRunnerEngine>();
-                foreach (var valec in new[] { s_Engine.Valec1, s_Engine.Valec2, s_Engine.Valec3 })
-                {
-                    valec._rotateItemsTypes = new List<int> { S.Ceresna };
-                    valec.Init("ValecItems/ChipRunnerValecItem", 124, 3);
-                }
-                typeof(ChipRunnerEngine).GetMethod("DefineLines", own).Invoke(s_Engine, null);
-            }
-            var reels = new[] { s_Engine.Valec1, s_Engine.Valec2, s_Engine.Valec3 };
-            for (int i = 0; i < 9; i++) reels[i / 3]._valecItems[i % 3 + 1].SetType(board[i]);
+            if (s_Engine == null) s_Engine = NewLevelWithReelTiles<ChipRunnerEngine>("ChipRunner");
+            SetBoard(s_Engine, board);
             s_Engine._vyherneKombinacie = new List<ChipRunnerWinLineVo>();
-            typeof(ChipRunnerEngine).GetMethod("SpocitajLines", own).Invoke(s_Engine, null);
-            typeof(ChipRunnerEngine).GetMethod("RecountMultipliers", own).Invoke(s_Engine, null);
+            Call(s_Engine, "SpocitajLines");
+            Call(s_Engine, "RecountMultipliers");
             return s_Engine;
         }
 
-        static bool ChipChance(ChipRunnerEngine e) =>
-            (bool)typeof(ChipRunnerEngine).GetField("_isChipChance", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(e);
+        static bool ChipChance(ChipRunnerEngine e) => (bool)Field(e, "_isChipChance");
 
         [Fact]
         public void Lines_ThreeOfAKindOnALinePaysItsRow_ADiagonalToo()
@@ -116,9 +104,9 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsEveryTableMultiplierAndChipChanceBoards_EachBoardPaysWhatItStores()
         {
-            var store = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            var wins = store.BinaryDeserialize<List<ChipRunnerWinPrototypeVo>>("ChipRunnerWinData");
-            var losses = store.BinaryDeserialize<List<ChipRunnerWinPrototypeVo>>("ChipRunnerLoseData");
+            var store = CommittedWinData("ChipRunner");
+            var wins = store.ChipRunnerWinPrototypesList;
+            var losses = store.ChipRunnerLosePrototypesList;
 
             var wanted = WinExpectationVo.CreateWinExpectationsChipRunner().SelectMany(x => x.MultiplierChanceList).Select(x => x.Multiplier).Where(m => m > 0).Distinct();
             foreach (var m in wanted) Assert.Contains(wins, p => !p.IsChipChance && p.BetWinMultiplier == m);

@@ -1,70 +1,41 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
-using Assets.Main.src.game;
 using Assets.Main.src.game.common;
-using Assets.Main.src.game.engines;
 using Assets.Main.src.game.engines.hunters;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     // CRAZY HUNTER (issue 13): jobs 29 and 20 through the host, and HuntersEngine's scoring in-process.
-    public class HuntersTests
+    public class HuntersTests : SlotHelpers
     {
-        const string Screens = "CanvasMain/ScreenHolder";
-        const string Level = Screens + "/LevelScreen(Clone)/Hunters(Clone)";
+        const string Level = Screens + "LevelScreen(Clone)/Hunters(Clone)";
         const string Bot = Level + "/ListaBot(Clone)";
-        const string Balance = Screens + "/LevelScreen(Clone)/ListaTop(Clone)/CoinInfoBar/VirtualCurrencyText";
         const long Bet = 20000; // the first bet at level 36
 
         // From the start: the player is set to the slot's unlock level (36) by the service code, then opens the slot.
-        static readonly string[] OpenAtUnlockLevel =
-        {
-            "wait 10",
-            "click " + Screens + "/MainMenuScreen(Clone)/ListaTop(Clone)/MenuButton", "wait 1",
-            "click " + Screens + "/OptionsPopup(Clone)/Panel/InsertCodeButton", "wait 1",
-            "type " + Screens + "/ServiceKeyPopup(Clone)/Panel/Inputfield \"setlevel 36\"",
-            "click " + Screens + "/ServiceKeyPopup(Clone)/Panel/SendButton", "wait 1",
-            "click " + Screens + "/ServiceKeyPopup(Clone)/Panel/CloseButton", "wait 1",
-            "click " + Screens + "/OptionsPopup(Clone)/Panel/CloseButton", "wait 1",
-            "click " + Screens + "/MainMenuScreen(Clone)/SlotGamesScroller(Clone)/ScrollRect/Content/ItemBig(Clone)#9/PlayButton",
-            "wait 3",
-        };
-
-        static string Money(long credits) => string.Format("\"${0:#,##0}\"", credits);
-        static long Number(string text) => long.Parse(text.Replace(",", ""));
+        static readonly string[] OpenAtUnlockLevel = OpenAtLevel(36, 9);
 
         [Fact]
         public void Job29_OpensSpinsPaysAsThePaytableAndCollects()
         {
-            var output = HostRun.Run(HostRun.NewDataFolder(), OpenAtUnlockLevel.Concat(new[]
-            {
-                "click " + Bot + "/InfoButton", "wait 1", "show " + Screens + "/PayTablePopup(Clone)",
-                "click " + Screens + "/PayTablePopup(Clone)/Panel/BackButton", "wait 1",
-                "inspect LevelEngineBoss LevelEngineBoss _testNasobok 8",
-                "inspect LevelEngineBoss LevelEngineBoss ZadelNasobok", "wait 10", "show " + Bot,
-                "click " + Bot + "/SpinButton", "wait 5", "show " + Balance,
-            }).ToArray());
+            var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(8), new[] { "wait 10", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
-            var parts = output.Split("> inspect LevelEngineBoss LevelEngineBoss ZadelNasobok");
+            var parts = output.Split("> " + Boss + "ZadelNasobok");
             Assert.Contains("PayTableHunters(Clone)", parts[0]);
             Assert.Contains("Kategoria1_1 " + Money(Bet / 2), parts[0]);
             Assert.Contains("Kategoria6_1 " + Money(3 * Bet), parts[0]);
             Assert.Contains("Kategoria7_4 " + Money(20 * Bet), parts[0]);
             Assert.Contains("WinText " + Money(8 * Bet), parts[1]);
             Assert.Contains("BigText \"COLLECT\"", parts[1]);
-            Assert.Contains(string.Format("VirtualCurrencyText \"{0:#,##0}\"", 100000 - Bet + 8 * Bet), parts[1]);
+            Assert.Contains(Credits(100000 - Bet + 8 * Bet), parts[1]);
         }
 
         [Fact]
         public void Job29_ScattersStartTenBonusSpinsThatPinWinningTilesAndTheFinalWinIsCollected()
         {
-            var commands = OpenAtUnlockLevel.Append("show " + Balance).Append("inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru").ToList();
+            var commands = OpenAtUnlockLevel.Append("show " + Balance).Append(Boss + "ZadelFeatureHru").ToList();
             for (int i = 0; i < 20; i++) commands.AddRange(new[] { "wait 0.5", "show " + Level + "/FGWindow/PanelStart" });
             for (int spin = 0; spin < 10; spin++)
             {
@@ -72,8 +43,8 @@ namespace Game.Tests
                 for (int i = 0; i < 50; i++)
                     commands.AddRange(new[] { "wait 0.5", "show " + Level + "/Valec1/StaticItems", "show " + Level + "/FreeSpins/Text", "show " + Level + "/FGWindow/PanelEnd" });
             }
-            commands.AddRange(new[] { "show " + Bot + "/WiningPanel", "show " + Balance, "click " + Bot + "/SpinButton", "wait 5",
-                "click " + Screens + "/RateUsPopup(Clone)/Panel/LaterButton", "wait 1", "show " + Balance });
+            commands.AddRange(new[] { "show " + Bot + "/WiningPanel", "show " + Balance, "click " + Bot + "/SpinButton", "wait 5" });
+            commands.AddRange(RateUsLater.Append("show " + Balance));
             var output = HostRun.Run(HostRun.NewDataFolder(), commands.ToArray());
 
             Assert.Contains("PanelStart [bonusStart]", output);
@@ -81,29 +52,20 @@ namespace Game.Tests
             var steps = counter.Where((n, i) => i == 0 || n != counter[i - 1]).SkipWhile(n => n == 10);
             Assert.Equal(Enumerable.Range(0, 10).Reverse(), steps);
             Assert.Contains("Chain [chain]", output); // a winning tile held in the static layer while the reels spin again
-            var final = Number(Regex.Matches(output, "WinCreditText \"\\$([0-9,]+)\"").Last().Groups[1].Value);
+            var final = Amounts(output, "WinCreditText").Last();
             Assert.True(final > 0);
             Assert.Contains("WinText " + Money(final), output);
-            var balances = Regex.Matches(output, "VirtualCurrencyText \"([0-9,]+)\"").Select(m => Number(m.Groups[1].Value)).ToList();
-            Assert.Equal(new[] { 100000, 100000 - Bet, 100000 - Bet + final }, balances);
+            Assert.Equal(new[] { 100000, 100000 - Bet, 100000 - Bet + final }, Amounts(output, "VirtualCurrencyText"));
         }
 
         [Fact]
         public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
-            var data = HostRun.NewDataFolder();
-            Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
-            var output = HostRun.Run(data, OpenAtUnlockLevel.Append("inspect " + Level + " HuntersEngine Generuj").ToArray());
+            var (data, output) = Generate(OpenAtUnlockLevel, Level, "HuntersEngine");
 
             Assert.Contains("Bonus game classic", output);
-            var formatter = new BinaryFormatter();
-            List<HuntersWinPrototypeVo> Read(string name)
-            {
-                using var stream = File.OpenRead(Path.Combine(data, "Assets", "Resources", name + ".txt"));
-                return (List<HuntersWinPrototypeVo>)formatter.Deserialize(stream);
-            }
-            AssertHoldsTheExpectationTables(Read("HuntersWinData"));
-            Assert.NotEmpty(Read("HuntersLoseData"));
+            AssertHoldsTheExpectationTables(GeneratedWinData<HuntersWinPrototypeVo>(data, "HuntersWinData"));
+            Assert.NotEmpty(GeneratedWinData<HuntersWinPrototypeVo>(data, "HuntersLoseData"));
         }
 
         // -1 and -2 (low and high bonus) are both served from the bonus boards.
@@ -119,27 +81,14 @@ namespace Game.Tests
 
     // HuntersEngine's scoring, in-process on the level prefab's reels.
     [Collection("In-process game")]
-    public class HuntersScoringTests
+    public class HuntersScoringTests : SlotHelpers
     {
-        static object Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-
-        static HuntersEngine NewEngine()
-        {
-            var engine = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Levels/Hunters")).GetComponent<HuntersEngine>();
-            var valce = new List<ValecScript> { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
-            typeof(LevelEngine).GetField("_valce", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engine, valce);
-            typeof(LevelEngine).GetMethod("DefineLines", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(engine, null);
-            foreach (var valec in valce) valec._rotateItemsTypes = new List<int> { 1, 2, 3, 4, 5 };
-            Call(engine, "InitValce", false);
-            return engine;
-        }
+        static HuntersEngine NewEngine() => NewLevelWithReelTiles<HuntersEngine>("Hunters");
 
         // The board reel by reel, rows 0 (bottom) to 2 (top): the order of a prototype's SymbolTypes.
         static List<(int line, int symbol, int items, int wilds, float pay)> Score(HuntersEngine engine, IList<int> board)
         {
-            var valce = new[] { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
-            for (int i = 0; i < 15; i++) valce[i / 3]._valecItems[i % 3 + 1].SetType(board[i]);
+            SetBoard(engine, board);
             engine._vyherneKombinacie = new List<HuntersWinLineVo>();
             Call(engine, "SpocitajLines");
             Call(engine, "SpocitajScatters");
@@ -179,8 +128,7 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsTheTablesAndEveryBoardPaysWhatItStores()
         {
-            var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            prototypes.InitWinData("Levels/Hunters");
+            var prototypes = CommittedWinData("Hunters");
             HuntersTests.AssertHoldsTheExpectationTables(prototypes.HuntersWinPrototypesList);
             Assert.NotEmpty(prototypes.HuntersLosePrototypesList);
 

@@ -1,104 +1,76 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines.jokerPlus2;
-using UnityEngine;
 using Xunit;
 using S = Assets.Main.src.game.engines.jokerPlus2.JokerPlus2Symbols;
 
 namespace Game.Tests
 {
     // Job 26 (WILD JOKER 27: 3x3, 27 lines, joker) and job 20 for this slot, through the host.
-    public class JokerPlus2Tests
+    public class JokerPlus2Tests : SlotHelpers
     {
-        const string Level = SlotPlayTests.Screens + "LevelScreen(Clone)/JokerPlus2(Clone)";
+        const string Level = Screens + "LevelScreen(Clone)/JokerPlus2(Clone)";
         const string Bot = Level + "/ListaBot(Clone)";
 
         // From the start, the player raised to the slot's unlock level (18) by the service code, then its tile (the 6th).
-        static readonly string[] OpenAtUnlockLevel = new[] { "wait 10" }
-            .Concat(SlotPlayTests.Code("MainMenuScreen(Clone)", "setlevel 18"))
-            .Concat(new[] { "click " + SlotPlayTests.Tiles + "ItemBig(Clone)#6/PlayButton", "wait 3" }).ToArray();
+        static readonly string[] OpenAtUnlockLevel = OpenAtLevel(18, 6);
 
         [Fact]
         public void Job26_OpensAtItsLevel_PaysItsLinesAsThePaytable_AJokerStandsIn_Collects()
         {
-            var output = SlotPlayTests.Run(OpenAtUnlockLevel,
-                new[] { "click " + Bot + "/InfoButton", "wait 1", "show " + SlotPlayTests.Screens + "PayTablePopup(Clone)",
-                    "click " + SlotPlayTests.Screens + "PayTablePopup(Clone)/Panel/BackButton", "wait 1" },
-                SlotPlayTests.Force(9), new[] { "wait 2.1", "show " + Level, "wait 6", "show " + Bot,
-                    "click " + Bot + "/SpinButton", "wait 5", "show " + SlotPlayTests.Balance });
+            var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(9),
+                new[] { "wait 2.1", "show " + Level, "wait 6", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
-            var paytable = SlotPlayTests.After(output, "show " + SlotPlayTests.Screens + "PayTablePopup");
+            var paytable = After(output, "show " + Screens + "PayTablePopup");
             Assert.Contains("Kategoria1_1 \"$5,000\"", paytable);
             Assert.Contains("Kategoria1_2 \"$7,500\"", paytable);
             Assert.Contains("Kategoria7_2 \"$45,000\"", paytable);
             Assert.Contains("Kategoria8_2 \"$150,000\"", paytable);
             // The forced 9x board's first line holds a joker: it is framed and shines as it stands in.
             Assert.Matches(@"Image \[joker\]\s+Ramcek \[ramcek\]\s+ShineAnimation \[shine\]", output.Split("> show " + Level + "\n")[1]);
-            Assert.Contains("WinText \"$45,000\"", SlotPlayTests.After(output, "show " + Bot));
-            Assert.Contains("VirtualCurrencyText \"140,000\"", SlotPlayTests.After(output, "show " + SlotPlayTests.Balance));
+            Assert.Contains("WinText \"$45,000\"", After(output, "show " + Bot));
+            Assert.Contains("VirtualCurrencyText \"140,000\"", After(output, "show " + Balance));
         }
 
         [Fact]
         public void Job26_FeatureButton_LandsTheJokerBoardOfSixtySixTimes_MegaWinCollected()
         {
-            var output = SlotPlayTests.Run(OpenAtUnlockLevel,
-                new[] { "inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru", "wait 1.5", "show " + Level, "wait 12",
-                    "show " + SlotPlayTests.Screens + "MegaWinPopup(Clone)/Panel",
-                    "click " + SlotPlayTests.Screens + "MegaWinPopup(Clone)/Panel/CollectButton", "wait 4", "click " + Bot + "/SpinButton", "wait 5",
-                    "show " + SlotPlayTests.Balance });
+            var output = Run(OpenAtUnlockLevel,
+                new[] { Boss + "ZadelFeatureHru", "wait 1.5", "show " + Level, "wait 12",
+                    "show " + Screens + "MegaWinPopup(Clone)/Panel",
+                    "click " + Screens + "MegaWinPopup(Clone)/Panel/CollectButton", "wait 4", "click " + Bot + "/SpinButton", "wait 5",
+                    "show " + Balance });
 
             Assert.Equal(3, Regex.Matches(output.Split("> show " + Level + "\n")[1], @"Image \[joker\]").Count);
             Assert.Contains("CoinsText \"$330,000\"", output);
-            Assert.Contains("VirtualCurrencyText \"425,000\"", SlotPlayTests.After(output, "show " + SlotPlayTests.Balance));
+            Assert.Contains("VirtualCurrencyText \"425,000\"", After(output, "show " + Balance));
         }
 
         [Fact]
         public void Job20_GeneratorThroughTheInspectorWritesEveryTableMultiplierAndLosses()
         {
-            var data = HostRun.NewDataFolder();
-            Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
-            HostRun.Run(data, OpenAtUnlockLevel.Append("inspect " + Level + " JokerPlus2Engine Generuj").ToArray());
+            var (data, _) = Generate(OpenAtUnlockLevel, Level, "JokerPlus2Engine");
 
-            List<WinPrototypeVo> Read(string name)
-            {
-                using var stream = File.OpenRead(Path.Combine(data, "Assets", "Resources", name + ".txt"));
-                return (List<WinPrototypeVo>)new BinaryFormatter().Deserialize(stream);
-            }
-            JokerPlus2ScoringTests.AssertHoldsEveryTableMultiplier(Read("JokerPlus2WinData"));
-            Assert.NotEmpty(Read("JokerPlus2LoseData"));
+            JokerPlus2ScoringTests.AssertHoldsEveryTableMultiplier(GeneratedWinData<WinPrototypeVo>(data, "JokerPlus2WinData"));
+            Assert.NotEmpty(GeneratedWinData<WinPrototypeVo>(data, "JokerPlus2LoseData"));
         }
     }
 
     // JokerPlus2Engine's scoring, in-process on the level prefab's reels.
     [Collection("In-process game")]
-    public class JokerPlus2ScoringTests
+    public class JokerPlus2ScoringTests : SlotHelpers
     {
         static JokerPlus2Engine s_Engine;
 
         // The board reel by reel, rows 0 (bottom) to 2 (top): the order of a prototype's SymbolTypes.
         static List<JokerPlus2WinLineVo> Score(params int[] board)
         {
-            const BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
-            if (s_Engine == null)
-            {
-                s_Engine = Object.Instantiate(Resources.Load<GameObject>("Levels/JokerPlus2")).GetComponent<JokerPlus2Engine>();
-                foreach (var valec in new[] { s_Engine.Valec1, s_Engine.Valec2, s_Engine.Valec3 })
-                {
-                    valec._rotateItemsTypes = new List<int> { S.Symbol1 };
-                    valec.Init("ValecItems/JokerPlus2ValecItem", 127, 3);
-                }
-                typeof(JokerPlus2Engine).GetMethod("DefineLines", own).Invoke(s_Engine, null);
-            }
-            var reels = new[] { s_Engine.Valec1, s_Engine.Valec2, s_Engine.Valec3 };
-            for (int i = 0; i < 9; i++) reels[i / 3]._valecItems[i % 3 + 1].SetType(board[i]);
+            if (s_Engine == null) s_Engine = NewLevelWithReelTiles<JokerPlus2Engine>("JokerPlus2");
+            SetBoard(s_Engine, board);
             s_Engine._vyherneKombinacie = new List<JokerPlus2WinLineVo>();
-            foreach (var step in new[] { "SpocitajLines", "SpocitajWinX2", "FixAndRecountMultipliers" })
-                typeof(JokerPlus2Engine).GetMethod(step, own).Invoke(s_Engine, null);
+            foreach (var step in new[] { "SpocitajLines", "SpocitajWinX2", "FixAndRecountMultipliers" }) Call(s_Engine, step);
             return s_Engine._vyherneKombinacie;
         }
 
@@ -147,9 +119,9 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsEveryTableMultiplier_EachBoardPaysWhatItStores()
         {
-            var store = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            var wins = store.BinaryDeserialize<List<WinPrototypeVo>>("JokerPlus2WinData");
-            var losses = store.BinaryDeserialize<List<WinPrototypeVo>>("JokerPlus2LoseData");
+            var store = CommittedWinData("JokerPlus2");
+            var wins = store.JokerPlus2WinPrototypesList;
+            var losses = store.JokerPlus2LosePrototypesList;
 
             AssertHoldsEveryTableMultiplier(wins);
             Assert.NotEmpty(losses);

@@ -1,63 +1,34 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
-using Assets.Main.src.game;
 using Assets.Main.src.game.common;
-using Assets.Main.src.game.engines;
 using Assets.Main.src.game.engines.jokerStrong;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     // STRONG FRUIT (issue 11): jobs 27 and 20 through the host, and JokerStrongEngine's scoring in-process.
-    public class JokerStrongTests
+    public class JokerStrongTests : SlotHelpers
     {
-        const string Screens = "CanvasMain/ScreenHolder";
-        const string Level = Screens + "/LevelScreen(Clone)/JokerStrong(Clone)";
+        const string Level = Screens + "LevelScreen(Clone)/JokerStrong(Clone)";
         const string Bot = Level + "/ListaBot(Clone)";
-        const string Balance = Screens + "/LevelScreen(Clone)/ListaTop(Clone)/CoinInfoBar/VirtualCurrencyText";
         const long Bet = 10000; // the first bet at level 24
 
         // From the start: the player is set to the slot's unlock level (24) by the service code, then opens the slot.
-        static readonly string[] OpenAtUnlockLevel =
-        {
-            "wait 10",
-            "click " + Screens + "/MainMenuScreen(Clone)/ListaTop(Clone)/MenuButton", "wait 1",
-            "click " + Screens + "/OptionsPopup(Clone)/Panel/InsertCodeButton", "wait 1",
-            "type " + Screens + "/ServiceKeyPopup(Clone)/Panel/Inputfield \"setlevel 24\"",
-            "click " + Screens + "/ServiceKeyPopup(Clone)/Panel/SendButton", "wait 1",
-            "click " + Screens + "/ServiceKeyPopup(Clone)/Panel/CloseButton", "wait 1",
-            "click " + Screens + "/OptionsPopup(Clone)/Panel/CloseButton", "wait 1",
-            "click " + Screens + "/MainMenuScreen(Clone)/SlotGamesScroller(Clone)/ScrollRect/Content/ItemBig(Clone)#7/PlayButton",
-            "wait 3",
-        };
-
-        static string Money(long credits) => string.Format("\"${0:#,##0}\"", credits);
+        static readonly string[] OpenAtUnlockLevel = OpenAtLevel(24, 7);
 
         [Fact]
         public void Job27_OpensSpinsPaysAsThePaytableAndCollects()
         {
-            var output = HostRun.Run(HostRun.NewDataFolder(), OpenAtUnlockLevel.Concat(new[]
-            {
-                "click " + Bot + "/InfoButton", "wait 1", "show " + Screens + "/PayTablePopup(Clone)",
-                "click " + Screens + "/PayTablePopup(Clone)/Panel/BackButton", "wait 1",
-                "inspect LevelEngineBoss LevelEngineBoss _testNasobok 5",
-                "inspect LevelEngineBoss LevelEngineBoss ZadelNasobok", "wait 10", "show " + Bot,
-                "click " + Bot + "/SpinButton", "wait 5", "show " + Balance,
-            }).ToArray());
+            var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(5), new[] { "wait 10", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
-            var parts = output.Split("> inspect LevelEngineBoss LevelEngineBoss ZadelNasobok");
+            var parts = output.Split("> " + Boss + "ZadelNasobok");
             Assert.Contains("PayTableJokerStrong(Clone)", parts[0]);
             Assert.Contains("Kategoria5_1 " + Money(5 * Bet), parts[0]);
             Assert.Contains("Kategoria7_3 " + Money(100 * Bet), parts[0]);
             Assert.Contains("WinText " + Money(5 * Bet), parts[1]);
             Assert.Contains("BigText \"COLLECT\"", parts[1]);
-            Assert.Contains(string.Format("VirtualCurrencyText \"{0:#,##0}\"", 100000 - Bet + 5 * Bet), parts[1]);
+            Assert.Contains(Credits(100000 - Bet + 5 * Bet), parts[1]);
         }
 
         [Fact]
@@ -66,11 +37,10 @@ namespace Game.Tests
             var commands = OpenAtUnlockLevel.ToList();
             for (int round = 0; round < 2; round++)
             {
-                commands.Add("inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru");
+                commands.Add(Boss + "ZadelFeatureHru");
                 for (int i = 0; i < 120; i++) commands.AddRange(new[] { "wait 1", "show " + Level + "/FGWindow" });
                 commands.AddRange(new[] { "show " + Balance, "click " + Bot + "/SpinButton", "wait 5" });
-                // A rate-us popup may follow a collect (and hides the slot until it closes).
-                commands.AddRange(new[] { "click " + Screens + "/RateUsPopup(Clone)/Panel/LaterButton", "wait 1", "show " + Balance });
+                commands.AddRange(RateUsLater.Append("show " + Balance));
             }
             var rounds = HostRun.Run(HostRun.NewDataFolder(), commands.ToArray()).Split("ZadelFeatureHru").Skip(1).ToList();
 
@@ -80,8 +50,8 @@ namespace Game.Tests
                 Assert.Contains("PanelStart [featureStart]", round);
                 Assert.True(round.IndexOf("PanelStart") < round.IndexOf("PanelEnd [featureEnd]"));
                 // The feature board wins nothing else, so the final window shows what the walk paid.
-                long final = long.Parse(Regex.Matches(round, "WinCreditText \"\\$([0-9,]+)\"").Last().Groups[1].Value.Replace(",", ""));
-                var balances = Regex.Matches(round, "VirtualCurrencyText \"([0-9,]+)\"").Select(m => long.Parse(m.Groups[1].Value.Replace(",", ""))).ToList();
+                long final = Amounts(round, "WinCreditText").Last();
+                var balances = Amounts(round, "VirtualCurrencyText");
                 Assert.Equal(balances[0] + final, balances[1]);
                 finals.Add(final);
             }
@@ -92,19 +62,11 @@ namespace Game.Tests
         [Fact]
         public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
-            var data = HostRun.NewDataFolder();
-            Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
-            var output = HostRun.Run(data, OpenAtUnlockLevel.Append("inspect " + Level + " JokerStrongEngine Generuj").ToArray());
+            var (data, output) = Generate(OpenAtUnlockLevel, Level, "JokerStrongEngine");
 
             Assert.Contains("Feature game low", output);
-            var formatter = new BinaryFormatter();
-            List<JokerStrongWinPrototypeVo> Read(string name)
-            {
-                using var stream = File.OpenRead(Path.Combine(data, "Assets", "Resources", name + ".txt"));
-                return (List<JokerStrongWinPrototypeVo>)formatter.Deserialize(stream);
-            }
-            AssertHoldsTheExpectationTables(Read("JokerStrongWinData"));
-            Assert.NotEmpty(Read("JokerStrongLoseData"));
+            AssertHoldsTheExpectationTables(GeneratedWinData<JokerStrongWinPrototypeVo>(data, "JokerStrongWinData"));
+            Assert.NotEmpty(GeneratedWinData<JokerStrongWinPrototypeVo>(data, "JokerStrongLoseData"));
         }
 
         internal static void AssertHoldsTheExpectationTables(List<JokerStrongWinPrototypeVo> wins)
@@ -116,33 +78,18 @@ namespace Game.Tests
                 else Assert.Contains(wins, p => p.BetWinMultiplier == m && !p.IsFeatureLow && !p.IsFeatureHigh);
             }
         }
-
     }
 
     // JokerStrongEngine's scoring, in-process on the level prefab's reels.
     [Collection("In-process game")]
-    public class JokerStrongScoringTests
+    public class JokerStrongScoringTests : SlotHelpers
     {
-
-        static object Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-
-        static JokerStrongEngine NewEngine()
-        {
-            var engine = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Levels/JokerStrong")).GetComponent<JokerStrongEngine>();
-            var valce = new List<ValecScript> { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
-            typeof(LevelEngine).GetField("_valce", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engine, valce);
-            typeof(LevelEngine).GetMethod("DefineLines", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(engine, null);
-            foreach (var valec in valce) valec._rotateItemsTypes = new List<int> { 1, 2, 3, 4, 5 };
-            Call(engine, "InitValce", true);
-            return engine;
-        }
+        static JokerStrongEngine NewEngine() => NewLevelWithReelTiles<JokerStrongEngine>("JokerStrong");
 
         // The board reel by reel, rows 0 (bottom) to 2 (top): the order of a prototype's SymbolTypes.
         static List<JokerStrongWinLineVo> Score(JokerStrongEngine engine, IList<int> board)
         {
-            var valce = new[] { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
-            for (int i = 0; i < 15; i++) valce[i / 3]._valecItems[i % 3 + 1].SetType(board[i]);
+            SetBoard(engine, board);
             return (List<JokerStrongWinLineVo>)Call(engine, "SpocitajKombinacie");
         }
 
@@ -179,8 +126,7 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsTheTablesAndItsFeatureBoardsScoreIntoTheirPools()
         {
-            var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            prototypes.InitWinData("Levels/JokerStrong");
+            var prototypes = CommittedWinData("JokerStrong");
             JokerStrongTests.AssertHoldsTheExpectationTables(prototypes.JokerStrongWinPrototypesList);
 
             var engine = NewEngine();

@@ -1,62 +1,35 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
-using Assets.Main.src.game;
 using Assets.Main.src.game.common;
-using Assets.Main.src.game.engines;
 using Assets.Main.src.game.engines.lucky;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    // UNICORN (issue 9): jobs 25 and 20 through the host, and LuckyEngine's scoring in-process.
-    [Collection("In-process game")]
-    public class LuckyTests
+    // UNICORN (issue 9): jobs 25 and 20 through the host.
+    public class LuckyTests : SlotHelpers
     {
-        const string Screens = "CanvasMain/ScreenHolder";
-        const string Level = Screens + "/LevelScreen(Clone)/Lucky(Clone)";
+        const string Level = Screens + "LevelScreen(Clone)/Lucky(Clone)";
         const string Bot = Level + "/ListaBot(Clone)";
-        const string Balance = Screens + "/LevelScreen(Clone)/ListaTop(Clone)/CoinInfoBar/VirtualCurrencyText";
-        const string Boss = "inspect LevelEngineBoss LevelEngineBoss ";
         const long Bet = 5000; // the first bet at level 12
 
         // From the start: the player is set to the slot's unlock level (12) by the service code, then opens the slot.
-        static readonly string[] OpenAtUnlockLevel =
-        {
-            "wait 10",
-            "click " + Screens + "/MainMenuScreen(Clone)/ListaTop(Clone)/MenuButton", "wait 1",
-            "click " + Screens + "/OptionsPopup(Clone)/Panel/InsertCodeButton", "wait 1",
-            "type " + Screens + "/ServiceKeyPopup(Clone)/Panel/Inputfield \"setlevel 12\"",
-            "click " + Screens + "/ServiceKeyPopup(Clone)/Panel/SendButton", "wait 1",
-            "click " + Screens + "/ServiceKeyPopup(Clone)/Panel/CloseButton", "wait 1",
-            "click " + Screens + "/OptionsPopup(Clone)/Panel/CloseButton", "wait 1",
-            "click " + Screens + "/MainMenuScreen(Clone)/SlotGamesScroller(Clone)/ScrollRect/Content/ItemBig(Clone)#5/PlayButton",
-            "wait 3",
-        };
+        static readonly string[] OpenAtUnlockLevel = OpenAtLevel(12, 5);
 
-        static string Money(long credits) => string.Format("\"${0:#,##0}\"", credits);
-        static string Credits(long credits) => string.Format("VirtualCurrencyText \"{0:#,##0}\"", credits);
         static string Stopped(int reel) => "inspect " + Level + "/Valce/Valec" + reel + " ValecScript _spinCompleteed";
 
         [Fact]
         public void Job25_OpensSpinsPaysAsThePaytableHoldsRespinReelsBackAndCollects()
         {
-            var output = HostRun.Run(HostRun.NewDataFolder(), OpenAtUnlockLevel.Concat(new[]
-            {
-                "click " + Bot + "/InfoButton", "wait 1", "show " + Screens + "/PayTablePopup(Clone)",
-                "click " + Screens + "/PayTablePopup(Clone)/Panel/BackButton", "wait 1",
-                Boss + "_testNasobok 2", Boss + "ZadelNasobok", "wait 15", "show " + Bot,
-                "click " + Bot + "/SpinButton", "wait 5", "show " + Balance,
+            var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(2), new[] { "wait 15", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance },
                 // 40x is the all-wild board: reels 2 to 5 are respun one after another, each in the frame.
-                Boss + "_testNasobok 40", Boss + "ZadelNasobok", "wait 2", "show " + Level + "/ValecFrame",
-                Stopped(1), Stopped(2), "wait 2", Stopped(2), Stopped(3), "wait 4", Stopped(4), Stopped(5),
-                "wait 3", Stopped(5), "show " + Level + "/ValecFrame", "wait 8",
-                "show " + Screens + "/MegaWinPopup(Clone)/Panel/CoinsText",
-            }).ToArray());
+                Force(40), new[]
+                {
+                    "wait 2", "show " + Level + "/ValecFrame", Stopped(1), Stopped(2), "wait 2", Stopped(2), Stopped(3), "wait 4", Stopped(4), Stopped(5),
+                    "wait 3", Stopped(5), "show " + Level + "/ValecFrame", "wait 8", "show " + Screens + "MegaWinPopup(Clone)/Panel/CoinsText",
+                });
 
             var parts = output.Split(Boss + "ZadelNasobok");
             Assert.Contains("PayTableLuckyLuck(Clone)", parts[0]);
@@ -91,9 +64,8 @@ namespace Game.Tests
             for (int i = 0; i < spins; i++) commands.AddRange(new[] { "click " + Bot + "/SpinButton", "wait 12" });
             commands.RemoveAt(commands.Count - 1);
             for (int i = 0; i < 16; i++) commands.AddRange(new[] { "wait 1", "show " + Level + "/FeatureWindows", "show " + Level + "/Valce" });
-            commands.AddRange(new[] { "show " + Balance, "show " + Bot, "click " + Bot + "/SpinButton", "wait 5",
-                // A rate-us popup may follow a collect (and hides the slot until it closes).
-                "click " + Screens + "/RateUsPopup(Clone)/Panel/LaterButton", "wait 1", "show " + Balance });
+            commands.AddRange(new[] { "show " + Balance, "show " + Bot, "click " + Bot + "/SpinButton", "wait 5" });
+            commands.AddRange(RateUsLater.Append("show " + Balance));
             var output = HostRun.Run(HostRun.NewDataFolder(), commands.ToArray()).Replace("\r", "");
 
             // 3, 4 or 5 scatters give 10, 15 or 20 free spins, and the trigger scatters are pinned first.
@@ -109,32 +81,23 @@ namespace Game.Tests
             var end = output.Substring(output.LastIndexOf("WinCreditText"));
             Assert.StartsWith("WinCreditText " + Money(FinalPay[pinned] * Bet), end);
             Assert.Contains("BigText \"COLLECT\"", end);
-            var balances = Regex.Matches(end, "VirtualCurrencyText \"([0-9,]+)\"").Select(m => long.Parse(m.Groups[1].Value.Replace(",", "")));
-            Assert.Equal(new[] { 100000 - Bet, 100000 - Bet + FinalPay[pinned] * Bet }, balances);
+            Assert.Equal(new[] { 100000 - Bet, 100000 - Bet + FinalPay[pinned] * Bet }, Amounts(end, "VirtualCurrencyText"));
         }
 
         [Fact]
         public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
-            var data = HostRun.NewDataFolder();
-            Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
-            var output = HostRun.Run(data, OpenAtUnlockLevel.Append("inspect " + Level + " LuckyEngine Generuj").ToArray());
+            var (data, output) = Generate(OpenAtUnlockLevel, Level, "LuckyEngine");
 
             Assert.Contains("scattre 5", output);
-            var formatter = new BinaryFormatter();
-            List<LuckyWinPrototypeVo> Read(string name)
-            {
-                using var stream = File.OpenRead(Path.Combine(data, "Assets", "Resources", name + ".txt"));
-                return (List<LuckyWinPrototypeVo>)formatter.Deserialize(stream);
-            }
             // The level's own data is loaded when it opens; the generator adds its new boards to it.
-            var wins = Read("LuckyWinData");
-            Assert.True(wins.Count > CommittedData().LuckyWinPrototypesList.Count);
+            var wins = GeneratedWinData<LuckyWinPrototypeVo>(data, "LuckyWinData");
+            Assert.True(wins.Count > CommittedWinData("Lucky").LuckyWinPrototypesList.Count);
             AssertHoldsTheExpectationTables(wins);
-            Assert.Contains(Read("LuckyLoseData"), p => !p.IsWin);
+            Assert.Contains(GeneratedWinData<LuckyWinPrototypeVo>(data, "LuckyLoseData"), p => !p.IsWin);
         }
 
-        static void AssertHoldsTheExpectationTables(List<LuckyWinPrototypeVo> wins)
+        internal static void AssertHoldsTheExpectationTables(List<LuckyWinPrototypeVo> wins)
         {
             foreach (var m in WinExpectationVo.CreateWinExpectationsLucky().SelectMany(e => e.MultiplierChanceList).Select(c => c.Multiplier).Distinct())
             {
@@ -144,45 +107,18 @@ namespace Game.Tests
             }
             Assert.Contains(wins, p => p.ReelsToRespin.Count > 0 && p.BetWinMultiplier < 1);
         }
+    }
 
-        static WinPrototypes CommittedData()
-        {
-            var running = WinPrototypes.Instance;
-            var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            prototypes.InitWinData("Levels/Lucky");
-            UnityEngine.Object.DestroyImmediate(prototypes.gameObject);
-            WinPrototypes.Instance = running;
-            return prototypes;
-        }
-
-        // ---- scoring, in-process on the level prefab's reels ----
-
-        static object Call(object target, string method) =>
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
-
-        static object Field(object target, string name) =>
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-
-        // The level with its lines and five reels of four rows (plus the spare tile above and below); the running engine
-        // stays the one the level's Awake replaced.
-        static LuckyEngine NewEngine()
-        {
-            var running = LevelEngine.Instance;
-            var engine = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Levels/Lucky")).GetComponent<LuckyEngine>();
-            LevelEngine.Instance = running;
-            var valce = new List<ValecScript> { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
-            typeof(LevelEngine).GetField("_valce", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engine, valce);
-            Call(engine, "DefineLines");
-            foreach (var valec in valce) valec._rotateItemsTypes = new List<int> { 1, 2, 3, 4, 5, 6 };
-            typeof(LuckyEngine).GetMethod("InitValce", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(engine, new object[] { false });
-            return engine;
-        }
+    // LuckyEngine's scoring, in-process on the level prefab's reels.
+    [Collection("In-process game")]
+    public class LuckyScoringTests : SlotHelpers
+    {
+        static LuckyEngine NewEngine() => NewLevelWithReelTiles<LuckyEngine>("Lucky");
 
         // The board reel by reel, rows 0 (bottom) to 3 (top): the order of a prototype's SymbolTypes.
         static List<LuckyWinLineVo> Score(LuckyEngine engine, IList<int> board)
         {
-            var valce = new[] { engine.Valec1, engine.Valec2, engine.Valec3, engine.Valec4, engine.Valec5 };
-            for (int i = 0; i < 20; i++) valce[i / 4]._valecItems[i % 4 + 1].SetType(board[i]);
+            SetBoard(engine, board);
             engine._vyherneKombinacie = new List<LuckyWinLineVo>();
             typeof(LuckyEngine).GetField("_padliScatters", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(engine, false);
             engine._featureSpins = 0;
@@ -238,8 +174,8 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsTheTablesAndEachBoardPaysWhatItStores()
         {
-            var data = CommittedData();
-            AssertHoldsTheExpectationTables(data.LuckyWinPrototypesList);
+            var data = CommittedWinData("Lucky");
+            LuckyTests.AssertHoldsTheExpectationTables(data.LuckyWinPrototypesList);
             Assert.NotEmpty(data.LuckyLosePrototypesList);
 
             var engine = NewEngine();

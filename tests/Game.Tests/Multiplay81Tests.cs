@@ -1,38 +1,29 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines.multiplay81;
-using UnityEngine;
 using Xunit;
 using S = Assets.Main.src.game.engines.multiplay81.Multiplay81Symbols;
 
 namespace Game.Tests
 {
-    // Job 24 (MULTI JOKER: 4x3, 81 ways, joker multipliers) and job 20 for this slot; the scoring runs in-process,
-    // so the class shares the in-process collection (no two tests touch the game's objects at once).
-    [Collection("In-process game")]
-    public class Multiplay81Tests
+    // Job 24 (MULTI JOKER: 4x3, 81 ways, joker multipliers) through the host.
+    public class Multiplay81Tests : SlotHelpers
     {
-        const string Level = SlotPlayTests.Screens + "LevelScreen(Clone)/Multiplay81(Clone)";
+        const string Level = Screens + "LevelScreen(Clone)/Multiplay81(Clone)";
         const string Bot = Level + "/ListaBot(Clone)";
 
         // From the start, the player raised to the slot's unlock level (6) by the service code, then its tile (the 4th).
-        static readonly string[] OpenAtUnlockLevel = new[] { "wait 10" }
-            .Concat(SlotPlayTests.Code("MainMenuScreen(Clone)", "setlevel 6"))
-            .Concat(new[] { "click " + SlotPlayTests.Tiles + "ItemBig(Clone)#4/PlayButton", "wait 3" }).ToArray();
+        static readonly string[] OpenAtUnlockLevel = OpenAtLevel(6, 4);
 
         [Fact]
         public void Job24_OpensAtItsLevel_PaysAsItsPaytable_JokersMultiplyTheWay_Collects()
         {
-            var output = SlotPlayTests.Run(OpenAtUnlockLevel,
-                new[] { "click " + Bot + "/InfoButton", "wait 1", "show " + SlotPlayTests.Screens + "PayTablePopup(Clone)",
-                    "click " + SlotPlayTests.Screens + "PayTablePopup(Clone)/Panel/BackButton", "wait 1" },
-                SlotPlayTests.Force(8), new[] { "wait 1.6", "show " + Level, "wait 2", "show " + Level, "wait 4", "show " + Bot,
-                    "click " + Bot + "/SpinButton", "wait 5", "show " + SlotPlayTests.Balance });
+            var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(8), new[] { "wait 1.6", "show " + Level, "wait 2", "show " + Level, "wait 4",
+                "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
-            var paytable = SlotPlayTests.After(output, "show " + SlotPlayTests.Screens + "PayTablePopup");
+            var paytable = After(output, "show " + Screens + "PayTablePopup");
             Assert.Contains("Ceresna1 \"$5,000\"", paytable);
             Assert.Contains("Slivka2 \"$10,000\"", paytable);
             Assert.Contains("Sedma2 \"$50,000\"", paytable);
@@ -40,43 +31,37 @@ namespace Game.Tests
             var shown = output.Split("> show " + Level + "\n");
             Assert.Equal(2, Regex.Matches(shown[1], @"Image \[Joker\]").Count);
             Assert.Equal(4, Regex.Matches(shown[2], @"Image \[Slivka\]\s+Ramcek \[ramcek\]\s+MultiplierImage \[multi4X\]").Count);
-            Assert.Contains("WinText \"$40,000\"", SlotPlayTests.After(output, "show " + Bot));
-            Assert.Contains("VirtualCurrencyText \"135,000\"", SlotPlayTests.After(output, "show " + SlotPlayTests.Balance));
+            Assert.Contains("WinText \"$40,000\"", After(output, "show " + Bot));
+            Assert.Contains("VirtualCurrencyText \"135,000\"", After(output, "show " + Balance));
         }
 
         [Fact]
         public void FeatureButton_ThisSlotHasNone_ItLandsTheSixtyTimesMegaWinWhichIsCollected()
         {
-            var output = SlotPlayTests.Run(OpenAtUnlockLevel,
-                new[] { "inspect LevelEngineBoss LevelEngineBoss ZadelFeatureHru", "wait 14", "show " + SlotPlayTests.Screens + "MegaWinPopup(Clone)/Panel",
-                    "click " + SlotPlayTests.Screens + "MegaWinPopup(Clone)/Panel/CollectButton", "wait 4", "click " + Bot + "/SpinButton", "wait 5",
-                    "show " + SlotPlayTests.Balance });
+            var output = Run(OpenAtUnlockLevel,
+                new[] { Boss + "ZadelFeatureHru", "wait 14", "show " + Screens + "MegaWinPopup(Clone)/Panel",
+                    "click " + Screens + "MegaWinPopup(Clone)/Panel/CollectButton", "wait 4", "click " + Bot + "/SpinButton", "wait 5",
+                    "show " + Balance });
 
             Assert.Contains("CoinsText \"$300,000\"", output);
-            Assert.Contains("VirtualCurrencyText \"395,000\"", SlotPlayTests.After(output, "show " + SlotPlayTests.Balance));
+            Assert.Contains("VirtualCurrencyText \"395,000\"", After(output, "show " + Balance));
         }
+    }
 
+    // Multiplay81Engine's scoring, in-process on the level prefab's reels.
+    [Collection("In-process game")]
+    public class Multiplay81ScoringTests : SlotHelpers
+    {
         // The engine's own scoring on a board given bottom to top, reel by reel (as the win data stores it).
         static Multiplay81Engine s_Engine;
 
         static Multiplay81Engine Score(params int[] board)
         {
-            const BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
-            if (s_Engine == null)
-            {
-                s_Engine = Object.Instantiate(Resources.Load<GameObject>("Levels/Multiplay81")).GetComponent<Multiplay81Engine>();
-                foreach (var valec in new[] { s_Engine.Valec1, s_Engine.Valec2, s_Engine.Valec3, s_Engine.Valec4 })
-                {
-                    valec._rotateItemsTypes = new List<int> { S.Ceresna };
-                    valec.Init("ValecItems/Multiplay81ValecItem", 126, 3);
-                }
-                typeof(Multiplay81Engine).GetMethod("DefineLines", own).Invoke(s_Engine, null);
-            }
-            var reels = new[] { s_Engine.Valec1, s_Engine.Valec2, s_Engine.Valec3, s_Engine.Valec4 };
-            for (int i = 0; i < 12; i++) reels[i / 3]._valecItems[i % 3 + 1].SetType(board[i]);
+            if (s_Engine == null) s_Engine = NewLevelWithReelTiles<Multiplay81Engine>("Multiplay81");
+            SetBoard(s_Engine, board);
             s_Engine._vyherneKombinacie = new List<Multiplay81WinLineVo>();
-            typeof(Multiplay81Engine).GetMethod("SpocitajLines", own).Invoke(s_Engine, null);
-            typeof(Multiplay81Engine).GetMethod("RecountMultipliers", own).Invoke(s_Engine, null);
+            Call(s_Engine, "SpocitajLines");
+            Call(s_Engine, "RecountMultipliers");
             return s_Engine;
         }
 
@@ -108,9 +93,9 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsEveryTableMultiplier_EachBoardPaysWhatItStores()
         {
-            var store = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            var wins = store.BinaryDeserialize<List<WinPrototypeVo>>("Multiplay81WinData");
-            var losses = store.BinaryDeserialize<List<WinPrototypeVo>>("Multiplay81LoseData");
+            var store = CommittedWinData("Multiplay81");
+            var wins = store.Multiplay81WinPrototypesList;
+            var losses = store.Multiplay81LosePrototypesList;
 
             var wanted = WinExpectationVo.CreateWinExpectationsMultiplay81().SelectMany(x => x.MultiplierChanceList).Select(x => x.Multiplier).Distinct();
             foreach (var m in wanted) Assert.Contains(wins, p => p.BetWinMultiplier == m);

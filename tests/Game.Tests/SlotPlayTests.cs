@@ -6,35 +6,12 @@ using Xunit;
 namespace Game.Tests
 {
     // Playing a slot on HOT SEVEN (issue 5): jobs 8 and 11-20, each from the start through the host.
-    public class SlotPlayTests
+    public class SlotPlayTests : SlotHelpers
     {
-        internal const string Screens = "CanvasMain/ScreenHolder/";
-        internal const string Tiles = Screens + "MainMenuScreen(Clone)/SlotGamesScroller(Clone)/ScrollRect/Content/";
-        internal const string Top = Screens + "LevelScreen(Clone)/ListaTop(Clone)/";
         internal const string Bot = Screens + "LevelScreen(Clone)/Sizzling(Clone)/ListaBot(Clone)/";
-        internal const string Balance = Top + "CoinInfoBar/VirtualCurrencyText";
         internal const string Experience = Top + "LevelUpBar/LevelBar/Mask/ExperienceText";
 
         internal static readonly string[] Open = { "wait 15", "click " + Tiles + "ItemBig(Clone)/PlayButton", "wait 3" };
-
-        // A spin forced to pay the multiplier (LevelEngineBoss, as in the inspector).
-        internal static string[] Force(float multiplier) => new[]
-        {
-            "inspect LevelEngineBoss LevelEngineBoss _testNasobok " + multiplier, "inspect LevelEngineBoss LevelEngineBoss ZadelNasobok",
-        };
-
-        // A service-key code typed through Options (the top bar's menu) on the screen shown now.
-        internal static string[] Code(string screen, string code) => new[]
-        {
-            "click " + Screens + screen + "/ListaTop(Clone)/MenuButton", "wait 1", "click " + Screens + "OptionsPopup(Clone)/Panel/InsertCodeButton", "wait 1",
-            "type " + Screens + "ServiceKeyPopup(Clone)/Panel/Inputfield \"" + code + "\"", "click " + Screens + "ServiceKeyPopup(Clone)/Panel/SendButton", "wait 1",
-            "click " + Screens + "ServiceKeyPopup(Clone)/Panel/CloseButton", "wait 1", "click " + Screens + "OptionsPopup(Clone)/Panel/CloseButton", "wait 1",
-        };
-
-        internal static string Run(params string[][] parts) => HostRun.Run(HostRun.NewDataFolder(), parts.SelectMany(p => p).ToArray());
-
-        // What came after the last echo of the command.
-        internal static string After(string output, string command) => output.Substring(output.LastIndexOf("> " + command));
 
         [Fact]
         public void Job08_PlayOpensHotSevenALockedTileAsksForItsLevelAndBackReturnsToTheMenu()
@@ -123,7 +100,7 @@ namespace Game.Tests
             var output = Run(Open, Force(3), new[]
             {
                 "wait 8", "click " + Bot + "RiskButton", "wait 2", "show " + Screens + "DoubleWinCardsPopup(Clone)/Panel/WinCreditText",
-                "inspect LevelEngineBoss LevelEngineBoss RISK_ALWAYS_WIN true", "click " + Screens + "DoubleWinCardsPopup(Clone)/Panel/RedButton", "wait 2",
+                Boss + "RISK_ALWAYS_WIN true", "click " + Screens + "DoubleWinCardsPopup(Clone)/Panel/RedButton", "wait 2",
                 "show " + Screens + "DoubleWinCardsPopup(Clone)/Panel/WinCreditText", "click " + Screens + "DoubleWinCardsPopup(Clone)/Panel/CollectButton",
                 "wait 5", "show " + Balance,
             });
@@ -187,9 +164,7 @@ namespace Game.Tests
         [Fact]
         public void Job20_TheGeneratorWritesWinDataHoldingEveryExpectedMultiplier()
         {
-            var data = HostRun.NewDataFolder();
-            Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
-            var output = HostRun.Run(data, Open.Append("inspect " + Screens + "LevelScreen(Clone)/Sizzling(Clone) SizzlingEngine Generuj").ToArray());
+            var (data, output) = Generate(Open, Screens + "LevelScreen(Clone)/Sizzling(Clone)", "SizzlingEngine");
 
             Assert.True(new FileInfo(Path.Combine(data, "Assets", "Resources", "SizzlingWinData.txt")).Length > 0);
             Assert.True(new FileInfo(Path.Combine(data, "Assets", "Resources", "SizzlingLoseData.txt")).Length > 0);

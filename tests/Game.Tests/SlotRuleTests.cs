@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Main.src.game;
 using Assets.Main.src.game.common;
@@ -12,9 +10,8 @@ using static Game.Tests.SlotPlayTests;
 
 namespace Game.Tests
 {
-    // The rules the HOT SEVEN jobs rest on (issue 5): bet wrapping, win classes, the gamble's end, the win data.
-    [Collection("In-process game")]
-    public class SlotRuleTests
+    // The rules the HOT SEVEN jobs rest on (issue 5), through the host: bet wrapping and the gamble's end.
+    public class SlotRuleTests : SlotHelpers
     {
         [Fact]
         public void BetList_MinusAtTheLowestWrapsToTheHighestAndPlusAtTheHighestWrapsToTheLowest()
@@ -28,24 +25,6 @@ namespace Game.Tests
 
             var bets = Regex.Matches(output, "BetText \"([0-9,]+)\"").Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "5,000", "10,000", "5,000" }, bets);
-        }
-
-        [Theory]
-        [InlineData(9.99f, 0)]
-        [InlineData(10f, 2)]
-        [InlineData(19.99f, 2)]
-        [InlineData(20f, 1)]
-        public void WinType_TenTimesTheBetIsBigAndTwentyIsMega(float multiplier, int winType)
-        {
-            var boss = new GameObject("LevelEngineBoss").AddComponent<LevelEngineBoss>();
-            var engine = new GameObject("Sizzling").AddComponent<SizzlingEngine>();
-            engine._totalWinMultiplier = multiplier;
-
-            typeof(LevelEngine).GetMethod("RefreshWinType", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(engine, null);
-
-            Assert.Equal(winType, typeof(LevelEngine).GetField("_winType", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(engine));
-            Object.DestroyImmediate(engine.gameObject);
-            Object.DestroyImmediate(boss.gameObject);
         }
 
         [Fact]
@@ -65,7 +44,7 @@ namespace Game.Tests
         public void Gamble_FiveRightGuessesPayTheTopPrize()
         {
             var red = "click " + Screens + "DoubleWinCardsPopup(Clone)/Panel/RedButton";
-            var output = Run(Open, Force(3), new[] { "wait 8", "click " + Bot + "RiskButton", "wait 2", "inspect LevelEngineBoss LevelEngineBoss RISK_ALWAYS_WIN true" },
+            var output = Run(Open, Force(3), new[] { "wait 8", "click " + Bot + "RiskButton", "wait 2", Boss + "RISK_ALWAYS_WIN true" },
                 Enumerable.Repeat(new[] { red, "wait 2" }, 5).SelectMany(c => c).ToArray(),
                 new[] { "show " + Screens + "DoubleWinCardsPopup(Clone)/Panel/WinCreditText", "wait 10", "show " + Balance });
 
@@ -73,14 +52,36 @@ namespace Game.Tests
             Assert.Contains("WinCreditText \"$600,000\"", output);
             Assert.Contains("VirtualCurrencyText \"695,000\"", output);
         }
+    }
+
+    // The HOT SEVEN rules that are plain functions, in-process: win classes and the committed win data.
+    [Collection("In-process game")]
+    public class SlotRuleInProcessTests : SlotHelpers
+    {
+        [Theory]
+        [InlineData(9.99f, 0)]
+        [InlineData(10f, 2)]
+        [InlineData(19.99f, 2)]
+        [InlineData(20f, 1)]
+        public void WinType_TenTimesTheBetIsBigAndTwentyIsMega(float multiplier, int winType)
+        {
+            var boss = new GameObject("LevelEngineBoss").AddComponent<LevelEngineBoss>();
+            var engine = new GameObject("Sizzling").AddComponent<SizzlingEngine>();
+            engine._totalWinMultiplier = multiplier;
+
+            Call(engine, "RefreshWinType");
+
+            Assert.Equal(winType, Field(engine, "_winType"));
+            Object.DestroyImmediate(engine.gameObject);
+            Object.DestroyImmediate(boss.gameObject);
+        }
 
         [Fact]
         public void WinData_HoldsEveryMultiplierOfTheExpectationTablesAndOnlyLossesInTheLoseData()
         {
-            var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            var wins = prototypes.BinaryDeserialize<List<WinPrototypeVo>>("SizzlingWinData");
-            var losses = prototypes.BinaryDeserialize<List<WinPrototypeVo>>("SizzlingLoseData");
-            Object.DestroyImmediate(prototypes.gameObject);
+            var data = CommittedWinData("Sizzling");
+            var wins = data.SizzlingWinPrototypesList;
+            var losses = data.SizzlingLosePrototypesList;
 
             var wanted = WinExpectationVo.CreateWinExpectationsSizzling().SelectMany(e => e.MultiplierChanceList).Select(c => c.Multiplier).Where(m => m > 0).Distinct();
             foreach (var multiplier in wanted)

@@ -1,65 +1,37 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
-using Assets.Main.src.game;
 using Assets.Main.src.game.common;
-using Assets.Main.src.game.engines;
 using Assets.Main.src.game.engines.tigers;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     // RUNNING TIGER (issue 12): jobs 28 and 20 through the host.
-    public class TigersTests
+    public class TigersTests : SlotHelpers
     {
-        const string Screens = "CanvasMain/ScreenHolder";
-        const string Tile = Screens + "/MainMenuScreen(Clone)/SlotGamesScroller(Clone)/ScrollRect/Content/ItemBig(Clone)#8/PlayButton";
-        const string Level = Screens + "/LevelScreen(Clone)/Tigers(Clone)";
+        const string Tile = Tiles + "ItemBig(Clone)#8/PlayButton";
+        const string Level = Screens + "LevelScreen(Clone)/Tigers(Clone)";
         const string Bot = Level + "/ListaBot(Clone)";
-        const string Balance = Screens + "/LevelScreen(Clone)/ListaTop(Clone)/CoinInfoBar/VirtualCurrencyText";
-        const string Boss = "inspect LevelEngineBoss LevelEngineBoss ";
         const long Bet = 20000; // the first bet at level 30
 
         // From the start: the player is set to the slot's unlock level (30) by the service code, then opens the slot.
-        static readonly string[] OpenAtUnlockLevel =
-        {
-            "wait 10",
-            "click " + Screens + "/MainMenuScreen(Clone)/ListaTop(Clone)/MenuButton", "wait 1",
-            "click " + Screens + "/OptionsPopup(Clone)/Panel/InsertCodeButton", "wait 1",
-            "type " + Screens + "/ServiceKeyPopup(Clone)/Panel/Inputfield \"setlevel 30\"",
-            "click " + Screens + "/ServiceKeyPopup(Clone)/Panel/SendButton", "wait 1",
-            "click " + Screens + "/ServiceKeyPopup(Clone)/Panel/CloseButton", "wait 1",
-            "click " + Screens + "/OptionsPopup(Clone)/Panel/CloseButton", "wait 1",
-            "click " + Tile, "wait 3",
-        };
-
-        static long Number(string text) => long.Parse(text.Replace(",", ""));
-
-        static List<long> All(string output, string name) =>
-            Regex.Matches(output, name + " \"\\$?([0-9,]+)").Select(m => Number(m.Groups[1].Value)).ToList();
+        static readonly string[] OpenAtUnlockLevel = OpenAtLevel(30, 8);
 
         [Fact]
         public void Job28_OpensSpinsPaysAsThePaytable_EachPaidSpinFeedsTheJackpot()
         {
-            var output = HostRun.Run(HostRun.NewDataFolder(), OpenAtUnlockLevel.Concat(new[]
-            {
-                "click " + Bot + "/InfoButton", "wait 1", "show " + Screens + "/PayTablePopup(Clone)",
-                "click " + Screens + "/PayTablePopup(Clone)/Panel/BackButton", "wait 1",
-                Boss + "_testNasobok 3", Boss + "ZadelNasobok", "wait 7", "show " + Bot, "show " + Level + "/TigerEye",
-                "click " + Bot + "/SpinButton", "wait 5", "show " + Balance,
-            }).ToArray());
+            var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(3),
+                new[] { "wait 7", "show " + Bot, "show " + Level + "/TigerEye", "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
-            Assert.Equal(new[] { Bet / 2, Bet, 2 * Bet }, All(output, "Kategoria1_[123]"));
-            Assert.Equal(new[] { Bet, 3 * Bet, 6 * Bet, 8 * Bet }, All(output, "Kategoria7_[1234]"));
+            Assert.Equal(new[] { Bet / 2, Bet, 2 * Bet }, Amounts(output, "Kategoria1_[123]"));
+            Assert.Equal(new[] { Bet, 3 * Bet, 6 * Bet, 8 * Bet }, Amounts(output, "Kategoria7_[1234]"));
             Assert.Contains("JackPotCounterText \"0/20\"", output);
-            Assert.Equal(3 * Bet, All(output, "WinText").Single());
-            Assert.Equal(Bet / 10, All(output, "JackpotText").Single());
-            Assert.Equal(100000 - Bet + 3 * Bet, All(output, "VirtualCurrencyText").Single());
+            Assert.Equal(3 * Bet, Amounts(output, "WinText").Single());
+            Assert.Equal(Bet / 10, Amounts(output, "JackpotText").Single());
+            Assert.Equal(100000 - Bet + 3 * Bet, Amounts(output, "VirtualCurrencyText").Single());
         }
 
         [Fact]
@@ -83,9 +55,9 @@ namespace Game.Tests
             Assert.Equal(2, spins.Count(w => w == 0));
             Assert.All(spins.Where(w => w > 0), w => Assert.InRange(w, 12 * Bet, 20 * Bet));
             Assert.Contains("FeatureGameEndWindow", output);
-            Assert.Equal(spins.Sum(), All(output, "WinText").Last());
+            Assert.Equal(spins.Sum(), Amounts(output, "WinText").Last());
             Assert.Contains("BigText \"COLLECT\"", output);
-            Assert.Equal(new[] { 100000 - Bet, 100000 - Bet + spins.Sum() }, All(output, "VirtualCurrencyText"));
+            Assert.Equal(new[] { 100000 - Bet, 100000 - Bet + spins.Sum() }, Amounts(output, "VirtualCurrencyText"));
         }
 
         [Fact]
@@ -103,7 +75,7 @@ namespace Game.Tests
             user["TigersJackpotCounter"] = 19;
             File.WriteAllText(path, db.ToJsonString());
 
-            var commands = new List<string> { "wait 5", "click " + Screens + "/LoadGameLogin(Clone)/GuestButton", "wait 10", "click " + Tile, "wait 3", "show " + Bot + "/BetPanel" };
+            var commands = new List<string> { "wait 5", "click " + Screens + "LoadGameLogin(Clone)/GuestButton", "wait 10", "click " + Tile, "wait 3", "show " + Bot + "/BetPanel" };
             for (int i = 0; i < 24; i++)
                 commands.AddRange(new[] { "click " + Bot + "/SpinButton", "wait 7", "show " + Level + "/TigerEye", "show " + Level + "/FeatureGame", "show " + Balance });
             var output = HostRun.Run(data, commands.ToArray());
@@ -113,60 +85,38 @@ namespace Game.Tests
             Assert.True(eye > 0, output);
             Assert.All(shown.Take(eye), s => Assert.Contains("EyeCountText \"19/20\"", s));
             Assert.Contains("TigerEyeJackpotWindow [jackpotWindow]", shown[eye]);
-            long bet = All(output, "BetText").First();
-            long jackpot = All(shown[eye + 1], "VirtualCurrencyText").Single() - All(shown[eye], "VirtualCurrencyText").Single();
+            long bet = Amounts(output, "BetText").First();
+            long jackpot = Amounts(shown[eye + 1], "VirtualCurrencyText").Single() - Amounts(shown[eye], "VirtualCurrencyText").Single();
             // The 7 to 11 paid spins up to the eye each added a tenth of the bet.
             Assert.Equal(0, (jackpot - 3000000) % (bet / 10));
             Assert.InRange(jackpot, 3000000 + 7 * bet / 10, 3000000 + 11 * bet / 10);
             Assert.Contains("EyeCountText \"0/20\"", shown[eye + 1]);
-            Assert.Equal(bet / 10, All(shown[eye + 2], "JackpotText").Single());
+            Assert.Equal(bet / 10, Amounts(shown[eye + 2], "JackpotText").Single());
         }
 
         [Fact]
         public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
-            var data = HostRun.NewDataFolder();
-            Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
-            var output = HostRun.Run(data, OpenAtUnlockLevel.Append("inspect " + Level + " TigersEngine Generuj").ToArray());
+            var (data, output) = Generate(OpenAtUnlockLevel, Level, "TigersEngine");
 
             Assert.Contains("Bonus game classic", output);
-            var formatter = new BinaryFormatter();
-            List<TigersWinPrototypeVo> Read(string name)
-            {
-                using var stream = File.OpenRead(Path.Combine(data, "Assets", "Resources", name + ".txt"));
-#pragma warning disable SYSLIB0011
-                return (List<TigersWinPrototypeVo>)formatter.Deserialize(stream);
-#pragma warning restore SYSLIB0011
-            }
-            TigersScoringTests.AssertHoldsThePools(Read("TigersWinData"), Read("TigersLoseData"));
+            TigersScoringTests.AssertHoldsThePools(GeneratedWinData<TigersWinPrototypeVo>(data, "TigersWinData"), GeneratedWinData<TigersWinPrototypeVo>(data, "TigersLoseData"));
         }
     }
 
     // TigersEngine's scoring, in-process on the level prefab's reels.
     [Collection("In-process game")]
-    public class TigersScoringTests
+    public class TigersScoringTests : SlotHelpers
     {
-        const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         static TigersEngine s_Engine;
-
-        static object Call(string method, params object[] args) => typeof(TigersEngine).GetMethod(method, Own).Invoke(s_Engine, args);
 
         // The board reel by reel, rows 0 (bottom) to 2 (top): the order of a prototype's SymbolTypes.
         static List<TigersWinLineVo> Score(IList<int> board)
         {
-            if (s_Engine == null)
-            {
-                s_Engine = Object.Instantiate(Resources.Load<GameObject>("Levels/Tigers")).GetComponent<TigersEngine>();
-                var valce = new List<ValecScript> { s_Engine.Valec1, s_Engine.Valec2, s_Engine.Valec3, s_Engine.Valec4, s_Engine.Valec5 };
-                typeof(LevelEngine).GetField("_valce", Own).SetValue(s_Engine, valce);
-                typeof(LevelEngine).GetMethod("DefineLines", Own).Invoke(s_Engine, null);
-                foreach (var valec in valce) valec._rotateItemsTypes = new List<int> { 1, 2, 3, 4, 5 };
-                Call("InitValce", false);
-            }
-            var reels = new[] { s_Engine.Valec1, s_Engine.Valec2, s_Engine.Valec3, s_Engine.Valec4, s_Engine.Valec5 };
-            for (int i = 0; i < 15; i++) reels[i / 3]._valecItems[i % 3 + 1].SetType(board[i]);
+            if (s_Engine == null) s_Engine = NewLevelWithReelTiles<TigersEngine>("Tigers");
+            SetBoard(s_Engine, board);
             s_Engine._vyherneKombinacie = new List<TigersWinLineVo>();
-            foreach (var step in new[] { "SpocitajTigerEye", "SpocitajLines", "SpocitajBonuses", "FixAndRecountMultipliers" }) Call(step);
+            foreach (var step in new[] { "SpocitajTigerEye", "SpocitajLines", "SpocitajBonuses", "FixAndRecountMultipliers" }) Call(s_Engine, step);
             return s_Engine._vyherneKombinacie;
         }
 
@@ -175,7 +125,7 @@ namespace Game.Tests
         {
             Score(board);
             var prototype = new TigersWinPrototypeVo();
-            for (int type = 1; type <= 3; type++) Call("RecountBonusGameMultipliers", prototype, type);
+            for (int type = 1; type <= 3; type++) Call(s_Engine, "RecountBonusGameMultipliers", prototype, type);
             return new[] { prototype.Fg1X, prototype.Fg2X, prototype.Fg3X };
         }
 
@@ -228,8 +178,7 @@ namespace Game.Tests
         [Fact]
         public void WinData_HoldsThePoolsAndEachBoardScoresWhatItStores()
         {
-            var prototypes = new GameObject("WinPrototypes").AddComponent<WinPrototypes>();
-            prototypes.InitWinData("Levels/Tigers");
+            var prototypes = CommittedWinData("Tigers");
             AssertHoldsThePools(prototypes.TigersWinPrototypesList, prototypes.TigersLosePrototypesList);
 
             foreach (var board in prototypes.TigersWinPrototypesList.Concat(prototypes.TigersLosePrototypesList))
@@ -240,7 +189,6 @@ namespace Game.Tests
                 Assert.Equal(board.IsTigerEye, wins.Any(w => w._lineNumber == TigersWinLineVo.LINE_NUMBER_TIGER_EYE));
                 Assert.Equal(new[] { board.Fg1X, board.Fg2X, board.Fg3X }, FreeSpinPays(board.SymbolTypes));
             }
-            Object.DestroyImmediate(prototypes.gameObject);
         }
 
         // Every multiplier of the tables, the bonus boards (-1/-2), eye boards to lose on, and boards for each

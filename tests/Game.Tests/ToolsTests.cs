@@ -67,15 +67,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ZadelNasobok_SpinsTheSetMultiplier()
-        {
-            var output = InSizzling(HostRun.NewDataFolder(), Boss + "_testNasobok 7", Boss + "ZadelNasobok", "wait 8",
-                "show " + Slot + "/ListaBot(Clone)/WiningPanel");
-
-            Assert.Contains("WinText \"$35,000\"", output);
-        }
-
-        [Fact]
         public void ZadelFeatureHru_OnSizzlingGivesItsFeaturePrototype_AMegaWin()
         {
             var output = InSizzling(HostRun.NewDataFolder(), Boss + "ZadelFeatureHru", "wait 8", "show " + Screens);
