@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.engines.jokerStrong;
 using Xunit;

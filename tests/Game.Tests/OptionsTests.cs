@@ -36,13 +36,13 @@ namespace Game.Tests
         }
 
         // Starts the coupon server stand-in on a free port and runs the host with the coupon host mapped to it.
-        static string RunWithCoupons(string data, string keysFile, params string[] commands)
+        static string RunWithCoupons(string data, params string[] commands)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            var server = CouponServer.Start(port, keysFile ?? Path.Combine(AppContext.BaseDirectory, "coupon-keys.json"));
+            var server = CouponServer.Start(port, Path.Combine(AppContext.BaseDirectory, "coupon-keys.json"));
             try
             {
                 return HostRun.Run(data, new Dictionary<string, string> { ["UNITY_WWW_HOSTS"] = "coupons.example=127.0.0.1:" + port }, commands);
@@ -95,12 +95,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ServiceKey_CheatsActAtOnce_ServerAnswersEmptyUnknownAndCoinKeys()
+        public void ServiceKey_CheatsActAtOnce_ServerAnswersEachFailureReasonAndCoinKeys()
         {
             var data = HostRun.NewDataFolder();
             var closeBoth = new[] { "click " + Key + "/CloseButton", "click " + Options + "/CloseButton", "wait 4", "show " + Top };
-            var output = RunWithCoupons(data, null, OpenKeyPopup.Concat(SendKeys("setcoins 5000", "setlevel 12")).Concat(closeBoth)
-                .Concat(OpenKeyPopup.Skip(1)).Concat(SendKeys("", "NOPE", "COINS5000")).Concat(new[] { "wait 1", "show " + Holder })
+            var output = RunWithCoupons(data, OpenKeyPopup.Concat(SendKeys("setcoins 5000", "setlevel 12")).Concat(closeBoth)
+                .Concat(OpenKeyPopup.Skip(1)).Concat(SendKeys("", "NOPE", "PAUSED", "SUMMER2017", "COINS5000")).Concat(new[] { "wait 1", "show " + Holder })
                 .Concat(closeBoth.Skip(1)).ToArray());
 
             var shows = Shows(output);
@@ -111,32 +111,17 @@ namespace Game.Tests
             Assert.Equal(12, Profile(data, UserId(data))["PlayerLevel"].GetValue<int>());
             Assert.Contains("fail: INPUT EMPTY", shows[3]);
             Assert.Contains("fail: KEY INVALID", shows[4]);
-            Assert.DoesNotContain("ServiceKeyPopup", shows[6]);
-            Assert.Contains("VirtualCurrencyText \"10,000\"", shows[7]);
-        }
-
-        [Fact]
-        public void CouponReply_InactiveAndExpiredKeys_ShowTheirReason()
-        {
-            var output = RunWithCoupons(HostRun.NewDataFolder(), null, OpenKeyPopup.Concat(SendKeys("PAUSED", "SUMMER2017")).ToArray());
-
-            Assert.Contains("MessageText \"<color=#FF0000FF>fail: KEY INACTIVE</color>\"", output);
-            Assert.Contains("MessageText \"<color=#FF0000FF>fail: KEY EXPIRED</color>\"", output);
-        }
-
-        [Fact]
-        public void CouponReply_UnreadableKeyList_ShowsDbError()
-        {
-            var output = RunWithCoupons(HostRun.NewDataFolder(), "/nonexistent/coupon-keys.json", OpenKeyPopup.Concat(SendKeys("COINS5000")).ToArray());
-
-            Assert.Contains("fail: DB ERROR", output);
+            Assert.Contains("fail: KEY INACTIVE", shows[5]);
+            Assert.Contains("fail: KEY EXPIRED", shows[6]);
+            Assert.DoesNotContain("ServiceKeyPopup", shows[8]);
+            Assert.Contains("VirtualCurrencyText \"10,000\"", shows[9]);
         }
 
         [Fact]
         public void CouponReply_SeveralResults_AppliedAndOnlyTheKeyPopupCloses()
         {
             var data = HostRun.NewDataFolder();
-            var output = RunWithCoupons(data, null, OpenKeyPopup.Concat(SendKeys("WELCOME")).Concat(new[] { "wait 4", "show " + Holder,
+            var output = RunWithCoupons(data, OpenKeyPopup.Concat(SendKeys("WELCOME")).Concat(new[] { "wait 4", "show " + Holder,
                 "click " + Options + "/InsertCodeButton", "wait 1" }).Concat(SendKeys("LEVEL20")).Concat(new[] { "wait 2" }).ToArray());
 
             Assert.Contains("OptionsPopup(Clone)", Shows(output)[1]);

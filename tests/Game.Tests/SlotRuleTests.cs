@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using Assets.Main.src.game;
 using Assets.Main.src.game.common;
 using Assets.Main.src.game.components.simulator;
 using Assets.Main.src.game.engines.sizzling;
