@@ -68,24 +68,28 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd
+    // What the interstitial and the rewarded video share: a load fills at once, and a shown ad is watched to
+    // the end (opening, Watched, then closed).
+    public abstract class FullScreenAd
     {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        readonly string adUnitId;
+        readonly string kind;
+        internal string adUnitId;
         bool loaded;
 
-        public InterstitialAd(string adUnitId)
+        internal FullScreenAd(string kind, string adUnitId)
         {
+            this.kind = kind;
             this.adUnitId = adUnitId;
         }
 
-        public void LoadAd(AdRequest request)
+        internal void Load()
         {
-            Debug.Log("[AdMob stand-in] interstitial LoadAd " + adUnitId);
+            Debug.Log("[AdMob stand-in] " + kind + " LoadAd " + adUnitId);
             SdkCallbacks.Post(() =>
             {
                 loaded = true;
@@ -98,71 +102,59 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        // The ad is watched and closed: opening, then closed.
         public void Show()
         {
             if (!loaded)
             {
-                Debug.Log("[AdMob stand-in] interstitial " + adUnitId + " is not ready");
+                Debug.Log("[AdMob stand-in] " + kind + " " + adUnitId + " is not ready");
                 return;
             }
-            Debug.Log("[AdMob stand-in] interstitial Show " + adUnitId);
+            Debug.Log("[AdMob stand-in] " + kind + " Show " + adUnitId);
             loaded = false;
             SdkCallbacks.Post(() =>
             {
                 OnAdOpening?.Invoke(this, EventArgs.Empty);
+                Watched();
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }
+
+        internal virtual void Watched()
+        {
+        }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) : base("interstitial", adUnitId)
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Load();
+        }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
 
-        bool loaded;
-
-        RewardBasedVideoAd()
+        RewardBasedVideoAd() : base("rewarded video", null)
         {
         }
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            Debug.Log("[AdMob stand-in] rewarded video LoadAd " + adUnitId);
-            SdkCallbacks.Post(() =>
-            {
-                loaded = true;
-                OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            });
+            this.adUnitId = adUnitId;
+            Load();
         }
 
-        public bool IsLoaded()
+        internal override void Watched()
         {
-            return loaded;
-        }
-
-        // The video is watched to the end: opening, rewarded, then closed.
-        public void Show()
-        {
-            if (!loaded)
-            {
-                Debug.Log("[AdMob stand-in] rewarded video is not ready");
-                return;
-            }
-            Debug.Log("[AdMob stand-in] rewarded video Show");
-            loaded = false;
-            SdkCallbacks.Post(() =>
-            {
-                OnAdOpening?.Invoke(this, EventArgs.Empty);
-                OnAdRewarded?.Invoke(this, new Reward());
-                OnAdClosed?.Invoke(this, EventArgs.Empty);
-            });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 

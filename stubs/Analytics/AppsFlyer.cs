@@ -3,12 +3,10 @@ using UnityEngine;
 
 public class AppsFlyer
 {
-    private static string s_devKey;
     private static string s_appId;
 
     public static void setAppsFlyerKey(string key)
     {
-        s_devKey = key;
     }
 
     public static void setAppID(string appleAppId)
@@ -18,7 +16,6 @@ public class AppsFlyer
 
     public static void init(string key)
     {
-        s_devKey = key;
         Debug.Log("AppsFlyer init: app " + s_appId);
     }
 

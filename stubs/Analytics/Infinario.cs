@@ -8,16 +8,12 @@ namespace Infinario
 {
     public class Infinario
     {
-        private static Infinario s_instance;
+        private static readonly Infinario s_instance = new Infinario();
 
         private string m_appVersion;
 
         public static Infinario GetInstance()
         {
-            if (s_instance == null)
-            {
-                s_instance = new Infinario();
-            }
             return s_instance;
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the "Android Native Functions" plug-in (global AndroidNativeFunctions; no Android device here): toast logs, the clipboard is kept in memory, the other apps installed are the package names listed in "installed_apps.txt" in Engine.DataPath (none unless a test writes it).
+// Stand-in for the "Android Native Functions" plug-in (global AndroidNativeFunctions; no Android device here): toast and clipboard log, the other apps installed are the package names listed in "installed_apps.txt" in Engine.DataPath (none unless a test writes it).
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -6,9 +6,6 @@ using UnityEngine;
 
 public static class AndroidNativeFunctions
 {
-    // What SetClipboard last put on the clipboard (read back by tests).
-    public static string ClipboardText { get; private set; }
-
     // The device's advertising id: stable per device (derived from SystemInfo.deviceUniqueIdentifier).
     public static string AndroidAdvertisementId()
     {
@@ -27,7 +24,6 @@ public static class AndroidNativeFunctions
     public static void SetClipboard(string text)
     {
         Debug.Log("[Android stand-in] clipboard: " + text);
-        ClipboardText = text;
     }
 
     public static void ShowToast(string message)

@@ -1,21 +1,13 @@
-// Stand-in for the Android local-notification plug-in (Assets.External_Assets.NotificationsAndroid; no Android device here): scheduled notifications are kept in a list and logged.
+// Stand-in for the Android local-notification plug-in (Assets.External_Assets.NotificationsAndroid; no Android device here): the ids of scheduled notifications are kept and each is logged.
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Assets.External_Assets.NotificationsAndroid
 {
-    public class ScheduledNotification
-    {
-        public int Id;
-        public long DelaySeconds;
-        public string Title;
-        public string Message;
-    }
-
     public static class AndroidLocalNotification
     {
-        // The notifications now scheduled, in the order they were sent.
-        public static readonly List<ScheduledNotification> Scheduled = new List<ScheduledNotification>();
+        // The ids of the notifications now scheduled.
+        static readonly HashSet<int> scheduled = new HashSet<int>();
 
         // A new notification with the id of a scheduled one replaces it, as on Android. Nothing is scheduled when enabled is false.
         public static void SendNotificationBasic(int id, long delaySeconds, string title, string message, bool enabled)
@@ -25,8 +17,7 @@ namespace Assets.External_Assets.NotificationsAndroid
                 Debug.Log("[Android stand-in] notification " + id + " not scheduled (disabled)");
                 return;
             }
-            Scheduled.RemoveAll(n => n.Id == id);
-            Scheduled.Add(new ScheduledNotification { Id = id, DelaySeconds = delaySeconds, Title = title, Message = message });
+            scheduled.Add(id);
             Debug.Log("[Android stand-in] notification " + id + " in " + delaySeconds + " s: " + title + " / " + message);
         }
 
@@ -34,7 +25,7 @@ namespace Assets.External_Assets.NotificationsAndroid
         {
             if (!supported)
                 return;
-            if (Scheduled.RemoveAll(n => n.Id == id) > 0)
+            if (scheduled.Remove(id))
                 Debug.Log("[Android stand-in] notification " + id + " cancelled");
         }
     }

@@ -39,7 +39,6 @@ namespace DG.Tweening.Plugins.Core
     {
         internal abstract T2 ConvertToStartValue(TweenerCore<T1, T2, TPlugOptions> t, T1 value);
         internal abstract void SetChangeValue(TweenerCore<T1, T2, TPlugOptions> t);
-        internal abstract void SetFrom(TweenerCore<T1, T2, TPlugOptions> t);
         internal abstract void Evaluate(TweenerCore<T1, T2, TPlugOptions> t, float e);
     }
 }
@@ -64,14 +63,6 @@ namespace DG.Tweening.Plugins
 
         internal override void SetChangeValue(TweenerCore<float, float, FloatOptions> t) => t.changeValue = t.endValue - t.startValue;
 
-        internal override void SetFrom(TweenerCore<float, float, FloatOptions> t)
-        {
-            float from = t.endValue;
-            t.endValue = t.getter();
-            t.startValue = from;
-            t.setter(Snap(t, from));
-        }
-
         internal override void Evaluate(TweenerCore<float, float, FloatOptions> t, float e) =>
             t.setter(Snap(t, t.startValue + t.changeValue * e));
 
@@ -86,14 +77,6 @@ namespace DG.Tweening.Plugins
 
         internal override void SetChangeValue(TweenerCore<long, long, NoOptions> t) => t.changeValue = t.endValue - t.startValue;
 
-        internal override void SetFrom(TweenerCore<long, long, NoOptions> t)
-        {
-            long from = t.endValue;
-            t.endValue = t.getter();
-            t.startValue = from;
-            t.setter(from);
-        }
-
         internal override void Evaluate(TweenerCore<long, long, NoOptions> t, float e) =>
             t.setter((long)Math.Round(t.startValue + t.changeValue * (double)e));
     }
@@ -105,14 +88,6 @@ namespace DG.Tweening.Plugins
         internal override Vector2 ConvertToStartValue(TweenerCore<Vector2, Vector2, VectorOptions> t, Vector2 value) => value;
 
         internal override void SetChangeValue(TweenerCore<Vector2, Vector2, VectorOptions> t) => t.changeValue = t.endValue - t.startValue;
-
-        internal override void SetFrom(TweenerCore<Vector2, Vector2, VectorOptions> t)
-        {
-            Vector2 from = t.endValue;
-            t.endValue = t.getter();
-            t.startValue = from;
-            t.setter(from);
-        }
 
         internal override void Evaluate(TweenerCore<Vector2, Vector2, VectorOptions> t, float e) =>
             t.setter(new Vector2(t.startValue.x + t.changeValue.x * e, t.startValue.y + t.changeValue.y * e));
@@ -126,22 +101,6 @@ namespace DG.Tweening.Plugins
         internal override Vector3 ConvertToStartValue(TweenerCore<Vector3, Vector3, VectorOptions> t, Vector3 value) => value;
 
         internal override void SetChangeValue(TweenerCore<Vector3, Vector3, VectorOptions> t) => t.changeValue = t.endValue - t.startValue;
-
-        internal override void SetFrom(TweenerCore<Vector3, Vector3, VectorOptions> t)
-        {
-            Vector3 from = t.endValue;
-            t.endValue = t.getter();
-            t.startValue = from;
-            Vector3 to = t.endValue;
-            switch (t.plugOptions.axisConstraint)
-            {
-                case AxisConstraint.X: to.x = from.x; break;
-                case AxisConstraint.Y: to.y = from.y; break;
-                case AxisConstraint.Z: to.z = from.z; break;
-                default: to = from; break;
-            }
-            t.setter(Snap(t, to));
-        }
 
         internal override void Evaluate(TweenerCore<Vector3, Vector3, VectorOptions> t, float e)
         {
@@ -157,7 +116,7 @@ namespace DG.Tweening.Plugins
             t.setter(Snap(t, v));
         }
 
-        static Vector3 Snap(TweenerCore<Vector3, Vector3, VectorOptions> t, Vector3 v) =>
+        internal static Vector3 Snap(TweenerCore<Vector3, Vector3, VectorOptions> t, Vector3 v) =>
             t.plugOptions.snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
     }
 
@@ -177,10 +136,6 @@ namespace DG.Tweening.Plugins
 
         internal override void SetChangeValue(TweenerCore<Vector3, Vector3, VectorOptions> t) => t.changeValue = t.endValue - t.startValue;
 
-        internal override void SetFrom(TweenerCore<Vector3, Vector3, VectorOptions> t)
-        {
-        }
-
         internal override void Evaluate(TweenerCore<Vector3, Vector3, VectorOptions> t, float e)
         {
             Vector3 s = t.startValue, c = t.changeValue;
@@ -191,7 +146,7 @@ namespace DG.Tweening.Plugins
             float half = phase < 0.5f ? phase * 2 : (1 - phase) * 2;
             float arc = jumpPower * EaseManager.Evaluate(Ease.OutQuad, half, 1, 0, 0);
             Vector3 v = new Vector3(s.x + c.x * e, s.y + c.y * e + arc, s.z + c.z * e);
-            t.setter(t.plugOptions.snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v);
+            t.setter(Vector3Plugin.Snap(t, v));
         }
     }
 
@@ -206,20 +161,6 @@ namespace DG.Tweening.Plugins
         {
             Color s = t.startValue, en = t.endValue;
             t.changeValue = new Color(en.r - s.r, en.g - s.g, en.b - s.b, en.a - s.a);
-        }
-
-        internal override void SetFrom(TweenerCore<Color, Color, ColorOptions> t)
-        {
-            Color from = t.endValue;
-            t.endValue = t.getter();
-            t.startValue = from;
-            Color to = from;
-            if (t.plugOptions.alphaOnly)
-            {
-                to = t.endValue;
-                to.a = from.a;
-            }
-            t.setter(to);
         }
 
         internal override void Evaluate(TweenerCore<Color, Color, ColorOptions> t, float e)
@@ -271,14 +212,6 @@ namespace DG.Tweening.Plugins
             float abs = Math.Abs(d);
             if (abs > 180) return d > 0 ? -(360 - abs) : 360 - abs;
             return d;
-        }
-
-        internal override void SetFrom(TweenerCore<Quaternion, Vector3, QuaternionOptions> t)
-        {
-            Vector3 from = t.endValue;
-            t.endValue = t.getter().eulerAngles;
-            t.startValue = from;
-            t.setter(Quaternion.Euler(from));
         }
 
         internal override void Evaluate(TweenerCore<Quaternion, Vector3, QuaternionOptions> t, float e)

@@ -10,14 +10,17 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        static TweenerCore<Vector3, Vector3, VectorOptions> V3(Transform target, DOGetter<Vector3> getter, DOSetter<Vector3> setter,
-            Vector3 endValue, float duration, AxisConstraint axis = AxisConstraint.None, bool snapping = false)
+        // A shortcut's tween has the shortcut's object as its target and plays like any other.
+        internal static T Start<T>(T t, object target) where T : Tween
         {
-            var t = new TweenerCore<Vector3, Vector3, VectorOptions>(getter, setter, endValue, duration, Vector3Plugin.Instance,
-                new VectorOptions { axisConstraint = axis, snapping = snapping });
             t.target = target;
             return TweenManager.AddActive(t);
         }
+
+        static TweenerCore<Vector3, Vector3, VectorOptions> V3(Transform target, DOGetter<Vector3> getter, DOSetter<Vector3> setter,
+            Vector3 endValue, float duration, AxisConstraint axis = AxisConstraint.None, bool snapping = false) =>
+            Start(new TweenerCore<Vector3, Vector3, VectorOptions>(getter, setter, endValue, duration, Vector3Plugin.Instance,
+                new VectorOptions { axisConstraint = axis, snapping = snapping }), target);
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
             V3(target, () => target.position, x => target.position = x, endValue, duration, AxisConstraint.None, snapping);
@@ -53,13 +56,9 @@ namespace DG.Tweening
             Rotate(target, () => target.localRotation, x => target.localRotation = x, endValue, duration, mode);
 
         static TweenerCore<Quaternion, Vector3, QuaternionOptions> Rotate(Transform target, DOGetter<Quaternion> getter, DOSetter<Quaternion> setter,
-            Vector3 endValue, float duration, RotateMode mode)
-        {
-            var t = new TweenerCore<Quaternion, Vector3, QuaternionOptions>(getter, setter, endValue, duration, QuaternionPlugin.Instance,
-                new QuaternionOptions { rotateMode = mode });
-            t.target = target;
-            return TweenManager.AddActive(t);
-        }
+            Vector3 endValue, float duration, RotateMode mode) =>
+            Start(new TweenerCore<Quaternion, Vector3, QuaternionOptions>(getter, setter, endValue, duration, QuaternionPlugin.Instance,
+                new QuaternionOptions { rotateMode = mode }), target);
 
         // Jumps the world position to endValue in numJumps arcs of jumpPower height.
         public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
@@ -85,13 +84,9 @@ namespace DG.Tweening
             ColorTween(target, () => target.color, x => target.color = x, new Color(0, 0, 0, endValue), duration, true);
 
         internal static TweenerCore<Color, Color, ColorOptions> ColorTween(object target, DOGetter<Color> getter, DOSetter<Color> setter,
-            Color endValue, float duration, bool alphaOnly)
-        {
-            var t = new TweenerCore<Color, Color, ColorOptions>(getter, setter, endValue, duration, ColorPlugin.Instance,
-                new ColorOptions { alphaOnly = alphaOnly });
-            t.target = target;
-            return TweenManager.AddActive(t);
-        }
+            Color endValue, float duration, bool alphaOnly) =>
+            ShortcutExtensions.Start(new TweenerCore<Color, Color, ColorOptions>(getter, setter, endValue, duration, ColorPlugin.Instance,
+                new ColorOptions { alphaOnly = alphaOnly }), target);
     }
 
     public static class DOTweenModuleUI
@@ -103,9 +98,8 @@ namespace DG.Tweening
         {
             if (endValue > 1) endValue = 1;
             else if (endValue < 0) endValue = 0;
-            var t = new TweenerCore<float, float, FloatOptions>(() => target.fillAmount, x => target.fillAmount = x, endValue, duration, FloatPlugin.Instance);
-            t.target = target;
-            return TweenManager.AddActive(t);
+            return ShortcutExtensions.Start(
+                new TweenerCore<float, float, FloatOptions>(() => target.fillAmount, x => target.fillAmount = x, endValue, duration, FloatPlugin.Instance), target);
         }
     }
 

@@ -34,13 +34,7 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween
-        {
-            t.easeType = ease;
-            t.easeOvershootOrAmplitude = 1.70158f;
-            t.easePeriod = 0;
-            return t;
-        }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween => t.SetEase(ease, 1.70158f);
 
         // overshoot is the OutBack/InOutBack overshoot or the OutElastic amplitude.
         public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween

@@ -32,9 +32,13 @@ namespace DG.Tweening.Core
             tweenPlugin.SetChangeValue(this);
         }
 
+        // The given end value becomes the start: the target jumps there and the tween goes back to where it was.
         internal override void SetFrom()
         {
-            tweenPlugin.SetFrom(this);
+            T2 from = endValue;
+            endValue = tweenPlugin.ConvertToStartValue(this, getter());
+            startValue = from;
+            tweenPlugin.Evaluate(this, 0);
             hasManuallySetStartValue = true;
         }
 

@@ -64,7 +64,6 @@ namespace Facebook.Unity
 
         private static SavedState s_state;
         private static string s_loadedFile;
-        private static AccessToken s_token;
 
         public static bool IsInitialized { get; private set; }
 
@@ -107,15 +106,7 @@ namespace Facebook.Unity
         internal static AccessToken CurrentToken()
         {
             SavedState state = State();
-            if (!state.LoggedIn)
-            {
-                return null;
-            }
-            if (s_token == null || s_token.TokenString != state.TokenString)
-            {
-                s_token = new AccessToken(state.TokenString);
-            }
-            return s_token;
+            return state.LoggedIn ? new AccessToken(state.TokenString) : null;
         }
 
         private static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)

@@ -54,22 +54,10 @@ namespace Firebase.Auth
             public bool IsAnonymous;
         }
 
-        private static FirebaseAuth s_defaultInstance;
-
         private FirebaseUser m_currentUser;
         private string m_loadedFile;
 
-        public static FirebaseAuth DefaultInstance
-        {
-            get
-            {
-                if (s_defaultInstance == null)
-                {
-                    s_defaultInstance = new FirebaseAuth();
-                }
-                return s_defaultInstance;
-            }
-        }
+        public static FirebaseAuth DefaultInstance { get; } = new FirebaseAuth();
 
         public event EventHandler StateChanged;
 

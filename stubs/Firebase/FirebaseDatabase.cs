@@ -13,22 +13,10 @@ namespace Firebase.Database
     // ("users/{uid}") is the chain of keys to its node.
     public class FirebaseDatabase
     {
-        private static FirebaseDatabase s_defaultInstance;
-
         private JObject m_root;
         private string m_loadedFile;
 
-        public static FirebaseDatabase DefaultInstance
-        {
-            get
-            {
-                if (s_defaultInstance == null)
-                {
-                    s_defaultInstance = new FirebaseDatabase();
-                }
-                return s_defaultInstance;
-            }
-        }
+        public static FirebaseDatabase DefaultInstance { get; } = new FirebaseDatabase();
 
         public DatabaseReference GetReference(string path)
         {

@@ -27,17 +27,12 @@ namespace UnityEngine.EventSystems
 
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-        public virtual void Use() { m_Used = true; }
-        public virtual bool used => m_Used;
     }
 
     public class BaseEventData : AbstractEventData
     {
-        private readonly EventSystem m_EventSystem;
-
-        // A null event system is allowed (no EventSystem in the scene).
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+        // A null event system is allowed (no EventSystem in the scene); nothing here reads it.
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public struct RaycastResult

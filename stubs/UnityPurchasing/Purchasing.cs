@@ -86,13 +86,11 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
 
-        internal ProductDefinition(string id, string storeSpecificId, ProductType type)
+        internal ProductDefinition(string id, string storeSpecificId)
         {
             this.id = id;
             this.storeSpecificId = storeSpecificId;
-            this.type = type;
         }
     }
 
@@ -133,23 +131,19 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
-        public bool availableToPurchase { get; private set; }
-        public bool hasReceipt { get; private set; }
+        // Every product the code adds is on sale in the stand-in store.
+        public bool availableToPurchase => true;
         public string receipt { get; private set; }
-        public string transactionID { get; private set; }
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
             metadata = new ProductMetadata(definition.storeSpecificId);
-            availableToPurchase = true;
         }
 
         internal void SetPaid(string transactionId)
         {
-            transactionID = transactionId;
             receipt = "{\"Store\":\"StandInStore\",\"TransactionID\":\"" + transactionId + "\",\"Payload\":\"\"}";
-            hasReceipt = true;
         }
     }
 
@@ -215,7 +209,7 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             var storeId = storeIDs?.ForStore(GooglePlay.Name) ?? id;
-            products.Add(new ProductDefinition(id, storeId, type));
+            products.Add(new ProductDefinition(id, storeId));
             return this;
         }
     }

@@ -16,7 +16,7 @@ namespace Assets.External_Assets.Utils
 
         public static T RandomObject<T>(T[] objects)
         {
-            return objects[Random.Range(0, objects.Length)];
+            return objects.RandomFromArray();
         }
 
         public static T RandomFromArray<T>(this T[] array)

@@ -290,6 +290,14 @@ namespace UnityEngine
             return list;
         }
 
+        // After a change that may switch the object's activeInHierarchy (it was `was` before).
+        internal static void ActiveChanged(GameObject go, bool was)
+        {
+            bool now = go.activeInHierarchy;
+            if (!was && now) Activate(go);
+            else if (was && !now) Deactivate(go);
+        }
+
         // The object became active in the hierarchy: wake what is now active below it (parents first).
         internal static void Activate(GameObject go)
         {
@@ -352,8 +360,9 @@ namespace UnityEngine
 
         private static void RunDestroys()
         {
-            var due = s_PendingDestroys.FindAll(p => p.Frame <= Time.frameCount && p.Time <= Time.timeD + Epsilon);
-            s_PendingDestroys.RemoveAll(p => p.Frame <= Time.frameCount && p.Time <= Time.timeD + Epsilon);
+            Predicate<PendingDestroy> isDue = p => p.Frame <= Time.frameCount && p.Time <= Time.timeD + Epsilon;
+            var due = s_PendingDestroys.FindAll(isDue);
+            s_PendingDestroys.RemoveAll(isDue);
             foreach (var p in due) DestroyNow(p.Target);
         }
 
@@ -392,11 +401,7 @@ namespace UnityEngine
                 {
                     foreach (var c in o.m_Components.ToArray())
                     {
-                        if (c is MonoBehaviour mb)
-                        {
-                            StopCoroutines(mb);
-                            CancelInvoke(mb, null);
-                        }
+                        StopScheduled(c);
                         if (c.m_Awoken && !c.m_Destroyed) Guard(c.m_Messages.OnDestroy);
                     }
                 }
@@ -421,11 +426,7 @@ namespace UnityEngine
             try
             {
                 if (c.m_Enabled) Disable(c);
-                if (c is MonoBehaviour mb)
-                {
-                    StopCoroutines(mb);
-                    CancelInvoke(mb, null);
-                }
+                StopScheduled(c);
                 if (c.m_Awoken) Guard(c.m_Messages.OnDestroy);
                 c.gameObject.m_Components.Remove(c);
                 c.m_Destroyed = true;
@@ -436,6 +437,14 @@ namespace UnityEngine
             }
         }
 
+        // A dying script's coroutines and pending Invokes end with it.
+        private static void StopScheduled(Component c)
+        {
+            if (!(c is MonoBehaviour mb)) return;
+            StopCoroutines(mb);
+            CancelInvoke(mb, null);
+        }
+
         // ---- Invoke ----
 
         private sealed class InvokeEntry
@@ -443,16 +452,15 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public string Method;
             public double Time;
-            public float Rate;
             public int Frame;
             public bool Cancelled;
         }
 
         private static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            s_Invokes.Add(new InvokeEntry { Owner = owner, Method = method, Time = Time.timeD + time, Rate = rate, Frame = NextFrame });
+            s_Invokes.Add(new InvokeEntry { Owner = owner, Method = method, Time = Time.timeD + time, Frame = NextFrame });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -469,8 +477,7 @@ namespace UnityEngine
                 if (e.Cancelled) continue;
                 if (e.Owner.m_Destroyed) { e.Cancelled = true; continue; }
                 if (e.Frame > Time.frameCount || e.Time > Time.timeD + Epsilon) continue;
-                if (e.Rate >= 0f) e.Time += e.Rate;
-                else e.Cancelled = true;
+                e.Cancelled = true;
                 var m = Messages.Find(e.Owner.GetType(), e.Method, 0);
                 if (m == null || m.GetParameters().Length != 0)
                 {

@@ -65,9 +65,7 @@ namespace UnityEngine
             if (m_ActiveSelf == value) return;
             bool was = activeInHierarchy;
             m_ActiveSelf = value;
-            bool now = activeInHierarchy;
-            if (!was && now) Engine.Activate(this);
-            else if (was && !now) Engine.Deactivate(this);
+            Engine.ActiveChanged(this, was);
         }
 
         internal void SetActiveQuiet(bool value) { m_ActiveSelf = value; }

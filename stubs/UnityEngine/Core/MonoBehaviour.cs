@@ -19,9 +19,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
         // Calls the method by name after the delay (game time), even when the script is disabled.
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 

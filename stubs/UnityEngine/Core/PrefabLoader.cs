@@ -88,26 +88,24 @@ namespace UnityEngine
         {
             if (name == null) return null;
             if (s_Types.TryGetValue(name, out var found)) return found;
-            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
-            foreach (var asm in assemblies)
+            found = FromAnyAssembly(name);
+            foreach (var ns in s_ShortNamespaces)
             {
-                found = asm.GetType(name);
                 if (found != null) break;
-            }
-            if (found == null)
-            {
-                foreach (var ns in s_ShortNamespaces)
-                {
-                    foreach (var asm in assemblies)
-                    {
-                        found = asm.GetType(ns + "." + name);
-                        if (found != null) break;
-                    }
-                    if (found != null) break;
-                }
+                found = FromAnyAssembly(ns + "." + name);
             }
             s_Types[name] = found;
             return found;
+        }
+
+        private static Type FromAnyAssembly(string fullName)
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var found = asm.GetType(fullName);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         // A serialized field of that name, or else a settable property (Unity's own components show properties in the inspector).
@@ -188,13 +186,6 @@ namespace UnityEngine
         }
 
         // The field's type picks the object itself, its transform or one of its components.
-        private static object Pick(GameObject go, Type type)
-        {
-            if (type.IsAssignableFrom(typeof(GameObject))) return go;
-            if (type.IsInstanceOfType(go.transform)) return go.transform;
-            foreach (var c in go.m_Components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
+        private static object Pick(GameObject go, Type type) => type.IsAssignableFrom(typeof(GameObject)) ? go : go.GetComponent(type);
     }
 }

@@ -41,34 +41,35 @@ namespace UnityEngine
         }
 
         // <path>.<any extension> but .prefab.
-        private static TextAsset LoadText(string path)
+        private static TextAsset LoadText(string path) => (TextAsset)Cached(path, typeof(TextAsset), () =>
         {
-            var key = (path, typeof(TextAsset));
-            if (s_Assets.TryGetValue(key, out var cached)) return (TextAsset)cached;
             string dir = Path.Combine(Engine.ResourcesPath, Path.GetDirectoryName(path) ?? "");
             string name = Path.GetFileName(path);
             string file = Directory.Exists(dir)
                 ? Directory.GetFiles(dir, name + ".*").Where(f => Path.GetFileNameWithoutExtension(f) == name && Path.GetExtension(f) != ".prefab").OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault()
                 : null;
-            TextAsset asset = null;
-            if (file != null) asset = new TextAsset { name = name, m_Bytes = File.ReadAllBytes(file), m_IsPersistent = true };
-            s_Assets[key] = asset;
-            return asset;
-        }
+            return file == null ? null : new TextAsset { name = name, m_Bytes = File.ReadAllBytes(file), m_IsPersistent = true };
+        });
 
         // Art is not loaded: a blank object of the asked type, named after its path.
-        private static Object Placeholder(string path, Type type)
+        private static Object Placeholder(string path, Type type) => Cached(path, type, () =>
+        {
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            var asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = Path.GetFileName(path);
+            asset.m_IsPersistent = true;
+            return asset;
+        });
+
+        // Each (path, type) is loaded once; a missing one stays null.
+        private static Object Cached(string path, Type type, Func<Object> load)
         {
             var key = (path, type);
-            if (s_Assets.TryGetValue(key, out var cached)) return cached;
-            Object asset = null;
-            if (!type.IsAbstract && typeof(Object).IsAssignableFrom(type))
+            if (!s_Assets.TryGetValue(key, out var asset))
             {
-                asset = (Object)Activator.CreateInstance(type, true);
-                asset.name = Path.GetFileName(path);
-                asset.m_IsPersistent = true;
+                asset = load();
+                s_Assets[key] = asset;
             }
-            s_Assets[key] = asset;
             return asset;
         }
     }

@@ -52,14 +52,8 @@ namespace UnityEngine
                 m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
 
-            bool nowActive = go.activeInHierarchy;
-            if (!wasActive && nowActive) Engine.Activate(go);
-            else if (wasActive && !nowActive) Engine.Deactivate(go);
+            Engine.ActiveChanged(go, wasActive);
         }
-
-        public int childCount => m_Children.Count;
-
-        public Transform GetChild(int index) => m_Children[index];
 
         // "A/B/C": children by name, inactive ones included.
         public Transform Find(string n)

@@ -28,9 +28,7 @@ namespace UnityEngine
         // Blank placeholder (Resources.Load of art), and new AnimationClip(): one second long.
         public AnimationClip() { }
 
-        private readonly float m_Length = 1f;
-
-        public float length => m_Length;
+        public float length => 1f;
         public WrapMode wrapMode { get; set; }
 
         // A copy, as in Unity: changing the returned array does not change the clip.
@@ -102,7 +100,6 @@ namespace UnityEngine
         private List<AnimationState> m_States;
 
         private static readonly List<Animation> s_Playing = new List<Animation>();
-        private static string s_CurrentState;
         private static bool s_Hooked;
 
         public AnimationClip clip
@@ -298,8 +295,7 @@ namespace UnityEngine
             events.Sort((a, b) => a.time.CompareTo(b.time));
             foreach (var e in events)
             {
-                s_CurrentState = s.name;
-                Call(e);
+                Call(e, s.name);
                 if (this == null || s.m_Version != version || !s.enabled) return false;
             }
             return true;
@@ -307,7 +303,7 @@ namespace UnityEngine
 
         // As Unity: the method of that name on each script of the object (any access), taking nothing,
         // a float, int, string, Object or the AnimationEvent itself.
-        private void Call(AnimationEvent e)
+        private void Call(AnimationEvent e, string stateName)
         {
             bool found = false;
             foreach (var mb in gameObject.GetComponents<MonoBehaviour>())
@@ -335,10 +331,23 @@ namespace UnityEngine
                 }
             }
             if (!found)
-                Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + s_CurrentState + "' has no receiver! Are you missing a component?");
+                Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + stateName + "' has no receiver! Are you missing a component?");
         }
 
-        private static MethodInfo FindMethod(Type t, string name)
+        private static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
+
+        private static MethodInfo FindMethod(Type type, string name)
+        {
+            var key = (type, name);
+            if (!s_Methods.TryGetValue(key, out var found))
+            {
+                found = Lookup(type, name);
+                s_Methods[key] = found;
+            }
+            return found;
+        }
+
+        private static MethodInfo Lookup(Type t, string name)
         {
             for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {

@@ -25,10 +25,10 @@ namespace UnityEngine
             if (type == typeof(string)) return new JValue((string)value ?? "");
             if (type.IsEnum) return new JValue(Convert.ToInt64(value));
             if (type.IsPrimitive) return new JValue(value);
-            if (type.IsArray || IsList(type))
+            Type elem = Serial.ElementType(type);
+            if (elem != null)
             {
                 var arr = new JArray();
-                Type elem = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 if (value != null)
                     foreach (var item in (IList)value) arr.Add(ToToken(item, elem, depth + 1));
                 return arr;
@@ -43,8 +43,6 @@ namespace UnityEngine
             foreach (var f in SerializedFields(type)) o[f.Name] = ToToken(f.GetValue(value), f.FieldType, depth + 1);
             return o;
         }
-
-        private static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
         private static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
@@ -68,13 +66,13 @@ namespace UnityEngine
         {
             if (t.IsPrimitive || t == typeof(string) || t.IsEnum) return true;
             if (typeof(Object).IsAssignableFrom(t)) return false;
-            if (t.IsArray) return t.GetArrayRank() == 1 && IsElementType(t.GetElementType());
-            if (IsList(t)) return IsElementType(t.GetGenericArguments()[0]);
+            var e = Serial.ElementType(t);
+            if (e != null) return (!t.IsArray || t.GetArrayRank() == 1) && IsElementType(e);
             if (t.Namespace == "UnityEngine" && t.IsValueType) return true;
             if (t.IsAbstract || t.IsInterface || t.IsGenericType) return false;
             return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
-        private static bool IsElementType(Type t) => !t.IsArray && !IsList(t) && IsSerializableType(t);
+        private static bool IsElementType(Type t) => Serial.ElementType(t) == null && IsSerializableType(t);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Material and Shader (Unity is not available here): named shaders and stored material properties, nothing is drawn.
+// Stand-in for UnityEngine's Material and Shader (Unity is not available here): named shaders and the material's colour, nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,14 +22,10 @@ namespace UnityEngine
         }
     }
 
-    // Properties are kept by name, so a Get returns what the matching Set stored.
+    // Only the main colour ("_Color", what color reads) is kept; the other properties are set but nothing here reads them back.
     public class Material : Object
     {
-        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-        private readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-        private readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-        private readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-        private readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
+        private Color m_Color = Color.white;
 
         // Blank placeholder (Resources.Load of art).
         private Material() : this(Shader.Find("Sprites/Default")) { }
@@ -37,40 +33,28 @@ namespace UnityEngine
         public Material(Shader shader)
         {
             this.shader = shader;
-            m_Colors["_Color"] = Color.white;
         }
 
         public Material(Material source)
         {
             name = source.name;
             shader = source.shader;
-            m_Floats = new Dictionary<string, float>(source.m_Floats);
-            m_Colors = new Dictionary<string, Color>(source.m_Colors);
-            m_Textures = new Dictionary<string, Texture>(source.m_Textures);
-            m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
-            m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
+            m_Color = source.m_Color;
         }
 
         public Shader shader { get; set; }
 
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Color color { get => m_Color; set => m_Color = value; }
 
-        public void SetFloat(string name, float value) { m_Floats[name] = value; }
-        public float GetFloat(string name) => m_Floats.TryGetValue(name, out var v) ? v : 0f;
+        public void SetColor(string name, Color value)
+        {
+            if (name == "_Color") m_Color = value;
+        }
 
-        public void SetInt(string name, int value) { m_Floats[name] = value; }
-        public int GetInt(string name) => (int)GetFloat(name);
-
-        public void SetColor(string name, Color value) { m_Colors[name] = value; }
-        public Color GetColor(string name) => m_Colors.TryGetValue(name, out var c) ? c : new Color(0f, 0f, 0f, 0f);
-
-        public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
-        public Texture GetTexture(string name) => m_Textures.TryGetValue(name, out var t) ? t : null;
-
-        public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
-        public Vector2 GetTextureOffset(string name) => m_Offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
-
-        public void SetTextureScale(string name, Vector2 value) { m_Scales[name] = value; }
-        public Vector2 GetTextureScale(string name) => m_Scales.TryGetValue(name, out var v) ? v : Vector2.one;
+        public void SetFloat(string name, float value) { }
+        public void SetInt(string name, int value) { }
+        public void SetTexture(string name, Texture value) { }
+        public void SetTextureOffset(string name, Vector2 value) { }
+        public void SetTextureScale(string name, Vector2 value) { }
     }
 }

@@ -654,7 +654,7 @@ namespace Assets.Main.src.app.specialOffer
                 filteredProductData.RemoveAll(x => x.Session != UserModel.Instance.UserProfileVo.SessionCounter);
             }
 
-            // BUY needs at least _Bought matching purchases. LIMIT needs fewer than _Bought.
+            // PREREQUISITE needs at least _Bought matching purchases. LIMIT needs fewer than _Bought.
             if (condition._CondtionType == ConditionProduct.ConditionType.PREREQUISITE)
             {
                 if (filteredProductData.Count >= condition._Bought)

@@ -666,7 +666,7 @@ namespace Assets.Main.src.game.engines.chipRunner
 
 			tmpArray = new List<int>(); // posledne symboli na konci rotovania valca
 			// Debug runs use the default 50% change chance here, and all three reels share one
-			// list, so every debug table lands with the same three symbols on each reel.
+			// list; Generuj scores the strip symbols above, which InitValce puts on the reel items.
 			for (int i = 0; i < 3; i++)
 				tmpArray.Add(GetRandomSelectedType(tmpArray));
 
