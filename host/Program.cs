@@ -148,9 +148,11 @@ public static class Program
         var button = target.GetComponent<Button>();
         if (button != null && !button.IsInteractable()) Console.WriteLine("! " + target.name + " is not interactable");
         var data = new PointerEventData(EventSystem.current);
+        Engine.SetMouseButton(0, true);
         foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
         target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
         Wait(seconds > 0 ? seconds : FrameTime);
+        Engine.SetMouseButton(0, false);
         foreach (var h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
         target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
         foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);

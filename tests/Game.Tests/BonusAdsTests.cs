@@ -121,7 +121,7 @@ namespace Game.Tests
         public void RateUs_OpensAfterAWinOnceItsTimeHasCome_AndRateLaterNeverAct()
         {
             var data = HostRun.NewDataFolder();
-            string autospin = "hold " + Bot + "/SpinButton 1", rateUs = Holder + "/RateUsPopup(Clone)";
+            string autospin = "hold " + Bot + "/SpinButton 1.5", rateUs = Holder + "/RateUsPopup(Clone)";
             var first = HostRun.Run(data, Script("wait 10", Code("setcoins 10000000"), "click " + Options + "/CloseButton", "wait 1", ToSlot,
                 "wait 170", autospin, "wait 40", "show " + Holder, "wait 90", "show " + rateUs, "click " + rateUs + "/Panel/LaterButton", "wait 1",
                 "click " + Bot + "/SpinButton", "wait 300", "click " + Holder + "/BigWinPopup(Clone)/Panel/CollectButton", "wait 3",
