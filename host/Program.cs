@@ -123,6 +123,10 @@ public static class Program
                 var roots = cmd.Count > 1 ? new List<GameObject> { Find(cmd[1]) } : Engine.Roots.ToList();
                 foreach (var root in roots) Show(root, 0);
                 break;
+            case "open": // a caller outside this tree opening a screen, whole-number arguments as numbers
+                ScreenHolder.Instance.ShowScreen(cmd[1], cmd.Skip(2).Select(a => int.TryParse(a, out int n) ? (object)n : a).ToArray());
+                Engine.Step(FrameTime);
+                break;
             case "inspect": Inspect(Find(cmd[1]), cmd[2], cmd[3], cmd.Count > 4 ? cmd[4] : null); break;
             case "focus":
                 Engine.Broadcast("OnApplicationFocus", cmd[1] == "on");

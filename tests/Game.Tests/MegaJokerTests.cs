@@ -225,8 +225,8 @@ namespace Game.Tests
         public void Dispose() => ResetFacebook();
     }
 
-    // Job 31: the basket game. Nothing in this tree opens it, so the test opens it through ScreenHolder.ShowScreen
-    // in the in-process game (at the main menu), with a stake of 2.
+    // Job 31: the basket game. Nothing in this tree opens it, so the test opens it with the host's `open` (at the main
+    // menu), with a stake of 2; seed 12 draws above 0.97 first, so fruit 5 wins.
     [Collection("In-process game")]
     public class KosikyTests : IClassFixture<KosikyGame>
     {
@@ -260,13 +260,15 @@ namespace Game.Tests
         public void Job31_TapsRevealFruitsTillTheRoundEnds_TheFramedContainerIsPaid_PlayAgainStartsOver_CloseCloses()
         {
             long balance = ProfileHelper.GetSoftCurrency();
-            Engine.Run(() => ScreenHolder.Instance.ShowScreen("MiniGames/MiniGameKosikyPopup", 2));
+            UnityEngine.Random.InitState(12);
+            game.Do("open", "MiniGames/MiniGameKosikyPopup", "2");
             game.Do("wait", "1");
             Assert.Equal(new[] { "$200", "$1,000", "$2,000", "$8,000", "$40,000" },
                 Enumerable.Range(1, 5).Select(n => game.Text(Popup + "/Panel/FruitContainers/FruitContainer" + n + "/WinCreditsText")));
             Assert.Equal("2", game.Text(Popup + "/PanelEnd/PlayAgainButton/CurrencyText"));
 
             long win = PlayRound();
+            Assert.Equal(40000, win);
             Assert.Equal(string.Format("${0:#,##0}", win), game.Text(Popup + "/PanelEnd/WinCreditText"));
             Assert.Equal(balance + win, ProfileHelper.GetSoftCurrency());
 

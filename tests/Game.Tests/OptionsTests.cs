@@ -152,17 +152,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ConnectionLost_NoInternetPopupStaysUntilOkOnceTheConnectionIsBack()
+        public void ConnectionLost_AllwaysOnlinePopupStaysUntilTheConnectionIsBack()
         {
-            var popup = Holder + "/NoInternetPopup(Clone)";
-            var output = HostRun.Run(HostRun.NewDataFolder(), "wait 10", "net off", "wait 6", "click " + popup + "/Panel/OkButton", "wait 1",
-                "show " + popup, "net on", "wait 6", "show " + popup, "click " + popup + "/Panel/OkButton", "wait 1", "show " + Holder);
+            var popup = Holder + "/AllwaysOnlinePopup(Clone)";
+            var output = HostRun.Run(HostRun.NewDataFolder(), "wait 10", "net off", "wait 6", "show " + popup,
+                "click " + popup + "/Panel/TryAgainButton", "wait 6", "show " + popup, "net on", "wait 6", "show " + Holder, "click " + Top + "/MenuButton", "wait 1", "show " + Holder);
 
             var steps = Shows(output);
-            Assert.Contains("OkButton (button)", steps[0]);
-            Assert.Contains("OkButton (button)", steps[1]);
-            Assert.DoesNotContain("NoInternetPopup", steps[2]);
+            Assert.Contains("TryAgainButton (button)", steps[0]);
+            Assert.Contains("AllwaysOnlinePopup(Clone)", steps[1]);
+            Assert.DoesNotContain("AllwaysOnlinePopup", steps[2]);
             Assert.Contains("MainMenuScreen(Clone)", steps[2]);
+            Assert.Contains("OptionsPopup(Clone)", steps[3]);
         }
 
         [Fact]

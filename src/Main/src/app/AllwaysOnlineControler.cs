@@ -4,15 +4,13 @@ namespace Assets.Main.src.app
 {
     /// <summary>
     /// Keeps the running game online-only: once the profile is set up, losing the connection opens
-    /// NoInternetPopup, whose OK closes it once the connection is back (and opens it again while
-    /// offline); getting the connection back closes the blocking AllwaysOnlinePopup, whose retry
-    /// button comes here (nothing in this tree opens it). Before that, being offline is handled by
+    /// the blocking AllwaysOnlinePopup and getting it back closes the popup; its retry button comes
+    /// here and leaves it open while still offline. Before that, being offline is handled by
     /// MainContextBootstrap, which shows the login screen.
     /// </summary>
     public class AllwaysOnlineControler
     {
         private const string POPUP_ID = "AllwaysOnlinePopup";
-        private const string NO_INTERNET_POPUP_ID = "NoInternetPopup";
 
         private static AllwaysOnlineControler m_Instance;
 
@@ -58,7 +56,7 @@ namespace Assets.Main.src.app
             }
             else
             {
-                ScreenHolder.Instance.ShowScreen(NO_INTERNET_POPUP_ID);
+                ScreenHolder.Instance.ShowScreen(POPUP_ID);
             }
         }
     }

@@ -299,8 +299,8 @@ namespace Assets.Main.src.app.screens.miniGames.kosiky {
         }
 
         /// <summary>
-        /// The chances are 20% for fruit 1, 50% for fruit 2 and 20% for fruit 3. The remaining 10%
-        /// falls on fruit 4, because both of the last branches assign 4.
+        /// The chances are 20% for fruit 1, 50% for fruit 2, 20% for fruit 3, 7% for fruit 4 and 3%
+        /// for fruit 5.
         /// </summary>
         private void PrepareWinSymbol() {
             float rand = Random.value;
@@ -313,7 +313,7 @@ namespace Assets.Main.src.app.screens.miniGames.kosiky {
             } else if (rand <= 0.97f) {
                 this.WinSymbol = 4;
             } else {
-                this.WinSymbol = 4;
+                this.WinSymbol = 5;
             }
         }
 
