@@ -211,11 +211,25 @@ public static class Program
                     Console.WriteLine(member + " = " + (shown == null || shown is UnityEngine.Object o && o == null ? "null" : shown));
                     return;
                 }
-                object parsed = memberType.IsEnum ? Enum.Parse(memberType, value) : Convert.ChangeType(value, memberType, CultureInfo.InvariantCulture);
+                object parsed = value.StartsWith("@") ? Reference(Find(value.Substring(1)), memberType) // an object dragged onto the field
+                    : memberType == typeof(Vector2) || memberType == typeof(Vector3) ? Vector(value, memberType)
+                    : memberType.IsEnum ? Enum.Parse(memberType, value) : Convert.ChangeType(value, memberType, CultureInfo.InvariantCulture);
                 if (field != null) field.SetValue(owner, parsed); else property.SetValue(owner, parsed);
                 return;
             }
         }
         throw new Exception("no member " + member);
     }
+
+    // A vector as the inspector shows it: "(x,y)" or "(x,y,z)".
+    static object Vector(string value, Type type)
+    {
+        var f = value.Trim('(', ')').Split(',').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+        var v = new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0f);
+        return type == typeof(Vector2) ? (Vector2)v : v;
+    }
+
+    // What a reference field of this type takes from the object: the GameObject itself, or its component of that type.
+    static object Reference(GameObject go, Type type) =>
+        type == typeof(GameObject) ? go : go.GetComponent(type) ?? throw new Exception(go.name + " has no " + type.Name);
 }

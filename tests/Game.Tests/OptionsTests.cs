@@ -86,8 +86,9 @@ namespace Game.Tests
             Assert.False(Profile(data, facebookUid)["IsAnonymous"].GetValue<bool>());
             Assert.Equal(5000, Profile(data, facebookUid)["SoftCurrency"].GetValue<long>());
 
-            HostRun.Run(data, "wait 10", "click " + Top + "/MenuButton", "wait 1", "click " + Options + "/FacebookButton", "wait 1",
-                "click " + Holder + "/LogOutPopup(Clone)/Panel/YesButton", "wait 5");
+            output = HostRun.Run(data, "wait 10", "click " + Top + "/MenuButton", "wait 1", "click " + Options + "/FacebookButton", "wait 1",
+                "click " + Holder + "/LogOutPopup(Clone)/Panel/YesButton", "wait 5", "click " + Options + "/CloseButton", "wait 1", "show " + Top + "/CoinInfoBar");
+            Assert.Contains(string.Format("VirtualCurrencyText \"{0:#,##0}\"", 100000), output);
             var freshUid = UserId(data);
             Assert.NotEqual(facebookUid, freshUid);
             Assert.True(Profile(data, freshUid)["IsAnonymous"].GetValue<bool>());

@@ -458,10 +458,10 @@ namespace Assets.Main.src.app.model.user
             // or more is greater.
             m_lastSavedProfileVersion = 0;
             _isProfileInitialized = true;
+            SetTestGroupsConstants();
             ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.Dispatch();
             ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.Dispatch(0, "DEFAULT", false);
             ScreenHolder.Instance.HideLoading();
-            SetTestGroupsConstants();
             MainContextBootstrap.Instance.InitUserProfileComplete();
             // Bumps Version so the changes made here are saved on the next tick.
             UserProfileVo.Save();
