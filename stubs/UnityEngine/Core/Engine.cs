@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop (Unity is not available here): the frame the host steps, the scene roots, messages, and the main-thread task scheduler.
+// Stand-in for Unity's player loop (Unity is not available here): the frame the host steps, the scene roots, messages, the IMGUI pass, and the main-thread task scheduler.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -91,6 +91,15 @@ namespace UnityEngine
         }
 
         public static Vector3 MousePosition { get; set; }
+
+        // IMGUI: the button the host pressed (its GUI.Button returns true on the next OnGUI pass), and what the last pass drew.
+        private static string s_PendingGuiPress;
+        internal static string s_GuiPress;
+        internal static List<(string Text, bool Button)> s_GuiDrawing = new List<(string Text, bool Button)>();
+
+        public static List<(string Text, bool Button)> GuiControls { get; private set; } = new List<(string Text, bool Button)>();
+
+        public static void PressGuiButton(string text) { s_PendingGuiPress = text; }
 
         // ---- the main-thread scheduler ----
 
@@ -187,16 +196,30 @@ namespace UnityEngine
                 foreach (Action handler in Tick?.GetInvocationList() ?? Array.Empty<Delegate>()) Guard(handler);
                 foreach (var c in Snapshot(s_LateUpdaters))
                     if (c.m_Started && c.m_Enabled && !c.m_Destroyed) Guard(c.m_Messages.LateUpdate);
+                RunGui();
                 s_PastEndOfFrame = true;
                 RunCoroutines(true);
                 RunDestroys();
                 s_Updaters.RemoveAll(c => c.m_Destroyed);
                 s_LateUpdaters.RemoveAll(c => c.m_Destroyed);
+                s_GuiCallers.RemoveAll(c => c.m_Destroyed);
             }
             finally
             {
                 s_InFrame = false;
             }
+        }
+
+        // The OnGUI pass, once a frame (Unity's layout and event passes in one): the GUI calls record what they draw.
+        private static void RunGui()
+        {
+            s_GuiPress = s_PendingGuiPress;
+            s_PendingGuiPress = null;
+            s_GuiDrawing = new List<(string Text, bool Button)>();
+            foreach (var c in Snapshot(s_GuiCallers))
+                if (c.m_Started && c.m_Enabled && !c.m_Destroyed) Guard(c.m_Messages.OnGUI);
+            GuiControls = s_GuiDrawing;
+            s_GuiPress = null;
         }
 
         private static Component[] Snapshot(List<Component> list) => list.ToArray();
@@ -225,6 +248,7 @@ namespace UnityEngine
 
         private static readonly List<Component> s_Updaters = new List<Component>();
         private static readonly List<Component> s_LateUpdaters = new List<Component>();
+        private static readonly List<Component> s_GuiCallers = new List<Component>();
         private static readonly List<Component> s_StartPending = new List<Component>();
 
         // Awake (once), then OnEnable if the component is switched on; the object is active in the hierarchy.
@@ -237,6 +261,7 @@ namespace UnityEngine
                 c.m_Messages = MessageSet.For(c);
                 if (c.m_Messages.Update != null) s_Updaters.Add(c);
                 if (c.m_Messages.LateUpdate != null) s_LateUpdaters.Add(c);
+                if (c.m_Messages.OnGUI != null) s_GuiCallers.Add(c);
                 Guard(c.m_Messages.Awake);
             }
             if (!c.m_Destroyed && !c.m_Enabled && c.IsSwitchedOn && c.gameObject.activeInHierarchy) Enable(c);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's script messages (Unity is not available here): Awake, Update, OnMouseDown, ... found by name on the script's runtime type.
+// Stand-in for Unity's script messages (Unity is not available here): Awake, Update, OnGUI, OnMouseDown, ... found by name on the script's runtime type.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ namespace UnityEngine
     // The lifecycle methods a component's type declares (any access level, base classes too), bound to one instance.
     internal sealed class MessageSet
     {
-        public Action Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy;
+        public Action Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy;
 
         public static MessageSet For(Component c)
         {
@@ -21,6 +21,7 @@ namespace UnityEngine
                 Start = Bind(c, Messages.Find(t, "Start", 0)),
                 Update = Bind(c, Messages.Find(t, "Update", 0)),
                 LateUpdate = Bind(c, Messages.Find(t, "LateUpdate", 0)),
+                OnGUI = Bind(c, Messages.Find(t, "OnGUI", 0)),
                 OnDisable = Bind(c, Messages.Find(t, "OnDisable", 0)),
                 OnDestroy = Bind(c, Messages.Find(t, "OnDestroy", 0)),
             };

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's immediate-mode GUI (Unity is not available here): calls are accepted, nothing is drawn and no button is ever pressed.
+// Stand-in for UnityEngine's immediate-mode GUI (Unity is not available here): nothing is drawn; the OnGUI pass keeps each control's text for the host, and a button the host pressed returns true on the next pass.
 namespace UnityEngine
 {
     public static class GUI
@@ -6,8 +6,15 @@ namespace UnityEngine
         public static GUISkin skin { get; } = new GUISkin();
         public static Color backgroundColor { get; set; } = Color.white;
 
-        public static bool Button(Rect position, string text) => false;
-        public static void Label(Rect position, string text) { }
+        public static bool Button(Rect position, string text)
+        {
+            Engine.s_GuiDrawing.Add((text, true));
+            if (Engine.s_GuiPress != text) return false;
+            Engine.s_GuiPress = null;
+            return true;
+        }
+
+        public static void Label(Rect position, string text) { Engine.s_GuiDrawing.Add((text, false)); }
     }
 
     public sealed class GUISkin
