@@ -23,6 +23,7 @@ public static class Program
         {
             if (args[i] == "--data") data = args[++i];
             else if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[++i]));
+            else if (args[i] == "--editor") Engine.IsEditor = true; // the editor's play mode
             else script = args[i];
         }
         Directory.CreateDirectory(data);
@@ -107,6 +108,7 @@ public static class Program
         switch (cmd[0])
         {
             case "wait": Wait(float.Parse(cmd[1], CultureInfo.InvariantCulture)); break;
+            case "click" when cmd[1].StartsWith("gui:"): PressGui(cmd[1].Substring(4)); break;
             case "click": Press(Find(cmd[1]), 0); break;
             case "hold": Press(Find(cmd[1]), float.Parse(cmd[2], CultureInfo.InvariantCulture)); break;
             case "type":
@@ -122,6 +124,7 @@ public static class Program
             case "show":
                 var roots = cmd.Count > 1 ? new List<GameObject> { Find(cmd[1]) } : Engine.Roots.ToList();
                 foreach (var root in roots) Show(root, 0);
+                if (cmd.Count == 1) foreach (var control in Engine.GuiControls) Console.WriteLine("gui \"" + control.Text + "\"" + (control.Button ? " (button)" : ""));
                 break;
             case "inspect": Inspect(Find(cmd[1]), cmd[2], cmd[3], cmd.Count > 4 ? cmd[4] : null); break;
             case "focus":
@@ -158,6 +161,14 @@ public static class Program
         foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
         target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
         Engine.Step(FrameTime);
+    }
+
+    // A tap on a button the last OnGUI pass drew: the next pass reports it pressed, the one after draws what it changed.
+    static void PressGui(string text)
+    {
+        if (!Engine.GuiControls.Contains((text, true))) throw new Exception("no gui button " + text);
+        Engine.PressGuiButton(text);
+        Wait(2 * FrameTime);
     }
 
     static void Show(GameObject go, int depth)
