@@ -111,9 +111,17 @@ namespace Game.Tests
         [Fact]
         public void DebugAdsCode_OpensTheAdsDebugPanel()
         {
-            var output = HostRun.Run(HostRun.NewDataFolder(), Script("wait 10", Code("debugads"), "wait 30"));
+            var output = HostRun.Run(HostRun.NewDataFolder(), Script("wait 10", Code("debugads"), "show", "click gui:▼", "show",
+                "click \"gui:0 Unity I deo2\"", "wait 30"));
 
-            Assert.Contains("ADS: DebugGui: False -> True", output);
+            var shown = output.Split("> show");
+            Assert.Contains("ADS: DebugGui: False -> True", shown[0]);
+            Assert.Contains("\ngui \"▼\" (button)", shown[1]);
+            Assert.DoesNotContain("NextReload", shown[1]);
+            Assert.Contains("\ngui \"▲\" (button)\ngui \"NextReload: ", shown[2]);
+            Assert.Contains("\ngui \"SafeZone: ", shown[2]);
+            Assert.Contains("\ngui \"0 Unity R ded2\" (button)", shown[2]);
+            Assert.Contains("[Unity Ads stand-in] Show video2", shown[2]);
             Assert.Contains("ADS: TRY PreloadByIndex [Unity - Rewarded] rewarded2", output);
         }
 
