@@ -156,8 +156,8 @@ namespace Game.Tests
                 "inspect " + view + "/Top RectTransform localScale", "inspect " + view + "/ClickAbleArea RectTransform localPosition");
 
             Assert.Contains("  ClickAbleArea []", output); // the new area carries the shared black sprite
-            Assert.Contains("localScale = (960.0, 270.0, 1.0)", output); // the top panel spans the canvas above the empty rect
-            Assert.Contains("localPosition = (0.0, 0.0, -99.0)", output);
+            Assert.Contains("localScale = (960.0, 195.0, 1.0)", output); // the top panel spans the canvas above the first Play button
+            Assert.Contains("localPosition = (1.0, 25.0, -99.0)", output);
         }
 
         [Fact]
