@@ -93,13 +93,11 @@ namespace UnityEngine
         public static Vector3 MousePosition { get; set; }
 
         // IMGUI: the button the host pressed (its GUI.Button returns true on the next OnGUI pass), and what the last pass drew.
-        private static string s_PendingGuiPress;
         internal static string s_GuiPress;
-        internal static List<(string Text, bool Button)> s_GuiDrawing = new List<(string Text, bool Button)>();
 
         public static List<(string Text, bool Button)> GuiControls { get; private set; } = new List<(string Text, bool Button)>();
 
-        public static void PressGuiButton(string text) { s_PendingGuiPress = text; }
+        public static void PressGuiButton(string text) { s_GuiPress = text; }
 
         // ---- the main-thread scheduler ----
 
@@ -213,12 +211,9 @@ namespace UnityEngine
         // The OnGUI pass, once a frame (Unity's layout and event passes in one): the GUI calls record what they draw.
         private static void RunGui()
         {
-            s_GuiPress = s_PendingGuiPress;
-            s_PendingGuiPress = null;
-            s_GuiDrawing = new List<(string Text, bool Button)>();
+            GuiControls = new List<(string Text, bool Button)>();
             foreach (var c in Snapshot(s_GuiCallers))
                 if (c.m_Started && c.m_Enabled && !c.m_Destroyed) Guard(c.m_Messages.OnGUI);
-            GuiControls = s_GuiDrawing;
             s_GuiPress = null;
         }
 

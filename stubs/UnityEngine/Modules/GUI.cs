@@ -8,13 +8,13 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text)
         {
-            Engine.s_GuiDrawing.Add((text, true));
+            Engine.GuiControls.Add((text, true));
             if (Engine.s_GuiPress != text) return false;
             Engine.s_GuiPress = null;
             return true;
         }
 
-        public static void Label(Rect position, string text) { Engine.s_GuiDrawing.Add((text, false)); }
+        public static void Label(Rect position, string text) { Engine.GuiControls.Add((text, false)); }
     }
 
     public sealed class GUISkin
