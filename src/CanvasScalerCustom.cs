@@ -266,6 +266,7 @@ public class CanvasScalerCustom : UpdateInEditor, IInspectable
         {
             var tex2D = new Texture2D(1, 1, TextureFormat.RGBA4444, false);
             tex2D.SetPixel(0, 0, new Color(0.0f, 0.0f, 0f, 1f));
+            tex2D.Apply();
             // Pixels-per-unit 1, so local scale equals bar size in canvas units.
             m_Sprite = Sprite.Create(tex2D, new Rect(0.0f, 0.0f, tex2D.width, tex2D.height), new Vector2(0.5f, 0.5f), 1f);
         }
