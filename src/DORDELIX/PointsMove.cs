@@ -32,10 +32,10 @@ namespace Assets.DORDELIX
                 this.m_Finished = false;
                 this.m_TargetPoint = this._Positions [0].transform.position;
                 // Snaps to the start point and heads for the next one. If _IndexStart is the last
-                // index, _IndexStart + 1 runs past the end of the array.
+                // index, the start point itself is the first target.
                 if (this._FistPositionSet && this._Positions.Length > 1) {
                     this.m_Index = _IndexStart + 1;
-                    this.m_TargetPoint = this._Positions [m_Index].transform.position;
+                    this.m_TargetPoint = this._Positions [Mathf.Min(m_Index, this._Positions.Length - 1)].transform.position;
                     this.transform.position = this._Positions [_IndexStart].transform.position;
                 }
             }
