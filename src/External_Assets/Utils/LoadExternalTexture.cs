@@ -58,9 +58,13 @@ namespace Assets.External_Assets.Utils
 
         IEnumerator LoadTextureAsynch()
         {
-            var www = new WWW(URL);
+            var url = URL;
+            var www = new WWW(url);
 
             yield return www;
+
+            if (url != URL)
+                yield break;
 
 
             if (string.IsNullOrEmpty(www.error) && www.texture != null)
