@@ -168,6 +168,7 @@ namespace Assets.Main.src.app.components
             {
                 m_Animation.DestroySave();
                 m_Animation = null;
+                m_Stop = false;
 
                 // The start time cannot be applied until the new component exists, so Update
                 // applies it.
