@@ -95,6 +95,7 @@ public class AdsController : MonoBehaviour{
 	//vraci vysku vsech banneru (pro CSS)
 	public int BannerSize(){
 		bool found = false;
+		BannerHeight = 0;
 		for (int i = 0; i < ActiveUnits.Count; i++){
 			var u = ActiveUnits[i];
 			if (u.settings.TypeAd == EAdType.Banner && u.IsVisible()){
