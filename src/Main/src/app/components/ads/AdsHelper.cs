@@ -110,7 +110,7 @@ public class AdsHelper {
 
 	/// <summary>
 	/// Picks one concrete AdsConfig subclass at random, weighted by Probability. It returns null
-	/// when the weights do not sum to exactly 1; that float comparison can fail on rounding.
+	/// when the weights do not sum to approximately 1.
 	/// </summary>
 	public AdsConfig SelectConfig(){ //vraci proporcionalni hod konfigurace, ktera se ma zobrazit (eg, kdyz je vypnuty rewarded - priste to hodi...)
 
@@ -129,7 +129,7 @@ public class AdsHelper {
 		}
 
 		//oznamit rozdeleni a spravnost
-		if(totalProbability!=1){
+		if(!Mathf.Approximately(totalProbability, 1f)){
 			Debug.LogError("ADS: Spatne nastaveni disribuce configu! (totalProbability: " + totalProbability + ")");
 		} else{
 			foreach (var config in confPool) {
