@@ -61,6 +61,7 @@ namespace Assets.Main.src.app.components.ads.interest
         {
             if (obj.ZoneId == this.settings.Id)
             {
+                this.interstitialAd = null;
                 this.OnClosed();
             }
         }

@@ -59,6 +59,7 @@ namespace Assets.Main.src.app.components.ads.rewarded
         private void HandleOnAdClosed(InterstitialAd obj)
         {
             if (obj.ZoneId != settings.Id) return;
+            this.rewardedAd = null;
             OnClosed();
         }
 
