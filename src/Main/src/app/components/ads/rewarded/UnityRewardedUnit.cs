@@ -27,6 +27,7 @@ namespace Assets.Main.src.app.components.ads.rewarded
                     break;
                 case ShowResult.Finished:
                     OnRewarded();
+                    OnClosed();
                     break;
             }
         }
