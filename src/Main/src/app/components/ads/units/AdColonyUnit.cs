@@ -21,7 +21,7 @@ namespace Assets.Main.src.app.components.ads.units
             bool isSmart = TypeAd == EAdType.BannerSmart;
             switch (TypeAd)
             {
-                case EAdType.Interstitial:
+                case EAdType.Intersticial:
                     adUnit = new AdColonyInterestUnit(this);
                     break;
                 case EAdType.Rewarded:
