@@ -14,7 +14,7 @@ namespace Assets.Main.src.app.components.ads.units
         }
 
         /// <summary>
-        /// BannerSmart has no case here, so it returns null, yet TypeAd still becomes Banner.
+        /// BannerSmart is built as a banner unit, and TypeAd then becomes Banner.
         /// </summary>
         public override AdUnit ToAdUnit()
         {
@@ -29,6 +29,7 @@ namespace Assets.Main.src.app.components.ads.units
                     adUnit = new UnityRewardedUnit(this);
                     break;
                 case EAdType.Banner:
+                case EAdType.BannerSmart:
                     adUnit = new UnityBannerUnit(this);
                     break;
             }
