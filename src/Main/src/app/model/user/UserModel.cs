@@ -408,7 +408,7 @@ namespace Assets.Main.src.app.model.user
             }
             else if (profileVo.UserId == GetCurrentUserId())
             {
-                AnalyticsWrapper.TrackException(GetType().Name + "/" + MethodBase.GetCurrentMethod().Name + "/ cookieId(" + SystemInfo.deviceUniqueIdentifier + ") serverProfileId(" + profileVo.UserId + ") currentUserId(" + GetCurrentUserId() + ") localProfileId(" + UserProfileVo.UserId + ") - vratil sa mi moj server profil az z cookie to by sa nemalo diat");
+                AnalyticsWrapper.TrackException(GetType().Name + "/" + MethodBase.GetCurrentMethod().Name + "/ cookieId(" + SystemInfo.deviceUniqueIdentifier + ") serverProfileId(" + profileVo.UserId + ") currentUserId(" + GetCurrentUserId() + ") localProfileId(" + (UserProfileVo == null ? "NULL" : UserProfileVo.UserId) + ") - vratil sa mi moj server profil az z cookie to by sa nemalo diat");
                 UserProfileVo = profileVo;
             }
             else if (profileVo.IsAnonymous)
@@ -528,6 +528,7 @@ namespace Assets.Main.src.app.model.user
             CookieVo = new CookieVo(GetCurrentUserId());
             FirebaseScript.WriteCookie(SystemInfo.deviceUniqueIdentifier, CookieVo);
             FirebaseScript.WriteUserProfile(GetCurrentUserId(), UserProfileVo);
+            m_lastSavedProfileVersion = UserProfileVo.Version;
             ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.Dispatch();
             ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.Dispatch(0, "DEFAULT", false);
         }
