@@ -18,6 +18,8 @@ namespace Assets.Main.src.app.screens
         public GameObject Panel;
 		public Button TryAgainButton;
 
+		private System.Action<bool> statusChangedListener;
+
 		public AllwaysOnlinePopupView()
 		{
 		}
@@ -29,7 +31,13 @@ namespace Assets.Main.src.app.screens
 			TryAgainButton.onClick.AddListener(TryAgain);
 			// The retry button is hidden while connected and shown again when the connection
 			// drops.
-			InternetChecker.Instance.SignalStatusChanged.AddListener((succes) => { TryAgainButton.gameObject.SetActive(!succes); });
+			statusChangedListener = (succes) => { TryAgainButton.gameObject.SetActive(!succes); };
+			InternetChecker.Instance.SignalStatusChanged.AddListener(statusChangedListener);
+		}
+
+		private void OnDestroy()
+		{
+			InternetChecker.Instance.SignalStatusChanged.RemoveListener(statusChangedListener);
 		}
 
 		private void TryAgain()
