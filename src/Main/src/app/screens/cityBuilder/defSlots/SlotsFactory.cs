@@ -78,8 +78,8 @@ namespace Assets.Main.src.app.screens.cityBuilder.defSlots
 
             }
 
-            // Reports "group 0" whichever branch ran.
-            AnalyticsWrapper.TrackGroup("group 0");
+            // Reports "group 6" for the doubled-level branch and "group 0" otherwise.
+            AnalyticsWrapper.TrackGroup(UserModel.Instance.UserProfileVo.TestGroup == 6 ? "group 6" : "group 0");
 
             // Every entry has ordering 0, and OrderBy is stable, so insertion order is kept.
             DefinitionsList=DefinitionsList.OrderBy(x => x._Ordering).ToList();
