@@ -482,6 +482,8 @@ namespace Assets.Main.src.app.screens.components
             ProfileHelper.SIGNAL_SOFTCURRENCY_BALANCE_CHANGED.RemoveListener(HandlerSignalSoftCurrencyBallanceChanged);
             CallBackManager.Instance.RemoveUpdate(RefreshSpecialOffer);
             ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.RemoveListener(HandlerSignalUserProfileChanged);
+            SpecialOfferManager.Instance.SIGNAL_NEW_TIME_OFFER_AFTER_CLOSE_POPUP.RemoveListener(CreateNewTimeSpecialOffer);
+            ScreenHolder.Instance.SIGNAL_CLOSE_POPUP.RemoveListener(CloseLastPopUp);
         }
     }
 }
