@@ -29,6 +29,11 @@ namespace Assets.Main.src.app.screens.components
             RefreshSkin();
         }
 
+        void OnDestroy()
+        {
+            PiggyBankHelper.SIGNAL_PIGGY_BREAK.RemoveListener(RefreshSkin);
+        }
+
         private void RefreshSkin()
         {
             int index = PiggyBankHelper.GetPiggyIndexDefinition();
