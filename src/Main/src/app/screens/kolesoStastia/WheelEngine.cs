@@ -55,8 +55,8 @@ namespace Assets.Main.src.app.screens.kolesoStastia {
        
 
         /// <summary>
-        /// Returns an index into _Ids, not an id. The ten weights are equal, so every segment is
-        /// equally likely.
+        /// Returns the id of a segment. The ten weights are equal, so every segment is equally
+        /// likely.
         /// </summary>
         protected virtual int GetRandomId() {
 
@@ -72,7 +72,7 @@ namespace Assets.Main.src.app.screens.kolesoStastia {
                 new ProbabilityItem<int>() {Probability = 0.1f, Value = 8},
                 new ProbabilityItem<int>() {Probability = 0.1f, Value = 9}
             );
-            return probabilityItem.Value;
+            return _Ids[probabilityItem.Value];
 
         }
         
