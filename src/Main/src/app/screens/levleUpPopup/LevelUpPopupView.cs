@@ -73,6 +73,9 @@ namespace Assets.Main.src.app.screens.levleUpPopup
         }
 
         private void GetReward(bool doubleReward) {
+            if(this.m_CanClose) {
+                return;
+            }
             // Allows CanClose from here on and locks both buttons, so a second path into GetReward
             // cannot pay out twice.
             this.m_CanClose = true;

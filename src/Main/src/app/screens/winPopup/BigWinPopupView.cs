@@ -111,6 +111,10 @@ namespace Assets.Main.src.app.screens.winPopup
 
 		private void Collect()
 		{
+			if (m_CanCloseStep == CloseStep.DONE)
+			{
+				return;
+			}
 			SoundManager.PlaySFX(SoundModel.Instance.ButtonClick);
 			AnalyticsWrapper.TrackButtonClick(GetType().Name + "/" + MethodBase.GetCurrentMethod().Name);
 			// Removing the pending callback keeps Collect from running a second time from the

@@ -133,6 +133,10 @@ namespace Assets.Main.src.app.screens.winPopup
 
 		private void Collect ()
 		{
+			if (this.m_CanCloseStep == MegaWinPopupView.CloseStep.DONE)
+			{
+				return;
+			}
             SoundManager.PlaySFX(SoundModel.Instance.ButtonClick);
 			AnalyticsWrapper.TrackButtonClick(GetType().Name + "/" + System.Reflection.MethodBase.GetCurrentMethod().Name);
            
