@@ -75,6 +75,7 @@ namespace Assets.Main.src.app.screens.luckyWheel {
             AnalyticsWrapper.TrackButtonClick(GetType().Name + "/" + MethodBase.GetCurrentMethod().Name);
             if(m_PaidMode) {
                 AnalyticsWrapper.TrackOfferConversion(GetTypeAnalyticsString(), m_GameProductId, "click");
+                m_LockedClick = true;
                 PurchaseScript.Instance.BuyProductById(m_GameProductId, delegate(string gameProcutId, bool success) {
                     if(success) {
                         if(m_TypeOfWheel == RESPIN) {
@@ -84,6 +85,8 @@ namespace Assets.Main.src.app.screens.luckyWheel {
                             TimeManager.Instance.CreateTimer("DealOfFunTimerId", LuckyWheelButtonScript.GetLuckyTimerFloat());
                         }
                         StartSpin();
+                    } else {
+                        m_LockedClick = false;
                     }
                     
                 });
