@@ -144,5 +144,9 @@ namespace Assets.Main.src.app.screens.options {
     public override void FadeIn() {
       Panel.transform.DOLocalMoveY(-800, 0.5f).From().SetEase(Ease.OutBack);
     }
+
+    private void OnDestroy() {
+      ProfileHelper.SIGNAL_USER_PROFILE_CHANGED.RemoveListener(Refresh);
+    }
   }
 }

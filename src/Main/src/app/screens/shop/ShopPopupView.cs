@@ -67,6 +67,11 @@ namespace Assets.Main.src.app.screens.shop
             ProfileHelper.SIGNAL_PURCHASE_SUCCESS.AddListener(RefrehsInapInfo);
         }
 
+        void OnDestroy()
+        {
+            ProfileHelper.SIGNAL_PURCHASE_SUCCESS.RemoveListener(RefrehsInapInfo);
+        }
+
         /// <summary>
         /// Exactly one item ends up selected; every other item in the list is cleared.
         /// </summary>
