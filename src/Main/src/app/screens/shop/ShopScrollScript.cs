@@ -112,19 +112,9 @@ namespace Assets.Main.src.app.screens.shop
 
         private void UpdateButtons()
         {
-            // Only pages 0 and 1 switch the arrows; on other pages the buttons keep their last
-            // state.
-            if (_currentPage == 0)
-            {
-                PrewButton.gameObject.SetActive(false);
-                NextButton.gameObject.SetActive(true);
-            }
-
-            if (_currentPage == 1)
-            {
-                PrewButton.gameObject.SetActive(true);
-                NextButton.gameObject.SetActive(false);
-            }
+            // Prev shows on every page after the first; Next shows on every page before the last.
+            PrewButton.gameObject.SetActive(_currentPage > 0);
+            NextButton.gameObject.SetActive(_currentPage < _screenScrollValue.Length - 1);
         }
 
         public void ScrollToPage(int page)
