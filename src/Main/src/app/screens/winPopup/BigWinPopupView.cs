@@ -260,6 +260,8 @@ namespace Assets.Main.src.app.screens.winPopup
 			{
 				x.transform.SetParent(_Pool.transform);
 				x.transform.DOKill();
+				x.SetActive(false);
+				m_Pool.Add(x);
 			});
 			m_OnStage = new List<GameObject>();
 		}
