@@ -294,6 +294,8 @@ namespace Assets.Main.src.app.screens.winPopup
 				// DOKill does not complete the tween, so the OnComplete set in CreateFireBall
 				// never runs for these.
 				x.transform.DOKill();
+				x.SetActive(false);
+				m_Pool.Add(x);
 			});
 
 			m_OnStage = new List<GameObject>();
