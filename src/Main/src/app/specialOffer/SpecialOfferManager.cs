@@ -125,10 +125,10 @@ namespace Assets.Main.src.app.specialOffer
             List<ConditionBestDeal> bestDeal = Condition.GetConditions<ConditionBestDeal>(GetFirstAllowConditions(definition._Condition, definition._SpecialOfferId));
             if (bestDeal.Count > 0 || force)
             {
-                ConditionBestDeal bestDealCondition = bestDeal[0];
+                ConditionBestDeal bestDealCondition = bestDeal.Count > 0 ? bestDeal[0] : null;
                 // The threshold is compared with the saved total impressions, not the per-session
                 // count, but both counts are reset.
-                if (bestDealCondition._ClearImpresion <= offerVO._Impresions)
+                if (bestDealCondition != null && bestDealCondition._ClearImpresion <= offerVO._Impresions)
                 {
                     offerVO._Impresions = 0;
                     m_sessionInfos[definition._SpecialOfferId]._SessionImpresion = 0;
@@ -187,7 +187,7 @@ namespace Assets.Main.src.app.specialOffer
             {
                 return false;
             }
-            if (definition._Condition == null && definition._Condition.Count == 0)
+            if (definition._Condition == null || definition._Condition.Count == 0)
             {
                 return true;
             }
@@ -634,7 +634,7 @@ namespace Assets.Main.src.app.specialOffer
                     }
                     else
                     {
-                        filteredProductData.RemoveAll(x => !filterCategory._CategoriesIds.Any(y => y == x.CategoryId));
+                        filteredProductData.RemoveAll(x => filterCategory._CategoriesIds.Any(y => y == x.CategoryId));
                     }
                 }
                 if (filterProduct != null)
@@ -645,7 +645,7 @@ namespace Assets.Main.src.app.specialOffer
                     }
                     else
                     {
-                        filteredProductData.RemoveAll(x => !filterProduct._GameProductIds.Any(y => y == x.GameProductId));
+                        filteredProductData.RemoveAll(x => filterProduct._GameProductIds.Any(y => y == x.GameProductId));
                     }
                 }
             }
