@@ -540,7 +540,7 @@ namespace Assets.Main.src.game.common
                 }
                 else
                 {
-                    List<HuntersWinPrototypeVo> prototypes = HuntersWinPrototypesList.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier)).ToList();
+                    List<HuntersWinPrototypeVo> prototypes = HuntersWinPrototypesList.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier) && (!x.IsBonusGame)).ToList();
                     if (prototypes.Count > 0)
                     {
                         result = prototypes[UnityEngine.Random.Range(0, prototypes.Count)];
@@ -580,7 +580,7 @@ namespace Assets.Main.src.game.common
                 }
                 else
                 {
-                    List<MegaJokerWinPrototypeVo> prototypes = MegaJokerWinPrototypesList.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier) ).ToList();
+                    List<MegaJokerWinPrototypeVo> prototypes = MegaJokerWinPrototypesList.Where(x => Mathf.Approximately(x.BetWinMultiplier, winmultiplier) && (!x.IsFeature)).ToList();
                     if (prototypes.Count > 0)
                     {
                         result = prototypes[UnityEngine.Random.Range(0, prototypes.Count)];
