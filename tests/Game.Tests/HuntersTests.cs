@@ -41,7 +41,8 @@ namespace Game.Tests
             {
                 commands.Add("click " + Bot + "/SpinButton");
                 for (int i = 0; i < 50; i++)
-                    commands.AddRange(new[] { "wait 0.5", "show " + Level + "/Valec1/StaticItems", "show " + Level + "/FreeSpins/Text", "show " + Level + "/FGWindow/PanelEnd" });
+                    commands.AddRange(new[] { "wait 0.5", "show " + Level + "/Valec1/StaticItems", "show " + Level + "/FreeSpins/Text", "show " + Level + "/FGWindow/PanelEnd",
+                        "inspect " + Level + " HuntersEngine _pocetVyhernychItemov", "inspect " + Level + " HuntersEngine _isSpinning" });
             }
             commands.AddRange(new[] { "show " + Bot + "/WiningPanel", "show " + Balance, "click " + Bot + "/SpinButton", "wait 5" });
             commands.AddRange(RateUsLater.Append("show " + Balance));
@@ -52,6 +53,9 @@ namespace Game.Tests
             var steps = counter.Where((n, i) => i == 0 || n != counter[i - 1]).SkipWhile(n => n == 10);
             Assert.Equal(Enumerable.Range(0, 10).Reverse(), steps);
             Assert.Contains("Chain [chain]", output); // a winning tile held in the static layer while the reels spin again
+            var respinning = Regex.Matches(output, "_pocetVyhernychItemov = [1-9][0-9]*\n> .*\n_isSpinning = (\\w+)").Select(m => m.Groups[1].Value).ToList();
+            Assert.NotEmpty(respinning);
+            Assert.All(respinning, spinning => Assert.Equal("True", spinning)); // the slot spins on, its buttons locked, until the respin stops
             var final = Amounts(output, "WinCreditText").Last();
             Assert.True(final > 0);
             Assert.Contains("WinText " + Money(final), output);

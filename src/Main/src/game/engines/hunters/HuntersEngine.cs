@@ -295,9 +295,15 @@ namespace Assets.Main.src.game.engines.hunters
         {
             RefreshTimeScale(false);
 
+            var spinSequence = SpinSequence;
+
             SpocitajVyhru();
 
-            _isSpinning = false;
+            // A respin started during evaluation replaces SpinSequence and keeps spinning.
+            if (SpinSequence == spinSequence)
+            {
+                _isSpinning = false;
+            }
 
             RefreshButtons();
         }
