@@ -364,6 +364,8 @@ namespace Assets.Main.src.game.engines.jokerPlus2
             DOTween.Kill(Image);
             // Killing a tween mid-loop can leave the scale enlarged, so it is reset here.
             Image.transform.localScale = Vector3.one;
+            WinX2.SetActive(false);
+            WinX2.transform.localScale = Vector3.one;
             ShowRamcek(false, Color.white);
             // Restores the sprite in case JokerSwitch replaced it during the effect.
             SetType(_type);
