@@ -152,14 +152,14 @@ namespace Assets.Main.src.game.engines.lucky
 
             Vector3 scale;
             // Wild, Scatter and Symbol8 keep scale one and rely on the shine instead. Other
-            // symbols mirror on x and stretch to 1.3 on y.
+            // symbols scale evenly to 1.3 on x and y.
             if (_type == LuckySymbols.Wild || _type == LuckySymbols.Scatter || _type == LuckySymbols.Symbol8)
             {
                 scale = Vector3.one;
             }
             else
             {
-                scale = new Vector3(-1f, 1.3f, 1f);
+                scale = new Vector3(1.3f, 1.3f, 1f);
             }
 
             // Yoyo with 2 loops takes 0.25 s out to the target scale and 0.25 s back, 0.5 s in
