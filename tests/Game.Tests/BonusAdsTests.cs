@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 34 (hourly bonus, lucky wheel), 38 (ads), 39 (rate us), 40 (cross promo), 41 (tutorial), and the rules they rest on.
+    // The hourly bonus and lucky wheel, ads, rate us, cross promo and the tutorial, and the rules they rest on.
     public class BonusAdsTests
     {
         const string Holder = "CanvasMain/ScreenHolder";
@@ -197,8 +197,8 @@ namespace Game.Tests
         }
     }
 
-    // The rules behind jobs 34 and 38 that are plain functions, in-process: they set the game's models, so they share
-    // the in-process collection.
+    // The rules behind the lucky wheel and the ads that are plain functions, in-process: they set the game's models, so
+    // they share the in-process collection.
     [Collection("In-process game")]
     public class BonusAdsRuleTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // MYSTIC BOOK (issue 6): jobs 22 and 20 through the host.
+    // MYSTIC BOOK: play, free spins and the win data generator, through the host.
     public class BooksTests : SlotHelpers
     {
         const string Level = Screens + "LevelScreen(Clone)/Books(Clone)";
@@ -26,7 +26,7 @@ namespace Game.Tests
         });
 
         [Fact]
-        public void Job22_OpensSpinsPaysAsThePaytableAndCollects()
+        public void OpensSpinsPaysAsThePaytableAndCollects()
         {
             var output = Run(Open, PayTable(Bot), Force(2.5f), new[] { "wait 10", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
@@ -41,7 +41,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job22_BooksStartFreeSpinsARetriggerAddsTenAndTheFinalWinIsCollected()
+        public void BooksStartFreeSpinsARetriggerAddsTenAndTheFinalWinIsCollected()
         {
             var commands = Open.Append(Boss + "ZadelFeatureHru").Concat(Settle())
                 .Concat(new[] { "show " + Balance, "click " + Bot + "/SpinButton", "wait 2.5", "show " + Level + "/FeatureWindows", "wait 2.5", "show " + Level + "/FreeSpins" })
@@ -77,7 +77,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
+        public void GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
             var (data, output) = Generate(Open, Level, "BooksEngine");
 

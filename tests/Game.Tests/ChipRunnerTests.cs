@@ -7,7 +7,7 @@ using S = Assets.Main.src.game.engines.chipRunner.ChipRunnerSymbols;
 
 namespace Game.Tests
 {
-    // Job 23 (SUPER CHIP: 3x3, 5 lines, chip chance wheel) through the host.
+    // SUPER CHIP (3x3, 5 lines, chip chance wheel) through the host.
     public class ChipRunnerTests : SlotHelpers
     {
         const string Level = Screens + "LevelScreen(Clone)/ChipRunner(Clone)";

@@ -7,7 +7,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // CRAZY HUNTER (issue 13): jobs 29 and 20 through the host, and HuntersEngine's scoring in-process.
+    // CRAZY HUNTER: play, the bonus and the win data generator through the host, and HuntersEngine's scoring
+    // in-process.
     public class HuntersTests : SlotHelpers
     {
         const string Level = Screens + "LevelScreen(Clone)/Hunters(Clone)";
@@ -18,7 +19,7 @@ namespace Game.Tests
         static readonly string[] OpenAtUnlockLevel = OpenAtLevel(36, 9);
 
         [Fact]
-        public void Job29_OpensSpinsPaysAsThePaytableAndCollects()
+        public void OpensSpinsPaysAsThePaytableAndCollects()
         {
             var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(8), new[] { "wait 10", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
@@ -33,7 +34,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job29_ScattersStartTenBonusSpinsThatPinWinningTilesAndTheFinalWinIsCollected()
+        public void ScattersStartTenBonusSpinsThatPinWinningTilesAndTheFinalWinIsCollected()
         {
             var commands = OpenAtUnlockLevel.Append("show " + Balance).Append(Boss + "ZadelFeatureHru").ToList();
             for (int i = 0; i < 20; i++) commands.AddRange(new[] { "wait 0.5", "show " + Level + "/FGWindow/PanelStart" });
@@ -63,7 +64,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
+        public void GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
             var (data, output) = Generate(OpenAtUnlockLevel, Level, "HuntersEngine");
 

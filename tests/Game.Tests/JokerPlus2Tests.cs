@@ -8,7 +8,7 @@ using S = Assets.Main.src.game.engines.jokerPlus2.JokerPlus2Symbols;
 
 namespace Game.Tests
 {
-    // Job 26 (WILD JOKER 27: 3x3, 27 lines, joker) and job 20 for this slot, through the host.
+    // WILD JOKER 27 (3x3, 27 lines, joker) and its win data generator, through the host.
     public class JokerPlus2Tests : SlotHelpers
     {
         const string Level = Screens + "LevelScreen(Clone)/JokerPlus2(Clone)";
@@ -18,7 +18,7 @@ namespace Game.Tests
         static readonly string[] OpenAtUnlockLevel = OpenAtLevel(18, 6);
 
         [Fact]
-        public void Job26_OpensAtItsLevel_PaysItsLinesAsThePaytable_AJokerStandsIn_Collects()
+        public void OpensAtItsLevel_PaysItsLinesAsThePaytable_AJokerStandsIn_Collects()
         {
             var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(9),
                 new[] { "wait 2.1", "show " + Level, "wait 6", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
@@ -35,7 +35,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job26_FeatureButton_LandsTheJokerBoardOfSixtySixTimes_MegaWinCollected()
+        public void FeatureButton_LandsTheJokerBoardOfSixtySixTimes_MegaWinCollected()
         {
             var output = Run(OpenAtUnlockLevel,
                 new[] { Boss + "ZadelFeatureHru", "wait 1.5", "show " + Level, "wait 12",
@@ -49,7 +49,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_GeneratorThroughTheInspectorWritesEveryTableMultiplierAndLosses()
+        public void GeneratorThroughTheInspectorWritesEveryTableMultiplierAndLosses()
         {
             var (data, _) = Generate(OpenAtUnlockLevel, Level, "JokerPlus2Engine");
 

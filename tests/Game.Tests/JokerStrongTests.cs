@@ -6,7 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // STRONG FRUIT (issue 11): jobs 27 and 20 through the host, and JokerStrongEngine's scoring in-process.
+    // STRONG FRUIT: play, the feature and the win data generator through the host, and JokerStrongEngine's scoring
+    // in-process.
     public class JokerStrongTests : SlotHelpers
     {
         const string Level = Screens + "LevelScreen(Clone)/JokerStrong(Clone)";
@@ -17,7 +18,7 @@ namespace Game.Tests
         static readonly string[] OpenAtUnlockLevel = OpenAtLevel(24, 7);
 
         [Fact]
-        public void Job27_OpensSpinsPaysAsThePaytableAndCollects()
+        public void OpensSpinsPaysAsThePaytableAndCollects()
         {
             var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(5), new[] { "wait 10", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
@@ -31,7 +32,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job27_FeatureLowAndHighRunTheWindowToTheFinalWinWhichIsCollected()
+        public void FeatureLowAndHighRunTheWindowToTheFinalWinWhichIsCollected()
         {
             var commands = OpenAtUnlockLevel.ToList();
             for (int round = 0; round < 2; round++)
@@ -59,7 +60,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
+        public void GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
             var (data, output) = Generate(OpenAtUnlockLevel, Level, "JokerStrongEngine");
 

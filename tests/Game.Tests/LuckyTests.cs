@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // UNICORN (issue 9): jobs 25 and 20 through the host.
+    // UNICORN: play, free spins and the win data generator, through the host.
     public class LuckyTests : SlotHelpers
     {
         const string Level = Screens + "LevelScreen(Clone)/Lucky(Clone)";
@@ -21,7 +21,7 @@ namespace Game.Tests
         static string Stopped(int reel) => "inspect " + Level + "/Valce/Valec" + reel + " ValecScript _spinCompleteed";
 
         [Fact]
-        public void Job25_OpensSpinsPaysAsThePaytableHoldsRespinReelsBackAndCollects()
+        public void OpensSpinsPaysAsThePaytableHoldsRespinReelsBackAndCollects()
         {
             var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(2), new[] { "wait 15", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance },
                 // 40x is the all-wild board: reels 2 to 5 are respun one after another, each in the frame.
@@ -54,7 +54,7 @@ namespace Game.Tests
         };
 
         [Fact]
-        public void Job25_ScattersStartFreeSpinsThatPinScattersAndTheFinalWindowPaysByTheirCount()
+        public void ScattersStartFreeSpinsThatPinScattersAndTheFinalWindowPaysByTheirCount()
         {
             var trigger = OpenAtUnlockLevel.Concat(new[] { Boss + "ZadelFeatureHru", "wait 3.5", "show " + Level + "/FeatureWindows" }).ToArray();
             // The host runs the same way each time, so a first run tells how many free spins the forced board gives.
@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
+        public void GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
             var (data, output) = Generate(OpenAtUnlockLevel, Level, "LuckyEngine");
 

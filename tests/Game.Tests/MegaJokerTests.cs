@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // JOKER 77 (issue 14): jobs 30 and 20 through the host.
+    // JOKER 77: play, the basket game it opens and the win data generator, through the host.
     public class MegaJokerTests
     {
         const string Screens = "CanvasMain/ScreenHolder";
@@ -41,7 +41,7 @@ namespace Game.Tests
             output.Split("> " + command + "\n")[nth].Split("\n> ")[0];
 
         [Fact]
-        public void Job30_OpensAtItsLevel_PaysItsLinesAsThePaytable_Collects()
+        public void OpensAtItsLevel_PaysItsLinesAsThePaytable_Collects()
         {
             var output = HostRun.Run(HostRun.NewDataFolder(), OpenAtUnlockLevel.Concat(new[]
             {
@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job30_ScattersOpenTheBasketGame_TapsRevealFruitsTillTheRoundEnds_ItsWinIsAddedToTheSlotWin()
+        public void ScattersOpenTheBasketGame_TapsRevealFruitsTillTheRoundEnds_ItsWinIsAddedToTheSlotWin()
         {
             var taps = Enumerable.Range(1, 11).SelectMany(i => new[] { "click " + Mini + "/Panel/Baskets/Basket" + i, "wait 0.5" });
             var output = HostRun.Run(HostRun.NewDataFolder(), OpenAtUnlockLevel
@@ -97,7 +97,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
+        public void GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
             var data = HostRun.NewDataFolder();
             Directory.CreateDirectory(Path.Combine(data, "Assets", "Resources"));
@@ -225,8 +225,8 @@ namespace Game.Tests
         public void Dispose() => ResetFacebook();
     }
 
-    // Job 31: the basket game. Nothing in this tree opens it, so the test opens it with the host's `open` (at the main
-    // menu), with a stake of 2; seed 12 draws above 0.97 first, so fruit 5 wins.
+    // The basket game on its own. Nothing in this tree opens it, so the test opens it with the host's `open` (at the
+    // main menu), with a stake of 2; seed 12 draws above 0.97 first, so fruit 5 wins.
     [Collection("In-process game")]
     public class KosikyTests : IClassFixture<KosikyGame>
     {
@@ -257,7 +257,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job31_TapsRevealFruitsTillTheRoundEnds_TheFramedContainerIsPaid_PlayAgainStartsOver_CloseCloses()
+        public void TapsRevealFruitsTillTheRoundEnds_TheFramedContainerIsPaid_PlayAgainStartsOver_CloseCloses()
         {
             long balance = ProfileHelper.GetSoftCurrency();
             UnityEngine.Random.InitState(12);

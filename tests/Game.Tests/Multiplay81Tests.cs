@@ -8,7 +8,7 @@ using S = Assets.Main.src.game.engines.multiplay81.Multiplay81Symbols;
 
 namespace Game.Tests
 {
-    // Job 24 (MULTI JOKER: 4x3, 81 ways, joker multipliers) through the host.
+    // MULTI JOKER (4x3, 81 ways, joker multipliers) through the host.
     public class Multiplay81Tests : SlotHelpers
     {
         const string Level = Screens + "LevelScreen(Clone)/Multiplay81(Clone)";
@@ -18,7 +18,7 @@ namespace Game.Tests
         static readonly string[] OpenAtUnlockLevel = OpenAtLevel(6, 4);
 
         [Fact]
-        public void Job24_OpensAtItsLevel_PaysAsItsPaytable_JokersMultiplyTheWay_Collects()
+        public void OpensAtItsLevel_PaysAsItsPaytable_JokersMultiplyTheWay_Collects()
         {
             var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(8), new[] { "wait 1.6", "show " + Level, "wait 2", "show " + Level, "wait 4",
                 "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });

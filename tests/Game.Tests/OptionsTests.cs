@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 3, 4 (connection lost), 6, 10, 42 and 43, driven through the console host; the coupon server stand-in runs
-    // in this process and the host reaches it through UNITY_WWW_HOSTS.
+    // Options, login and logout, the service key and coupons, a lost connection and updates, driven through the console
+    // host; the coupon server stand-in runs in this process and the host reaches it through UNITY_WWW_HOSTS.
     public class OptionsTests
     {
         const string Holder = "CanvasMain/ScreenHolder";

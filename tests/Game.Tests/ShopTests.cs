@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 32 (shop), 33 (daily shop bonus), 35 (special offers), 36 (piggy bank) and 37 (welcome bonus, free coins),
+    // The shop, the daily shop bonus, special offers, the piggy bank, the welcome bonus and free coins,
     // driven through the console host; the purchase stand-in answers unpaid there.
     public class ShopTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Playing a slot on HOT SEVEN (issue 5): jobs 8 and 11-20, each from the start through the host.
+    // Playing a slot on HOT SEVEN, each from the start through the host.
     public class SlotPlayTests : SlotHelpers
     {
         internal const string Bot = Screens + "LevelScreen(Clone)/Sizzling(Clone)/ListaBot(Clone)/";
@@ -14,7 +14,7 @@ namespace Game.Tests
         internal static readonly string[] Open = { "wait 15", "click " + Tiles + "ItemBig(Clone)/PlayButton", "wait 3" };
 
         [Fact]
-        public void Job08_PlayOpensHotSevenALockedTileAsksForItsLevelAndBackReturnsToTheMenu()
+        public void PlayOpensHotSevenALockedTileAsksForItsLevelAndBackReturnsToTheMenu()
         {
             var output = Run(new[] { "wait 15", "click " + Tiles + "ItemBig(Clone)#4/PlayButton", "wait 2", "show " + Screens + "NeedLevelPopup(Clone)",
                 "click " + Screens + "NeedLevelPopup(Clone)/Panel/ContinueButton", "wait 2" }, Open.Skip(1).ToArray(),
@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job11_SpinTakesTheBetAddsExperienceAndCountsTheChosenWin()
+        public void SpinTakesTheBetAddsExperienceAndCountsTheChosenWin()
         {
             var output = Run(Open, Force(3), new[] { "wait 8", "show " + Balance, "show " + Experience, "show " + Bot + "SpinButton", "show " + Bot + "WiningPanel" });
 
@@ -38,7 +38,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job12_CollectFliesTheWinIntoTheBalance()
+        public void CollectFliesTheWinIntoTheBalance()
         {
             var output = Run(Open, Force(3), new[] { "wait 8", "click " + Bot + "SpinButton", "wait 3", "show " + Balance, "show " + Bot + "WiningPanel" });
 
@@ -47,7 +47,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job13_BetMinusAndPlusStepThroughTheLevelsBetsAndTheBetIsKept()
+        public void BetMinusAndPlusStepThroughTheLevelsBetsAndTheBetIsKept()
         {
             var output = Run(Open.Take(1).ToArray(), Code("MainMenuScreen(Clone)", "setlevel 3"), Open.Skip(1).ToArray(), new[]
             {
@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job14_HoldingSpinAutospinsUntilTapped()
+        public void HoldingSpinAutospinsUntilTapped()
         {
             var output = Run(Open, new[]
             {
@@ -81,7 +81,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job15_WithTooLittleBalanceTheSpinIsRefusedAndAnOfferShown()
+        public void WithTooLittleBalanceTheSpinIsRefusedAndAnOfferShown()
         {
             var output = Run(Open, Code("LevelScreen(Clone)", "setcoins 1000"), new[]
             {
@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job16_RiskOpensTheGambleARightGuessDoublesAndTakeCollectsIt()
+        public void RiskOpensTheGambleARightGuessDoublesAndTakeCollectsIt()
         {
             var output = Run(Open, Force(3), new[]
             {
@@ -111,7 +111,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job17_TenAndTwentyTimesTheBetShowTheBigAndMegaWinPopups()
+        public void TenAndTwentyTimesTheBetShowTheBigAndMegaWinPopups()
         {
             var output = Run(Open, Force(10), new[]
             {
@@ -134,7 +134,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job18_EnoughExperienceShowsTheLevelUpAndThenTheUnlockPopup()
+        public void EnoughExperienceShowsTheLevelUpAndThenTheUnlockPopup()
         {
             var watch = Enumerable.Range(0, 60).SelectMany(_ => new[] { "wait 4", "show " + Screens + "LevelUpPopup(Clone)/Panel/LevelText" });
             var output = Run(Open, new[] { "hold " + Bot + "SpinButton 2" }, watch.ToArray(), new[] { "show " + Screens + "LevelUpUnlockSlotPopup(Clone)" });
@@ -145,7 +145,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job19_ThePaytableShowsEachPayAtTheCurrentBet()
+        public void ThePaytableShowsEachPayAtTheCurrentBet()
         {
             var output = Run(Open.Take(1).ToArray(), Code("MainMenuScreen(Clone)", "setlevel 3"), Open.Skip(1).ToArray(), new[]
             {
@@ -162,7 +162,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_TheGeneratorWritesWinDataHoldingEveryExpectedMultiplier()
+        public void TheGeneratorWritesWinDataHoldingEveryExpectedMultiplier()
         {
             var (data, output) = Generate(Open, Screens + "LevelScreen(Clone)/Sizzling(Clone)", "SizzlingEngine");
 

@@ -9,7 +9,7 @@ using static Game.Tests.SlotPlayTests;
 
 namespace Game.Tests
 {
-    // The rules the HOT SEVEN jobs rest on (issue 5), through the host: bet wrapping and the gamble's end.
+    // The rules playing HOT SEVEN rests on, through the host: bet wrapping and the gamble's end.
     public class SlotRuleTests : SlotHelpers
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 1, 2, 4 (offline start), 5 (autosave) and 7 (slot list), driven through the console host.
+    // The first and later starts, an offline start, autosave and the slot list, driven through the console host.
     public class StartTests
     {
         const string Menu = "CanvasMain/ScreenHolder/MainMenuScreen(Clone)";

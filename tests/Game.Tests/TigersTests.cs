@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // RUNNING TIGER (issue 12): jobs 28 and 20 through the host.
+    // RUNNING TIGER: play, the bonus, the jackpot and the win data generator, through the host.
     public class TigersTests : SlotHelpers
     {
         const string Tile = Tiles + "ItemBig(Clone)#8/PlayButton";
@@ -21,7 +21,7 @@ namespace Game.Tests
         static readonly string[] OpenAtUnlockLevel = OpenAtLevel(30, 8);
 
         [Fact]
-        public void Job28_OpensSpinsPaysAsThePaytable_EachPaidSpinFeedsTheJackpot()
+        public void OpensSpinsPaysAsThePaytable_EachPaidSpinFeedsTheJackpot()
         {
             var output = Run(OpenAtUnlockLevel, PayTable(Bot), Force(3),
                 new[] { "wait 7", "show " + Bot, "show " + Level + "/TigerEye", "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
@@ -35,7 +35,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job28_BonusChoiceOf5_FreeSpinsPayTheirWildTigerBoards_TheEndTotalIsCollected()
+        public void BonusChoiceOf5_FreeSpinsPayTheirWildTigerBoards_TheEndTotalIsCollected()
         {
             var commands = OpenAtUnlockLevel.Concat(new[]
             {
@@ -61,7 +61,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job28_TheLastTigerEyeOfTheCountPaysTheJackpot()
+        public void TheLastTigerEyeOfTheCountPaysTheJackpot()
         {
             // The test's own set-up of the profile: a later start at level 30 with 19 of the 20 eyes.
             var data = HostRun.NewDataFolder();
@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job20_GeneratorThroughTheInspectorWritesTheWinAndLoseData()
+        public void GeneratorThroughTheInspectorWritesTheWinAndLoseData()
         {
             var (data, output) = Generate(OpenAtUnlockLevel, Level, "TigersEngine");
 

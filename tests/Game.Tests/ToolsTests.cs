@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 44-46 (issue 18): the inspector's buttons pressed through the host's `inspect`, and the components that
+    // The inspector's buttons pressed through the host's `inspect`, and the components that
     // the prefabs animate.
     public class ToolsTests
     {

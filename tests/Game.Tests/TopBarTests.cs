@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The top bar's back (job 9) through the phone's back key: ignored while a tutorial overlay is up, in a slot it
+    // The top bar's back through the phone's back key: ignored while a tutorial overlay is up, in a slot it
     // first collects a waiting win, then returns to the menu; on the menu it asks to exit.
     public class TopBarTests
     {
