@@ -95,7 +95,7 @@ namespace Assets.Main.src.app.specialOffer
                         List<ConditionBestDeal> bestDeal = Condition.GetConditions<ConditionBestDeal>(GetFirstAllowConditions(definition._Condition, specialOfferId));
                         if (bestDeal.Count > 0)
                         {
-                            ClearDealOfFun(definition, force: true);
+                            ClearDealOfFun(definition);
                         }
                         // Buying a timed offer ends its countdown early, so it stops counting as
                         // running and a new one can be created.
@@ -118,17 +118,17 @@ namespace Assets.Main.src.app.specialOffer
         /// Resets the best-deal impression count once it reaches the condition's clear threshold.
         /// With the default threshold of 3, the third impression resets the count to 0.
         /// </summary>
-        private void ClearDealOfFun(SpecialOfferDefinition definition, bool force = false)
+        private void ClearDealOfFun(SpecialOfferDefinition definition)
         {
             var offerVO = UserModel.Instance.UserProfileVo.SpecialOffers.Find(x => x._SpecialOfferId == definition._SpecialOfferId);
 
             List<ConditionBestDeal> bestDeal = Condition.GetConditions<ConditionBestDeal>(GetFirstAllowConditions(definition._Condition, definition._SpecialOfferId));
-            if (bestDeal.Count > 0 || force)
+            if (bestDeal.Count > 0)
             {
-                ConditionBestDeal bestDealCondition = bestDeal.Count > 0 ? bestDeal[0] : null;
+                ConditionBestDeal bestDealCondition = bestDeal[0];
                 // The threshold is compared with the saved total impressions, not the per-session
                 // count, but both counts are reset.
-                if (bestDealCondition != null && bestDealCondition._ClearImpresion <= offerVO._Impresions)
+                if (bestDealCondition._ClearImpresion <= offerVO._Impresions)
                 {
                     offerVO._Impresions = 0;
                     m_sessionInfos[definition._SpecialOfferId]._SessionImpresion = 0;
