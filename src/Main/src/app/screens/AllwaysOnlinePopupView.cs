@@ -18,8 +18,6 @@ namespace Assets.Main.src.app.screens
         public GameObject Panel;
 		public Button TryAgainButton;
 
-		private System.Action<bool> statusChangedListener;
-
 		public AllwaysOnlinePopupView()
 		{
 		}
@@ -31,13 +29,17 @@ namespace Assets.Main.src.app.screens
 			TryAgainButton.onClick.AddListener(TryAgain);
 			// The retry button is hidden while connected and shown again when the connection
 			// drops.
-			statusChangedListener = (succes) => { TryAgainButton.gameObject.SetActive(!succes); };
-			InternetChecker.Instance.SignalStatusChanged.AddListener(statusChangedListener);
+			InternetChecker.Instance.SignalStatusChanged.AddListener(HandlerSignalStatusChanged);
+		}
+
+		private void HandlerSignalStatusChanged(bool succes)
+		{
+			TryAgainButton.gameObject.SetActive(!succes);
 		}
 
 		private void OnDestroy()
 		{
-			InternetChecker.Instance.SignalStatusChanged.RemoveListener(statusChangedListener);
+			InternetChecker.Instance.SignalStatusChanged.RemoveListener(HandlerSignalStatusChanged);
 		}
 
 		private void TryAgain()
