@@ -28,7 +28,10 @@ namespace Game.Tests
         [Fact]
         public void OpensSpinsPaysAsThePaytableAndCollects()
         {
-            var output = Run(Open, PayTable(Bot), Force(2.5f), new[] { "wait 10", "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
+            // While the forced win shows, the first reel's tiles are sampled: a winning tile pulses above scale one.
+            var pulse = Enumerable.Range(0, 40).SelectMany(_ => Enumerable.Range(1, 5)
+                .Select(i => "inspect " + Level + "/Valec1/BooksValecItem(Clone)#" + i + "/Image Transform localScale").Prepend("wait 0.25"));
+            var output = Run(Open, PayTable(Bot), Force(2.5f), pulse.ToArray(), new[] { "show " + Bot, "click " + Bot + "/SpinButton", "wait 5", "show " + Balance });
 
             var parts = output.Split("> " + Boss + "ZadelNasobok");
             Assert.Contains("PayTableBooks(Clone)", parts[0]);
@@ -37,6 +40,7 @@ namespace Game.Tests
             Assert.Contains("Kniha3 " + Money(50 * Bet), parts[0]);
             Assert.Contains("WinText " + Money(Bet * 5 / 2), parts[1]);
             Assert.Contains("BigText \"COLLECT\"", parts[1]);
+            Assert.Contains("localScale = (1.2, 1.2, 1.0)", parts[1]);
             Assert.Contains(Credits(100000 - Bet + Bet * 5 / 2), parts[1]);
         }
 

@@ -153,10 +153,9 @@ namespace Assets.Main.src.game.engines.books
             // back, 1.2s in total.
             float tweenStepValec = itemsCount*0.1f*2;
 
-            // The yoyo goes to scale 1 and back, so it is visible only when the image starts at
-            // another scale.
+            // The yoyo grows the image to 1.2 and back to the scale StopAnimation leaves, one.
             _tweenSequence.Insert(tweenStep,
-                Image.transform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), tweenStepValec).SetLoops(2, LoopType.Yoyo));
+                Image.transform.DOScale(new Vector3(1.2f, 1.2f, 1.0f), tweenStepValec).SetLoops(2, LoopType.Yoyo));
             tweenStep += tweenStepValec;
 
             _tweenSequence.OnComplete(SequenceComplete);
